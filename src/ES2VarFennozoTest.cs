@@ -1,0 +1,542 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Copy of ES2VarFennozo with fewer members. Its tag loads never fall back to the backup file.
+/// </summary>
+public class ES2VarFennozoTest
+{
+	private static bool loadOn = true;
+
+	public static readonly string headname = "viroD";
+
+	public static readonly string backupname = "bb/v";
+
+	public static int[] LoadIntArray(int len, string key)
+	{
+		int[] array = new int[len];
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				int[] array2 = ES2.LoadArray<int>(key);
+				if (len == 0)
+				{
+					return array2;
+				}
+				int num = array2.Length;
+				if (num > len)
+				{
+					num = len;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					array[i] = array2[i];
+				}
+			}
+		}
+		catch
+		{
+			return array;
+		}
+		if (len == 0)
+		{
+			return null;
+		}
+		return array;
+	}
+
+	public static double[] LoadDoubleArray(int len, string key)
+	{
+		double[] array = new double[len];
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				double[] array2 = ES2.LoadArray<double>(key);
+				if (len == 0)
+				{
+					return array2;
+				}
+				int num = array2.Length;
+				if (num > len)
+				{
+					num = len;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					array[i] = array2[i];
+				}
+			}
+		}
+		catch
+		{
+			return array;
+		}
+		if (len == 0)
+		{
+			return null;
+		}
+		return array;
+	}
+
+	public static float[] LoadFloatArray(int len, string key)
+	{
+		float[] array = new float[len];
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				float[] array2 = ES2.LoadArray<float>(key);
+				if (len == 0)
+				{
+					return array2;
+				}
+				int num = array2.Length;
+				if (num > len)
+				{
+					num = len;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					array[i] = array2[i];
+				}
+			}
+		}
+		catch
+		{
+			return array;
+		}
+		if (len == 0)
+		{
+			return null;
+		}
+		return array;
+	}
+
+	public static bool[] LoadBoolArray(int len, string key)
+	{
+		bool[] array = new bool[len];
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				bool[] array2 = ES2.LoadArray<bool>(key);
+				if (len == 0)
+				{
+					return array2;
+				}
+				int num = array2.Length;
+				if (num > len)
+				{
+					num = len;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					array[i] = array2[i];
+				}
+			}
+		}
+		catch
+		{
+			return array;
+		}
+		if (len == 0)
+		{
+			return null;
+		}
+		return array;
+	}
+
+	public static string[] LoadStringArray(int len, string key)
+	{
+		string[] array = new string[len];
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				string[] array2 = ES2.LoadArray<string>(key);
+				if (len == 0)
+				{
+					return array2;
+				}
+				int num = array2.Length;
+				if (num > len)
+				{
+					num = len;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					array[i] = array2[i];
+				}
+			}
+		}
+		catch
+		{
+			return array;
+		}
+		if (len == 0)
+		{
+			return null;
+		}
+		return array;
+	}
+
+	public static string LoadString(string init, string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.Load<string>(key);
+			}
+		}
+		catch
+		{
+			return init;
+		}
+		return init;
+	}
+
+	public static int LoadInt(int init, string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.Load<int>(key);
+			}
+		}
+		catch
+		{
+			return init;
+		}
+		return init;
+	}
+
+	public static float LoadFloat(float init, string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.Load<float>(key);
+			}
+		}
+		catch
+		{
+			return init;
+		}
+		return init;
+	}
+
+	public static double LoadDouble(double init, string key, bool errorOn = false, double errorInit = 0.0)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.Load<double>(key);
+			}
+		}
+		catch
+		{
+			return errorOn ? errorInit : init;
+		}
+		return init;
+	}
+
+	public static bool LoadBool(bool init, string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.Load<bool>(key);
+			}
+		}
+		catch
+		{
+			return init;
+		}
+		return init;
+	}
+
+	public static List<int> LoadListInt(string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				return ES2.LoadList<int>(key);
+			}
+		}
+		catch
+		{
+			return new List<int>();
+		}
+		return new List<int>();
+	}
+
+	public static float LoadFloatTag(float init, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		return LoadFloat(init, key);
+	}
+
+	public static int LoadIntTag(int init, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		return LoadInt(init, key);
+	}
+
+	/// <summary>
+	/// Unlike ES2VarFennozo, a null or empty result is returned as is, with no read from the backup.
+	/// </summary>
+	public static double[] LoadDoubleArrayTag(int len, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		return LoadDoubleArray(len, key);
+	}
+
+	public static int[] LoadIntArrayTag(int len, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		return LoadIntArray(len, key);
+	}
+
+	/// <summary>
+	/// Same mapping as ES2VarFennozo, so both classes share backup files. For example, fileID 1 gives
+	/// "bb/v15s".
+	/// </summary>
+	private static string getBackUpName(int fileID)
+	{
+		fileID++;
+		fileID *= 2;
+		fileID += 3;
+		fileID *= 2;
+		fileID++;
+		return backupname + fileID + "s";
+	}
+
+	/// <summary>
+	/// Copies the slot file to its backup, with the same rules as ES2VarFennozo: nothing is copied from
+	/// a missing or empty slot, and a failed write is retried once after a delete.
+	/// </summary>
+	public static void backupTag(int fileID)
+	{
+		if (fileCheck(headname + fileID))
+		{
+			byte[] array = ES2.LoadRaw(headname + fileID);
+			if (array.LongLength != 0)
+			{
+				try
+				{
+					ES2.SaveRaw(array, getBackUpName(fileID));
+				}
+				catch
+				{
+					Delete(getBackUpName(fileID));
+					ES2.SaveRaw(array, getBackUpName(fileID));
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Restores the slot file from its backup only when the backup reads back non-empty.
+	/// </summary>
+	public static void hukugenTag(int fileID)
+	{
+		if (!fileCheck(getBackUpName(fileID)))
+		{
+			return;
+		}
+		byte[] array = new byte[0];
+		try
+		{
+			array = ES2.LoadRaw(getBackUpName(fileID));
+		}
+		catch
+		{
+			array = new byte[0];
+		}
+		if (array.LongLength != 0)
+		{
+			Delete(headname + fileID);
+			ES2.SaveRaw(array, headname + fileID);
+		}
+	}
+
+	/// <summary>
+	/// On failure the slot is restored from its backup before one retry, so unsaved progress since
+	/// the last backup is lost.
+	/// </summary>
+	public static void SaveTag(int[] num, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			Debug.Log("SaveTag失敗:" + key + " " + num);
+			hukugenTag(fileID);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void SaveTag(double[] num, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			Debug.Log("SaveTag失敗:" + key + " " + num);
+			hukugenTag(fileID);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void SaveTag(double num, int fileID, string key)
+	{
+		key = headname + fileID + "?tag=" + key;
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			Debug.Log("SaveTag失敗:" + key + " " + num);
+			hukugenTag(fileID);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(bool num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(double num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(double[] num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(int num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(int[] num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(string num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(string[] num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Save(List<int> num, string key)
+	{
+		try
+		{
+			ES2.Save(num, key);
+		}
+		catch
+		{
+			ES2.Delete(key);
+			ES2.Save(num, key);
+		}
+	}
+
+	public static void Delete(string key)
+	{
+		try
+		{
+			if (ES2.Exists(key) && loadOn)
+			{
+				ES2.Delete(key);
+			}
+		}
+		catch
+		{
+		}
+	}
+
+	public static bool fileCheck(string key)
+	{
+		return ES2.Exists(key);
+	}
+}

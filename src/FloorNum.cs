@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FloorNum : MonoBehaviour
+{
+    [Space()]
+
+    public SpriteRenderer a1;
+    public SpriteRenderer a2;
+    public SpriteRenderer a3;
+    public SpriteRenderer a4;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using DG.Tweening;
+using SA.Android.App;
+
+namespace SA.Analytics.Google
+{
+    /// <summary>
+    /// Placeholder behaviour with no setup or per-frame work.
+    /// </summary>
+    public class GoogleAnalyst_GALBETIA : MonoBehaviour
+    {
+        public GoogleAnalyst_GALBETIA()
+        {
+        }
+
+        void Start()
+        {
+        }
+    }
+}
