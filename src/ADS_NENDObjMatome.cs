@@ -1,6 +1,7 @@
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Events;
+using Uween;
 
 
 /// <summary>

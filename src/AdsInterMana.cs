@@ -34,7 +34,7 @@ public class AdsInterMana : MonoBehaviour {
             notInterTime = 270f;
         }
 
-        int adomde = (int)mainC.mainParaMana.getPto15(12);
+        int adomde = (int)DataVFennozo81Wrapper.inst.getPto15(12);
         if (adomde > 1)
         {
             notInterTime = 540f;
@@ -338,7 +338,7 @@ public class AdsInterMana : MonoBehaviour {
         {
             // Starts from resetTimes 5. Japanese players see it on multiples of 3, 7 or 22, others
             // on multiples of 2 or 11. Each has a 95% chance.
-            int ad = mainC.mainParaMana.resetTimes;
+            int ad = DataVFennozo81Wrapper.resetTimes;
             if (Application.systemLanguage == SystemLanguage.Japanese)
             {
                 if (ad >= 5)
@@ -407,13 +407,13 @@ public class AdsInterMana : MonoBehaviour {
         {
             // Time at pause is stored. On resume after more than 360 s away, with the cooldown
             // over, there is a 50% chance of an ad.
-            backTime = mainC.mainParaMana.getNowTime();
+            backTime = GALBETIATime.getNowTime();
         }
         else
         {
             if (notInterTime < 0f)
             {
-                double nowTime = mainC.mainParaMana.getNowTime();
+                double nowTime = GALBETIATime.getNowTime();
                 double gap = nowTime - backTime;
                 if (gap > 360d)
                 {

@@ -4,7 +4,7 @@ public class AppTouch
 {
 
     public int FingerID;
-    public TouchInfo Info;
+    public TouchPhase Info;
 
     public float x;
     public float y;

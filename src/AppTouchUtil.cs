@@ -35,7 +35,7 @@ public static class AppTouchUtil
             IsMouseTouch = true;
             AppTouch aT = TempAppTouch;
             aT.FingerID = 0;
-            aT.Info = TouchInfo.Began;
+            aT.Info = TouchPhase.Began;
             aT.Vec2 = Input.mousePosition;
             return aT;
         }
@@ -44,7 +44,7 @@ public static class AppTouchUtil
             IsMouseTouch = false;
             AppTouch aT = TempAppTouch;
             aT.FingerID = 0;
-            aT.Info = TouchInfo.Ended;
+            aT.Info = TouchPhase.Ended;
             aT.Vec2 = Input.mousePosition;
             return aT;
         }
@@ -53,7 +53,7 @@ public static class AppTouchUtil
         {
             AppTouch aT = TempAppTouch;
             aT.FingerID = 0;
-            aT.Info = TouchInfo.Moved;
+            aT.Info = TouchPhase.Moved;
             aT.Vec2 = Input.mousePosition;
             return aT;
         }

@@ -160,7 +160,7 @@ public class UIScroll : MonoBehaviour
           Vector2 vec2 = touch.Vec2;
           switch (touch.Info)
           {
-            case TouchInfo.Began:
+            case TouchPhase.Began:
               // A touch is only captured when the pointer is over this scroll's canvas and inside
               // the list's bounds as judged by MainGame. Otherwise its finger state is cleared.
               if (UIScroll.mouseOver && this.mainGameC.bottomUIKyoukai_List((Vector3) vec2))
@@ -174,7 +174,7 @@ public class UIScroll : MonoBehaviour
             default:
               if (tTouchOn[fingerId] != 0)
               {
-                if (touch.Info == TouchInfo.Ended || touch.Info == TouchInfo.Canceled)
+                if (touch.Info == TouchPhase.Ended || touch.Info == TouchPhase.Canceled)
                 {
                   tTouchOn[fingerId] = 0;
                   continue;

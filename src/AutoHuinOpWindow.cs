@@ -1,9 +1,6 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using TMPro;
-using Quest;
-using _HarmonyPatch;
 
 
 /// <summary>

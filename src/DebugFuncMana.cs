@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using GALBETIA;
 
 
 public class DebugFuncMana : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sirenix.OdinInspector;
-using GALBETIA;
 using FlyingWormConsole3;
 using UnityEngine.UI;
 

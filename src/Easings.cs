@@ -6,6 +6,14 @@ public abstract class Easings
     public abstract float Calculate(float t, float b, float c, float d);
 }
 
+public class LinearEaseNone : Easings
+{
+    public override float Calculate(float t, float b, float c, float d)
+    {
+        return c * t / d + b;
+    }
+}
+
 public static class Linear {
 
     public static readonly Easings EaseNone = new LinearEaseNone();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GALBETIATemp;
+using static GALBETIATemp;
 
 /// <summary>
 /// Maps floors to monsters and hands out their sprites; boss sprites load in Start, normal sprites

@@ -2,7 +2,6 @@ using DG.Tweening;
 using Sirenix.OdinInspector;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -404,8 +403,8 @@ public class FisrtStartSceenCamera : MonoBehaviour
                 if (Random.Range(0f, 1f) < 0.5)
                 {
                     var kumoLocalScale = kumo[i].localScale;
-                    var a = Random.Range(i2 * 0.03f, i2 * 0.08f);
-                    kumoLocalScale.x = Random.Range(1.3f, 1.55f) - a * 0.75f;
+                    var a2 = Random.Range(i2 * 0.03f, i2 * 0.08f);
+                    kumoLocalScale.x = Random.Range(1.3f, 1.55f) - a2 * 0.75f;
                     kumoLocalScale.y = kumoLocalScale.x - Random.Range(0f, 0.3f);
                     kumo[i].localScale = kumoLocalScale;
                 }

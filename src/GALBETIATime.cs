@@ -20,6 +20,9 @@ public class GALBETIATime
         return UnixEpoch.Add(local).ToString("HH:mm:ss");
     }
 
+    //一日の秒数
+    public const double oneday = 86400;
+
     static public DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
     static double toUnixTime(DateTime dateTime)

@@ -110,7 +110,7 @@ public class GameCamera : MonoBehaviour
 				}
 				Vector2 pos = touch.Vec2;
 
-				if (touch.Info == TouchInfo.Began)
+				if (touch.Info == TouchPhase.Began)
 				{
 					// A drag can only start inside the camera view and outside the bottom UI.
 					if (cameraInY(pos) && bottomUIKyoukai(pos))
@@ -126,7 +126,7 @@ public class GameCamera : MonoBehaviour
 				}
 				else if (tTouchOn[fingerID] >= 1)
 				{
-					if (touch.Info == TouchInfo.Ended || touch.Info == TouchInfo.Canceled)
+					if (touch.Info == TouchPhase.Ended || touch.Info == TouchPhase.Canceled)
 					{
 						tTouchOn[fingerID] = 0;
 					}

@@ -52,10 +52,10 @@ public class GetMIDMana : MonoBehaviour
     /// </summary>
     public double GetMID(bool isNet = true)
     {
-        if (tMID > 0)
+        if (this.tMID > 0)
         {
             if (enabled) enabled = false;
-            return tMID;
+            return this.tMID;
         }
 
         // Stored -1 means never requested; -2 is written without saving to mark a request as

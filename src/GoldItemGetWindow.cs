@@ -281,7 +281,7 @@ public class GoldItemGetWindow : MonoBehaviour
             if (Random.Range(0f, 1f) < 0.5f)
                 floor -= 10;
         }
-        ItemParame item = kakeraParaMana.LVUPITEM_GetItemFromFloorLevel(floor);
+        ItemParame item = kakeraParaMana.LVUPITEM_GetItemFromFloorLevel(floor, false);
         if (IsOKItem_BoxLV1(isStatusUPItem,item.itemID,item.lv) == false)
             return null;
         return item;
@@ -369,9 +369,9 @@ public class GoldItemGetWindow : MonoBehaviour
     {
         if (BoxLV == 1)
         {
-            if (num == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID);
-            else if (num == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID);
-            else if (num == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID);
+            if (num == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID, 1);
+            else if (num == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID, 1);
+            else if (num == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID, 1);
             item1 = item2 = item3 = null;
             //次に金アイテムが出る階を求める
             int a = windowUIMana.mainParaMana.mainC.enemyFloorMana.getEnemyDropGoldItemNextFloor(DataVFennozo81Wrapper.notUserGetGoldItemBestFloor);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using System;
 using UnityEngine.UI;
 using TMPro;

@@ -28,6 +28,8 @@ public class ItemData_DO
     //表示の順番
     public int sort;
 
+    //金の宝箱LV1での出かた。0で制限なし
+    public enum BoxGold1Num { No被らない = 1, LV以上被らない = 2, Status1個目出ないようにする = 3 }
     public int BoxGold1;
     public int BoxGold1_GetLV;
     public float BoxGold2_Min;

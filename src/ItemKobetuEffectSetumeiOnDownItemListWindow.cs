@@ -73,7 +73,7 @@ public class ItemKobetuEffectSetumeiOnDownItemListWindow : MonoBehaviour {
 	}
 
 	public void BUTTON_Option() {
-		KakeraData dataFromIID = StaticMana.inst.kakeraParameMane.GetDataFromIID(58);
+		ItemParame dataFromIID = StaticMana.inst.kakeraParameMane.GetDataFromIID(58);
 		string name = dataFromIID.GetName();
 		string b = "<sprite=\"GALBETIAEmoji\" index=4>x20";
 		string text = string.Empty;

@@ -966,7 +966,7 @@ public class KakeraParameMane : MonoBehaviour {
                 LV = 0;
             }
         }
-        float r = pi.GetParaP1(LV);
+        float r = pi.GetParaP1(LV, true);
         return r;
     }
     public float getPara(int itemID) {
@@ -991,7 +991,7 @@ public class KakeraParameMane : MonoBehaviour {
                 LV = 0;
             }
         }
-        float r = pi.GetParaP2(LV);
+        float r = pi.GetParaP2(LV, true);
         return r;
     }
     public float getPara2(int itemID) {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class LoadPHP : MonoBehaviour {

@@ -262,7 +262,7 @@ public class MainGame : MonoBehaviour
 		}
 		else
         {
-			windowUIMana.notNetWarning();
+			windowUIMana.notNetWarning(true, false);
 			mainGameUIC.leftTopButtonUIMana.HoutiKidouBonus_ON();
 
 		}

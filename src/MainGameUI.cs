@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.MiniJSON;
 using TMPro;
 using DG.Tweening;
 using Sirenix.OdinInspector;
-using Unity.Jobs;
 
 public class MainGameUI : MonoBehaviour
 {

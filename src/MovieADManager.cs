@@ -253,12 +253,12 @@ public class MovieADManager : MonoBehaviour
         // -5 adds 5 s before the first reward check. The interval returns to 3 s.
         dougaGetWindowCheckTime = -5f;
         dougaGetWindowCheckTimeMax = 3f;
-        windowUIManaC.yoyakuDougaGetWindowStart(save);
+        windowUIManaC.ParentDougaGetWindowStart(save);
     }
 
     public void movieSaiseiSippai()
     {
-        windowUIManaC.yoyakuDougaSippai(true);
+        windowUIManaC.ParentDougaSippai();
     }
 
     public void movieSaiseiEndOk()

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using Plugins;
 using System.Runtime.CompilerServices;
 
 public class ParameMane : MonoBehaviour {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine.Networking;
-using Unity.Linq;
-using UnityEngine.SceneManagement;
 using TMPro;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Obvevan;
 
 /// <summary>
 /// Loads server settings once per run: Send posts the request, Receive applies the reply, and a

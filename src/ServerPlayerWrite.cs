@@ -13,7 +13,7 @@ public class ServerPlayerWrite : MonoBehaviour
 	}
 
 	public void firstCheck() {
-		if(DebugInfo.inst.NetOff) {
+		if(DebugMana.inst.isDebugDisabledNet) {
 			return;
 		}
 
@@ -41,11 +41,11 @@ public class ServerPlayerWrite : MonoBehaviour
 
     public void sendPlayer()
     {
-		if(DebugInfo.inst.NetOff) {
+		if(DebugMana.inst.isDebugDisabledNet) {
 			return;
 		}
 
-        double id = MainGame.inst.mainParaMana.getMID();
+        double id = GetMIDMana.inst.GetMID(true);
         if (id < 0)
             return;
         
@@ -90,7 +90,7 @@ public class ServerPlayerWrite : MonoBehaviour
 
 	public void receive(Dictionary<string, string> dict) {
 		if(dict != null) {
-			double id = MainGame.inst.mainParaMana.getMID();
+			double id = GetMIDMana.inst.GetMID(true);
 			
 			if(dict.ContainsKey("ok")) {
 				// Only the change from 0 to 1 is saved, so the confirmation is written once.

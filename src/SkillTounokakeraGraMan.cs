@@ -1,5 +1,4 @@
 using UnityEngine;
-using GALBETIATemp;
 
 public class SkillTounokakeraGraMan : MonoBehaviour
 {

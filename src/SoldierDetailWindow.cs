@@ -53,7 +53,7 @@ public class SoldierDetailWindow : MonoBehaviour
         dataMyPrame lvStat = MainGame.inst.parameMane.GetMyLVStat(soldierID);
         SoldierParam2 param2 = lvStat.soldierParam2;
         textName.text = param2.name;
-        icoImage.sprite = MainGame.inst.heroGraMane.getSoldier(soldierID);
+        icoImage.sprite = MainGame.inst.heroGraMane.getSoldier(soldierID, 0);
         textLV.text = lvStat.lv.ToString();
         textHP.text = L.Tani(lvStat.hp) + "";
         textATK.text = L.Tani(lvStat.atk) + "";

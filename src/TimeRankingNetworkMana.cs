@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Stores;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Sends the battle result and fetches the last played day's rank, then feeds rank and percentile

@@ -118,7 +118,7 @@ public class UnityIAP_Mediator : MonoBehaviour
                 st1 = L.g("エラー");
             }
 
-            CommonPopWindow pop = OverloadWindowMana.inst.ComMesageButton1(st, st1, st2);
+            CommonPopWindow pop = OverloadWindowMana.inst.ComMesageButton1(st, st1, st2, null);
             pop.SetWH(600, 380);
         }
     }

@@ -140,6 +140,9 @@ public class ZikkouSkillManager : MonoBehaviour {
     /// <summary>
     /// Counts state 4 as active as well as 1, since both are running.
     /// </summary>
+    public int getSkillMode(int i) {
+        return skillOn[i];
+    }
     public bool isActiveSkill() {
         int s2 = skillOn[2];
         int s3 = skillOn[3];

@@ -18,14 +18,14 @@ public class BlueSuisyouAnime : MonoBehaviour
         AoiSuisyouSR.setColorA(0);
         AoiSuisyouSR.DOFade(1, 0.3f).OnComplete(() => {
             for (int i = 0; i < getcry; i++) {
-                var g = GetItemCryP.GetObj( transform ) as BlueSuisyouAnime_Crystal_Takarabako;
+                var g = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
                 g.sr.sprite = crySp;
                 // 72 is the height offset above the camera where each piece starts.
                 g.AnimeStart(72);
                 g.transform.DOScale(3, 0.5f).SetEase(Ease.InOutSine);
             }
             for (int i = 0; i < getitem; i++) {
-                var g = GetItemCryP.GetObj( transform ) as BlueSuisyouAnime_Crystal_Takarabako;
+                var g = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
                 g.sr.sprite = itemSp;
                 g.AnimeStart(72);
                 g.transform.DOScale(2, 0.5f).SetEase(Ease.InOutSine);

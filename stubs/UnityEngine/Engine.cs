@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static bool Loading { get; private set; }
 		/// <summary>Runs once a frame after Update and the coroutines (the tween stand-ins hook in here).</summary>
 		public static event Action Ticked;
+		/// <summary>Runs in Reset, so that the stand-ins that keep their own timers forget them too.</summary>
+		public static event Action Resetting;
 		/// <summary>Exceptions thrown by scripts; Unity logs them and goes on with the frame.</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool QuitRequested { get; internal set; }
@@ -52,8 +54,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); known.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); Errors.Clear();
-			Ticked = null; QuitRequested = false; Loading = false;
+			QuitRequested = false; Loading = false;
 			Time.Reset(); Input.EndFrame();
+			Resetting?.Invoke();
 		}
 
 		public static void Frame(float deltaTime)

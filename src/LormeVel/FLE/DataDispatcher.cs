@@ -3,6 +3,12 @@ using UnityEngine;
 namespace LormeVel.FLE
 {
 	/// <summary>
+	/// The event data a handler receives.
+	/// </summary>
+	public class CEvent
+	{
+	}
+	/// <summary>
 	/// Handler that receives a CEvent.
 	/// </summary>
 	public delegate void DataEventHandlerFunction(CEvent e);

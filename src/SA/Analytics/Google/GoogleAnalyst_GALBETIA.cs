@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using SA.Android.App;
 
 namespace SA.Analytics.Google
 {

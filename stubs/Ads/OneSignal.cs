@@ -1,0 +1,8 @@
+// Stand-in for the OneSignal push SDK: only the log-level enum and the notification delegate that
+// the vendored OneSignalPlatform interface (src/OneSIgnalPlatform.cs) names. There is no push service here.
+public static class OneSignal
+{
+	public enum LOG_LEVEL { NONE, FATAL, ERROR, WARN, INFO, DEBUG, VERBOSE }
+
+	public delegate void NotificationReceived(string notificationJson);
+}

@@ -1,0 +1,67 @@
+using Xunit;
+
+// The big-number rules that coins, costs and the coin formula rest on.
+public class BigDoubleTests
+{
+	[Fact]
+	public void SetKeepsSixteenDigitsAndCountsTheRest()
+	{
+		var b = new BigDoubleGALBETIA(1.5e20);
+		Assert.Equal(1.5e15, b.num);
+		Assert.Equal(5, b.zeroKETA);
+		Assert.Equal(21, b.sumKETA);
+		Assert.Equal(1.5e20, b.getDouble(), 1e5);
+	}
+
+	[Fact]
+	public void AdditionCarriesIntoTheExponentAndSubtractionTakesItBack()
+	{
+		var b = new BigDoubleGALBETIA(9e15);
+		b.plu(2e15);
+		Assert.Equal(1, b.zeroKETA);
+		Assert.Equal(17, b.sumKETA);
+		Assert.Equal(1.1e16, b.getDouble(), 1);
+
+		b.mainasu(1e16);
+		Assert.Equal(0, b.zeroKETA);
+		Assert.Equal(1e15, b.num);
+		Assert.Equal(16, b.sumKETA);
+	}
+
+	[Fact]
+	public void MultiplyingBigNumbersAddsTheirDigitCountsPastDoubleRange()
+	{
+		var b = new BigDoubleGALBETIA(1e200);
+		b.kakeru(new BigDoubleGALBETIA(1e200));
+		Assert.Equal(401, b.sumKETA);
+		Assert.Equal(-1, b.getDouble());
+		// Far past double, a double compared to it is always smaller.
+		Assert.True(b > 1e300);
+		// Adding something 290 or more digits smaller leaves it as it is.
+		b.plu(1);
+		Assert.Equal(401, b.sumKETA);
+	}
+
+	[Fact]
+	public void ComparisonFollowsSignAndDigits()
+	{
+		var big = new BigDoubleGALBETIA(1e30);
+		var less = new BigDoubleGALBETIA(9e29);
+		var negative = new BigDoubleGALBETIA(-1e30);
+		Assert.True(big > less);
+		Assert.True(less < big);
+		Assert.True(negative < less);
+		Assert.Equal(0, big.isMyBig(new BigDoubleGALBETIA(1e30)));
+		Assert.True(new BigDoubleGALBETIA(0) == 0);
+		Assert.True(less >= 9e29);
+	}
+
+	[Fact]
+	public void SaveArrayRoundTrips()
+	{
+		var b = new BigDoubleGALBETIA(1.25e40);
+		var copy = new BigDoubleGALBETIA().set((double[])b.getSaveArray().Clone());
+		Assert.True(copy == b);
+		Assert.Equal(41, copy.sumKETA);
+	}
+}
