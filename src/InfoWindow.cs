@@ -446,7 +446,7 @@ public class InfoWindow : MonoBehaviour
 			textOut += hatena;
 		}
 
-		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(L.g("攻撃力"), textOut, L.gTMP("閉じる"));
+		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(L.g("攻撃力"), textOut, L.gTMP("閉じる"), null);
 		commonPopWindow.SetWH(720, 700f);
 		commonPopWindow.SetTextSize(nusinKakeraFontSize);
 		commonPopWindow.SetTextAutoMax(nusinKakeraFontSize);

@@ -221,7 +221,7 @@ public class LoguinBonusPlusWindow : MonoBehaviour
 		message += L.gTMP("予言の書");
 		message += " LV3\n";
 		message = message + "  -<size=95%>" + L.gTMP("獲得できる数を増や") + "\n</size>  -<size=95%>" + L.gTMP("ログインしなくても、");
-		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(hedder, message, L.gTMP("閉じる"));
+		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(hedder, message, L.gTMP("閉じる"), null);
 		commonPopWindow.SetTextSize(23f);
 		commonPopWindow.SetWH(570f, 530f);
 	}

@@ -107,7 +107,7 @@ public class TopInfoUITextMana : MonoBehaviour
 			
 			// From floor 50 on, every fifth floor requests a delayed save, with an 8 second delay.
 			if (times >= 50 && times % 5 == 0) {
-				DataElreTra.inst.DelaySAVE_IFNotTime (8f);
+				DataVFennozo81.inst.DelaySAVE_IFNotTime (8f);
 			}
 			
 		}

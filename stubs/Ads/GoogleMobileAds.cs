@@ -1,5 +1,7 @@
-// Stand-in for the Google Mobile Ads (AdMob) banner API. No ad network here: a banner "loads" at
-// once (OnAdLoaded), keeps whether it is shown, and reports a smart-banner size for this screen.
+// Stand-in for the Google Mobile Ads (AdMob) banner, interstitial and rewarded-video API. No ad
+// network here: a banner "loads" at once (OnAdLoaded), keeps whether it is shown, and reports a
+// smart-banner size for this screen; an interstitial loads at once and, shown, reports closed; a
+// reward video loads at once and, shown, plays whole: started, rewarded, closed.
 using System;
 using UnityEngine;
 
@@ -57,6 +59,61 @@ namespace GoogleMobileAds.Api
 			float heightDp = Screen.height / density;
 			float bannerDp = heightDp <= 400f ? 32f : heightDp <= 720f ? 50f : 90f;
 			return bannerDp * density;
+		}
+	}
+
+	public class InterstitialAd
+	{
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		bool loaded;
+
+		public InterstitialAd(string adUnitId) { }
+
+		public void LoadAd(AdRequest request) { loaded = true; }
+
+		public bool IsLoaded() { return loaded; }
+
+		/// <summary>An ad is used once: shown, it is gone and reports closed.</summary>
+		public void Show()
+		{
+			if (!loaded) return;
+			loaded = false;
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void Destroy() { loaded = false; }
+	}
+
+	public class Reward : EventArgs
+	{
+		public string Type;
+		public double Amount;
+	}
+
+	public class RewardBasedVideoAd
+	{
+		static RewardBasedVideoAd _instance;
+		public static RewardBasedVideoAd Instance { get { return _instance ?? (_instance = new RewardBasedVideoAd()); } }
+
+		public event EventHandler<EventArgs> OnAdStarted;
+		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		bool loaded;
+
+		public void LoadAd(AdRequest request, string adUnitId) { loaded = true; }
+
+		public bool IsLoaded() { return loaded; }
+
+		/// <summary>The whole video is watched at once: started, rewarded, closed.</summary>
+		public void Show()
+		{
+			if (!loaded) return;
+			loaded = false;
+			OnAdStarted?.Invoke(this, EventArgs.Empty);
+			OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}
 }

@@ -111,11 +111,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>No assets here: a prefab is a blank GameObject named after its path.</summary>
+		/// <summary>No art here: a sprite prefab is an inactive GameObject with a blank sprite named after its path.</summary>
 		public static Object Load(string path)
 		{
 			var go = new GameObject(Path.GetFileName(path));
 			go.SetActive(false);
+			go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = Path.GetFileName(path) };
 			return go;
 		}
 	}
