@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The hero and soldier table: one row per kind (row 0 is the hero). Loaded from DataMy.json.
+/// The soldier table: one row per soldier kind. Loaded from DataMy.json.
 /// </summary>
 public class DataMy : ScriptableObject
 {

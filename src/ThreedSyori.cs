@@ -21,6 +21,8 @@ public class ThreedSyori : MonoBehaviour
         enemyFloorMana = mainC.enemyFloorMana;
 
         this.m_Thread = new Thread(new ThreadStart(this.procOnThread));
+        // .NET cannot abort a thread, so the worker must not keep the process alive after quit.
+        this.m_Thread.IsBackground = true;
         this.m_Thread.Start();
     }
 

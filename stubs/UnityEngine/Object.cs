@@ -73,9 +73,11 @@ namespace UnityEngine
 					map[t] = nt;
 					continue;
 				}
-				var copy = (Component)c.MemberwiseCloneComponent();
+				// A new object (its field initialisers run), then what Unity serializes is copied over.
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.gameObject = go;
-				copy.ResetRuntimeState();
+				CopySerialized(c, copy);
+				if (c is Behaviour b) ((Behaviour)copy).enabledState = b.enabledState;
 				go.components.Add(copy);
 				map[c] = copy;
 			}
@@ -87,6 +89,21 @@ namespace UnityEngine
 			return go;
 		}
 
+		static void CopySerialized(Component from, Component to)
+		{
+			for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+					object v = f.GetValue(from);
+					if (v is Array a) v = a.Clone();
+					else if (v is System.Collections.IList l && v.GetType().IsGenericType) v = Activator.CreateInstance(v.GetType(), l);
+					f.SetValue(to, v);
+				}
+			}
+		}
+
 		// Unity copies serialized references that point inside the copied hierarchy to the copies.
 		static void RemapFields(Component c, Dictionary<Object, Object> map)
 		{
@@ -96,12 +113,11 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(c);
 					if (v is Object o && map.TryGetValue(o, out Object n)) f.SetValue(c, n);
-					else if (v is Array arr && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
+					else if (v is System.Collections.IList list && !list.IsFixedSize || v is Array)
 					{
-						var na = (Array)arr.Clone();
-						for (int i = 0; i < na.Length; i++)
-							if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object ne)) na.SetValue(ne, i);
-						f.SetValue(c, na);
+						var items = (System.Collections.IList)v;
+						for (int i = 0; i < items.Count; i++)
+							if (items[i] is Object e && map.TryGetValue(e, out Object ne)) items[i] = ne;
 					}
 				}
 			}
@@ -214,8 +230,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _go.GetComponent(type); }
 
-		internal object MemberwiseCloneComponent() { return MemberwiseClone(); }
-		internal virtual void ResetRuntimeState() { }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -268,6 +282,7 @@ namespace UnityEngine
 	{
 		bool _enabled = true;
 		internal bool awoken, started, onEnabled;
+		internal bool enabledState { get { return _enabled; } set { _enabled = value; } }
 		public bool enabled
 		{
 			get { return _enabled; }
@@ -280,8 +295,6 @@ namespace UnityEngine
 			}
 		}
 		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy && awoken; } }
-
-		internal override void ResetRuntimeState() { awoken = started = onEnabled = false; }
 
 		internal void Wake()
 		{

@@ -2,22 +2,20 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Holds references for the soldier detail panel; it has no logic of its own.
+/// One row of the hero list (the hero level or one hero skill): level-up buttons, icon and texts.
+/// It has no logic of its own.
 /// </summary>
-public class SyousaiSoldier : MonoBehaviour
+public class HeroListContent : MonoBehaviour
 {
 	public ButtonScriptUpDownClick buttonCLVUP;
 	public ButtonScriptUpDownClick buttonCLVUP10;
 	public ButtonScriptUpDownClick buttonCLVUP100;
-	public ButtonScriptUpDownClick buttonCSyousai;
 	
 	public Button buttonLVUP;
 	public Button buttonLVUP10;
 	public Button buttonLVUP100;
-	public Button buttonSyousai;
 	
-	public Image contentListGauge;
-	
+	public Image contentBack;
 	public Image imageIcon;
 	public Image bikkuriIcon;
 	
@@ -25,16 +23,12 @@ public class SyousaiSoldier : MonoBehaviour
 	public Text textLVUP100;
 	public Text textName;
 	public Text textLV;
-	public Text textHP;
-	public Text textATK;
-	public Text textSPEED;
-	public Text textAddTime;
+	public Text textSetumei;
+	public Text textPrame;
+	public Text textZyouken;
 	public Text textCost;
 	public Text textLvUpTitle;
 	
-	public Text textPHP;
-	public Text textPATK;
-	public Text textPSPEED;
-	public Text textPAddTime;
+	public Text textPPrame;
 	
 }
