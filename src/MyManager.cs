@@ -60,6 +60,8 @@ public class MyManager : MonoBehaviour
 
 	/// <summary>Heroes from taps that are alive now; fairies and soldiers are not counted.</summary>
 	private int heroTimes = 0;
+	/// <summary>Soldiers that are alive now, for the count on screen.</summary>
+	private int soldierTimes = 0;
 	private int heroOkTimes = 5;
 	private int heroOkTimesNow = 5;
 	private float berserkerKakuritu = 0;
@@ -108,6 +110,9 @@ public class MyManager : MonoBehaviour
 			}
 		}
 		heroTimes = 0;
+		soldierTimes = 0;
+		mainC.mainGameUIC.setHeroTimes(heroTimes, heroOkTimesNow);
+		mainC.mainGameUIC.setSoldierTimes(soldierTimes);
 		for (int i = 0; i < myAddTime.Length; i++)
 		{
 			myAddTime[i] = 0;
@@ -221,6 +226,7 @@ public class MyManager : MonoBehaviour
 		My my = getMy();
 		my.setData(pos, floor, heroParame, false, basaka, mazin);
 		heroTimes++;
+		mainC.mainGameUIC.setHeroTimes(heroTimes, heroOkTimesNow);
 		DataVFennozo81Wrapper.heroMakeSum++;
 		return true;
 	}
@@ -237,6 +243,8 @@ public class MyManager : MonoBehaviour
 		Vector3 pos = getFloorStartPos(floor);
 		My my = getMy();
 		my.setData(pos, floor, p);
+		soldierTimes++;
+		mainC.mainGameUIC.setSoldierTimes(soldierTimes);
 		if (skillDoping)
 		{
 			my.skillDopingOn(skillDopingSpeed);
@@ -304,6 +312,12 @@ public class MyManager : MonoBehaviour
 		if (id < 0 && id != -9)
 		{
 			heroTimes--;
+			mainC.mainGameUIC.setHeroTimes(heroTimes, heroOkTimesNow);
+		}
+		else if (id >= 0)
+		{
+			soldierTimes--;
+			mainC.mainGameUIC.setSoldierTimes(soldierTimes);
 		}
 		notUseMy.Push(my);
 	}

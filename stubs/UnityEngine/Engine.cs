@@ -63,8 +63,8 @@ namespace UnityEngine
 		{
 			Time.Advance(deltaTime);
 			foreach (var b in Live()) if (!b.started) { b.started = true; object r = Send(b, "Start"); if (r is IEnumerator e) ((MonoBehaviour)b).StartCoroutine(e); }
-			foreach (var b in Live()) Send(b, "FixedUpdate");
-			foreach (var b in Live()) Send(b, "Update");
+			foreach (var b in Live()) if (b.started) Send(b, "FixedUpdate");
+			foreach (var b in Live()) if (b.started) Send(b, "Update");
 			foreach (var p in invokes.ToList())
 			{
 				if ((p.time -= deltaTime) > 0) continue;
@@ -74,7 +74,7 @@ namespace UnityEngine
 			foreach (var c in coroutines.ToList()) Guard(c.Step);
 			coroutines.RemoveAll(c => c.done);
 			if (Ticked != null) foreach (Action a in Ticked.GetInvocationList()) Guard(a);
-			foreach (var b in Live()) Send(b, "LateUpdate");
+			foreach (var b in Live()) if (b.started) Send(b, "LateUpdate");
 			foreach (var o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();
 			Input.EndFrame();
