@@ -87,30 +87,12 @@ public class L : MonoBehaviour
     /// <summary>One value per language, in getContry order.</summary>
     public static int LZ(int ja, int en, int zhCN, int zhTW, int ko, int es, int id)
     {
-        switch (hyouziLang())
-        {
-            case 0: return ja;
-            case 1: return en;
-            case 2: return zhCN;
-            case 3: return zhTW;
-            case 4: return ko;
-            case 5: return es;
-            default: return id;
-        }
+        return new int[] { ja, en, zhCN, zhTW, ko, es, id }[hyouziLang()];
     }
 
     public static float LZ(float ja, float en, float zhCN, float zhTW, float ko, float es, float id)
     {
-        switch (hyouziLang())
-        {
-            case 0: return ja;
-            case 1: return en;
-            case 2: return zhCN;
-            case 3: return zhTW;
-            case 4: return ko;
-            case 5: return es;
-            default: return id;
-        }
+        return new float[] { ja, en, zhCN, zhTW, ko, es, id }[hyouziLang()];
     }
 
     /// <summary>
