@@ -1,6 +1,8 @@
 // The start: builds the scene, runs the player loop at a fixed frame time and reads commands from
 // standard input, one a line:
 //   wait SECONDS        run the game for that long
+//   realwait SECONDS    the same, with the frames kept to the wall clock, as on a phone (server time
+//                       moves with game time, so a long wait against the server needs this one)
 //   tap X Y             press and release at a screen point (pixels, origin bottom left)
 //   click Class.Method  call a handler on the scene's instance, as a Unity button does
 //   screen              print the texts that are on screen
@@ -19,6 +21,17 @@ public static partial class Scene
 	public const float FrameTime = 1f / 30f;
 
 	public static void Run(float seconds) { for (float t = 0; t < seconds; t += FrameTime) Engine.Frame(FrameTime); }
+
+	public static void RunRealTime(float seconds)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (float t = 0; t < seconds; t += FrameTime)
+		{
+			Engine.Frame(FrameTime);
+			int ahead = (int)((t + FrameTime) * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
+	}
 
 	public static void Tap(float x, float y)
 	{
@@ -68,6 +81,7 @@ public static class Program
 				switch (w[0])
 				{
 					case "wait": Scene.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+					case "realwait": Scene.RunRealTime(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 					case "tap": Scene.Tap(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 					case "click": Scene.Click(w[1], w.Skip(2).ToArray()); break;
 					case "screen": foreach (string t in Scene.Texts()) Console.WriteLine(t); break;

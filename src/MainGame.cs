@@ -72,6 +72,8 @@ public class MainGame : MonoBehaviour
 
 		kidouBounus_skillTimeCheck();
 
+		mainParaMana.tyutoriaruEndFunc();
+
 		allSaveTimer = 5;
 	}
 

@@ -35,6 +35,7 @@ public class UNM_AppUpd_AppNew_Mess : MonoBehaviour
     {
         isGameStart = true;
         FirstCheck();
+        NewAppCheck();
     }
 
     // The info reply can come before or after the game starts; whichever is second shows it.
@@ -76,15 +77,30 @@ public class UNM_AppUpd_AppNew_Mess : MonoBehaviour
         ReviewManager.Instance.RequestReview();
     }
 
+    string newAppURL;
+    string newAppName;
+
     //新作アプリ
     public void NewAppOpen(string url, string name)
     {
         // The url comes escaped in the reply, like the message window's.
-        string newAppURL = WWW.UnEscapeURL(url);
-        CommonPopWindow com = OverloadWindowMana.inst.ComMesageButton2_EscapeButton2(L.g("新作アプリ"), name, L.gTMP("はい"), L.gTMP("閉じる"), () =>
+        newAppURL = WWW.UnEscapeURL(url);
+        newAppName = name;
+        NewAppCheck();
+    }
+
+    // Like the update notice, the new-app notice waits for the game's start.
+    void NewAppCheck()
+    {
+        if (!isGameStart || newAppName == null)
+        {
+            return;
+        }
+        CommonPopWindow com = OverloadWindowMana.inst.ComMesageButton2_EscapeButton2(L.g("新作アプリ"), newAppName, L.gTMP("はい"), L.gTMP("閉じる"), () =>
         {
             Application.OpenURL(newAppURL);
         }, null);
+        newAppName = null;
         com.SetWH(540f, 380f);
     }
 }

@@ -8,17 +8,6 @@ public class BattleTests
 {
 	static double Coins { get { return DataVFennozo7.inst.coinExp.getDouble(); } }
 
-	// Frames until done, for at most that much game time; each frame also lets a millisecond of
-	// real time pass, so that requests to the (absent) server can fail as they would in a game.
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += Scene.FrameTime)
-		{
-			Engine.Frame(Scene.FrameTime);
-			System.Threading.Thread.Sleep(1);
-		}
-	}
-
 	[Fact]
 	public void ATapSummonsAHeroWhoKillsAnEnemyForThatFloorsCoins()
 	{
@@ -31,7 +20,7 @@ public class BattleTests
 			int made = DataVFennozo81Wrapper.heroMakeSum;
 			Scene.Tap(360, 800);
 			Assert.Equal(made + 1, DataVFennozo81Wrapper.heroMakeSum);
-			RunUntil(() => Coins != before, 30);
+			GameRun.RunUntil(() => Coins != before, 30);
 			// One kill on floor 0 pays that floor's coins for the enemy's place (a chest pays more).
 			var expected = Enumerable.Range(0, 3).SelectMany(n => new[] { false, true }.Select(chest => floors.getCoin(0, n, chest, true, false).getDouble()));
 			Assert.Contains(Coins - before, expected);
@@ -49,7 +38,7 @@ public class BattleTests
 			EnemyFloorManager floors = Scene.Get<EnemyFloorManager>();
 			Assert.Equal(1, DataVFennozo81Wrapper.bestFloor);
 			for (int i = 0; i < 5; i++) Scene.Tap(300 + i * 30, 800);
-			RunUntil(() => DataVFennozo81Wrapper.bestFloor >= 2, 60);
+			GameRun.RunUntil(() => DataVFennozo81Wrapper.bestFloor >= 2, 60);
 			Assert.Equal(2, DataVFennozo81Wrapper.bestFloor);
 			Assert.True(floors.activeFloorMax >= 2);
 			Assert.Contains(floors.GetEnemyA(1), e => e != null);
@@ -91,7 +80,7 @@ public class BattleTests
 			DataVFennozo81Wrapper.inst.setPto15Save(9, GALBETIATime.getNowTime() - 2 * 3600);
 			GameRun.ToGame();
 			// Without the server the time check fails after its retries and the reward waits on its button.
-			RunUntil(() => DataVFennozo81.inst.kidouBonusCoin > 0, 60);
+			GameRun.RunUntil(() => DataVFennozo81.inst.kidouBonusCoin > 0, 60);
 			int best = DataVFennozo81Wrapper.bestFloor;
 			BigDoubleGALBETIA expected = Scene.Get<EnemyFloorManager>().getCoin(best, 0, false, false, false);
 			expected.kakeru(0.99);

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
@@ -21,12 +24,40 @@ static class GameRun
 		}
 	}
 
-	/// <summary>A new install: an empty save folder for the starts that follow.</summary>
-	public static void NewFolder()
+	static string TempFolder()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		return dir;
+	}
+
+	static int FreePort()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	// The game's server is looked for on a free port, where nothing answers until a test starts it.
+	static GameRun()
+	{
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort() + "/");
+	}
+
+	/// <summary>A new install: an empty save folder for the starts that follow.</summary>
+	public static void NewFolder() { Environment.SetEnvironmentVariable("GAME_DATA_DIR", TempFolder()); }
+
+	/// <summary>Starts the game server stand-in where the game looks for it, its settings changed by
+	/// the "key=value" lines given.</summary>
+	public static GameServer Server(params string[] settings)
+	{
+		string dir = TempFolder();
+		File.WriteAllLines(Path.Combine(dir, "Info181.txt"), File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Info181.txt"))
+			.Select(l => settings.FirstOrDefault(s => s.Split('=')[0] == l.Split('=')[0]) ?? l));
+		return GameServer.Start(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port, dir);
 	}
 
 	/// <summary>Starts the program (Scene.Build) in a fresh load of the game and runs the step in it.
@@ -44,6 +75,17 @@ static class GameRun
 	}
 
 	static void Build() { Scene.Build(); }
+
+	// Frames until done, for at most that much game time; each frame also lets a millisecond of
+	// real time pass, so that requests to the server can be answered or fail as they would in a game.
+	public static void RunUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += Scene.FrameTime)
+		{
+			UnityEngine.Engine.Frame(Scene.FrameTime);
+			System.Threading.Thread.Sleep(1);
+		}
+	}
 
 	/// <summary>From the start to the running game: wait for the title, tap it, let the game start.</summary>
 	public static void ToGame()
