@@ -1,8 +1,8 @@
 // The inspector values that the scene file would hold and the jobs need: Awake order, object names
 // the code looks up, which classes are prefabs or per-object parts, the hierarchy (title side and
 // game root), which objects start hidden, shared references, array lengths, sprite names and
-// numbers. A path names a scene behaviour by class ("FirstLoad") or a field under it
-// ("FirstLoad.game", "ListHeroContentMane.uiScrollC.content").
+// numbers. A path names a scene behaviour by class ("FirstLoad"), a field under it
+// ("FirstLoad.game", "ListHeroContentMane.uiScrollC.content") or an element ("DougaAdKakuninWindow.textList[2]").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,6 +55,8 @@ public static partial class Scene
 		typeof(WWWMana), typeof(CloudSaveLoadMana), typeof(CloudSaveLoadViewMana), typeof(TitlePopWindow),
 		typeof(TitleCommonBlackBackWall), typeof(TitleLangeChWindow), typeof(DataStrSaveLoad), typeof(SavePHP),
 		typeof(LoadPHP), typeof(ScreenTranslationOverRideWall), typeof(AndroidEscapeFunc), typeof(AudioMana),
+		// the back key: its quit dialog, and MainTuchCheck with what IsGameTouch reads (AndroidEscapeFunc asks it)
+		typeof(GameEndKakuninWindow), typeof(MainTuchCheck), typeof(OverloadWindowMana), typeof(AwakeInitMana),
 		// the game camera: the title moves it; GameCamera itself starts disabled (startGame enables it)
 		typeof(GameCamera), typeof(BackAnime_Thread),
 		// network services that take SarberInfo's reply, which can come before the game starts
@@ -114,11 +116,24 @@ public static partial class Scene
 		("FisrtStartSceenCamera.imageB", "FirstLoad.loadCanmpas"),
 		("FisrtStartSceenCamera.backUpButtonImage", "FirstLoad.loadCanmpas"),
 		("FisrtStartSceenCamera.backUpButtonText", "FirstLoad.loadCanmpas"),
-		("FisrtStartSceenCamera.langeChButtonImage", "FirstLoad.loadCanmpas"),
-		("FisrtStartSceenCamera.langeChButtonText", "FirstLoad.loadCanmpas"),
+		("FisrtStartSceenCamera.langeChButtonImage", "FisrtStartSceenCamera.langSelectButton"), // the language button, hidden on a Japanese device
+		("FisrtStartSceenCamera.langeChButtonText", "FisrtStartSceenCamera.langSelectButton"),
 		("FisrtStartSceenCamera.langSelectButton", "FirstLoad.loadCanmpas"),
 		("OptionMana.labeTMPList", "OptionMana.windowOption"), // the option labels are in the option window
 		("OptionMana.lvupButtonText", "OptionMana.windowOption"),
+		// texts sit in the panel or button they belong to and hide with it: the ad window's plain
+		// panel (its video button) and blue crystal panel (get, x 2~4, x 0~2, its video button),
+		// the rating window's question, yes and no panels, the rows' x10/x100 and the popup's second button
+		("DougaAdKakuninWindow.textList[2]", "DougaAdKakuninWindow.tuuzouObj"),
+		("DougaAdKakuninWindow.textList[3]", "DougaAdKakuninWindow.aoiSuisyouObj"), ("DougaAdKakuninWindow.textList[4]", "DougaAdKakuninWindow.aoiSuisyouObj"),
+		("DougaAdKakuninWindow.textList[5]", "DougaAdKakuninWindow.aoiSuisyouObj"), ("DougaAdKakuninWindow.textList[6]", "DougaAdKakuninWindow.aoiSuisyouObj"),
+		("OuenWindowC.textLabelList1", "OuenWindowC.win1"), ("OuenWindowC.textLabelList2", "OuenWindowC.winYES"), ("OuenWindowC.textLabelList3", "OuenWindowC.winNO"),
+		("OuenWindowC.yesSetumei", "OuenWindowC.winYES"), ("OuenWindowC.atodeText", "OuenWindowC.winYES"),
+		("ListHeroContentMane.uiScrollC.content.heroListContent.textLVUP10", "ListHeroContentMane.uiScrollC.content.heroListContent.buttonLVUP10"),
+		("ListHeroContentMane.uiScrollC.content.heroListContent.textLVUP100", "ListHeroContentMane.uiScrollC.content.heroListContent.buttonLVUP100"),
+		("ListSoldierContentMane.uiScrollC.content.soldierListContent.textLVUP10", "ListSoldierContentMane.uiScrollC.content.soldierListContent.buttonLVUP10"),
+		("ListSoldierContentMane.uiScrollC.content.soldierListContent.textLVUP100", "ListSoldierContentMane.uiScrollC.content.soldierListContent.buttonLVUP100"),
+		("CommonPopWindow.button2TMP", "CommonPopWindow.button2"),
 		// the records window's item grid: the template and the mask in a container that infoSetItem
 		// clears and sizes; the small template has its own
 		("InfoWindow.infoItemObj", "InfoWindow/itemList"),

@@ -2,6 +2,8 @@
 // standard input, one a line:
 //   wait SECONDS        run the game for that long
 //   tap X Y             press and release at a screen point (pixels, origin bottom left)
+//   drag X1 Y1 X2 Y2 [S] press at one point, move over S seconds (default 0.5) to another, release
+//   back                press the back key
 //   click Class.Method  call a handler on the scene's instance, as a Unity button does
 //   screen              print the texts that are on screen
 //   quit                quit the application
@@ -25,6 +27,31 @@ public static partial class Scene
 		Input.MouseDown(new Vector3(x, y, 0));
 		Engine.Frame(FrameTime);
 		Input.MouseUp();
+		Engine.Frame(FrameTime);
+	}
+
+	/// <summary>A finger drag; a press on an open list enters the list's canvas, as its pointer trigger does.</summary>
+	public static void Drag(float x1, float y1, float x2, float y2, float seconds = 0.5f)
+	{
+		var start = new Vector3(x1, y1, 0);
+		var lists = All.OfType<ExtendsListContentMane>().Where(m => m.isActiveAndEnabled && m.mainC.bottomUIKyoukai_List(start)).Select(m => m.uiScrollC.canvasBSEnter).ToList();
+		Input.MouseDown(start);
+		lists.ForEach(b => b.OnPointerEnter(null));
+		int n = Math.Max(1, (int)(seconds / FrameTime));
+		for (int i = 1; i <= n; i++)
+		{
+			Engine.Frame(FrameTime);
+			Input.MouseMove(new Vector3(x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n, 0));
+		}
+		Engine.Frame(FrameTime);
+		Input.MouseUp();
+		lists.ForEach(b => b.OnPointerExit(null));
+		Engine.Frame(FrameTime);
+	}
+
+	public static void Back()
+	{
+		Input.KeyUp(KeyCode.Escape);
 		Engine.Frame(FrameTime);
 	}
 
@@ -69,6 +96,8 @@ public static class Program
 				{
 					case "wait": Scene.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 					case "tap": Scene.Tap(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+					case "drag": float[] d = w.Skip(1).Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray(); Scene.Drag(d[0], d[1], d[2], d[3], d.Length > 4 ? d[4] : 0.5f); break;
+					case "back": Scene.Back(); break;
 					case "click": Scene.Click(w[1], w.Skip(2).ToArray()); break;
 					case "screen": foreach (string t in Scene.Texts()) Console.WriteLine(t); break;
 					case "quit": Application.Quit(); break;

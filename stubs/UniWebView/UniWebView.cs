@@ -34,7 +34,7 @@ public class UniWebView : MonoBehaviour
 		OnLoadComplete?.Invoke(this, true, string.Empty);
 		if (htmlString != null && htmlString.Contains("uniwebview://") && htmlString.Contains("navigator.language"))
 		{
-			OnReceivedMessage?.Invoke(this, new UniWebViewMessage("uniwebview://" + DeviceLanguage()));
+			OnReceivedMessage?.Invoke(this, new UniWebViewMessage("uniwebview://" + Application.deviceLanguage));
 		}
 	}
 
@@ -43,11 +43,5 @@ public class UniWebView : MonoBehaviour
 	{
 		completionHandler?.Invoke();
 		return true;
-	}
-
-	static string DeviceLanguage()
-	{
-		string lang = Environment.GetEnvironmentVariable("GAME_DEVICE_LANGUAGE");
-		return string.IsNullOrEmpty(lang) ? "en" : lang;
 	}
 }

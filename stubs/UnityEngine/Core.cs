@@ -42,6 +42,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
 		public static void MouseDown(Vector3 position) { mousePosition = position; held = down = true; }
+		public static void MouseMove(Vector3 position) { mousePosition = position; }
 		public static void MouseUp() { held = false; up = true; }
 		public static void KeyUp(KeyCode key) { keysUp.Add(key); }
 		internal static void EndFrame() { down = up = false; keysUp.Clear(); }
@@ -68,12 +69,17 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Chinese = 6, English = 10, Indonesian = 20, Japanese = 22, Korean = 23, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41 }
 
-	/// <summary>The game runs as the Android build. GAME_DATA_DIR points the save folder at a folder of this machine.</summary>
+	/// <summary>The game runs as the Android build. GAME_DATA_DIR points the save folder at a folder of this machine,
+	/// GAME_DEVICE_LANGUAGE sets the system language.</summary>
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string identifier { get { return "com.example.idlegame"; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		/// <summary>The device language, GAME_DEVICE_LANGUAGE (default "en"); the web view stand-in reports it too.</summary>
+		internal static string deviceLanguage { get { string l = Environment.GetEnvironmentVariable("GAME_DEVICE_LANGUAGE"); return string.IsNullOrEmpty(l) ? "en" : l; } }
+		static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
+			{ { "ja", SystemLanguage.Japanese }, { "ko", SystemLanguage.Korean }, { "zh", SystemLanguage.Chinese }, { "es", SystemLanguage.Spanish }, { "id", SystemLanguage.Indonesian } };
+		public static SystemLanguage systemLanguage { get { return languages.TryGetValue(deviceLanguage.Split('-')[0].ToLowerInvariant(), out SystemLanguage l) ? l : SystemLanguage.English; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string persistentDataPath
 		{
