@@ -11,6 +11,7 @@ public class MyManager : MonoBehaviour
 	public KakeraParameMane kakeraParaMana;
 	public Effect effectC;
 	public AudioMana seC;
+	public DebugFuncMana debugFuncMana;
 
 	/// <summary>Parent of every unit.</summary>
 	public GameObject myObjLayer;
@@ -196,7 +197,8 @@ public class MyManager : MonoBehaviour
 
 	private bool makeHero(Vector3 pos)
 	{
-		if (heroTimes >= heroOkTimesNow)
+		// The debug switch DebugFuncMana.isHeroMugenSyutugen lifts the limit.
+		if (heroTimes >= heroOkTimesNow && !debugFuncMana.isHeroMugenSyutugen)
 		{
 			return false;
 		}
@@ -482,6 +484,7 @@ public class MyManager : MonoBehaviour
 	public void ReSetHeriOKTimes()
 	{
 		heroOkTimesNow = heroOkTimes + skillHeroMutekiPlus;
+		mainC.mainGameUIC.setHeroTimes(heroTimes, heroOkTimesNow);
 	}
 
 	/// <summary>
