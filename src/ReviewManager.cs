@@ -16,6 +16,6 @@ public class ReviewManager : SingletonMonoBehaviour<ReviewManager>
 
     public void RequestReview()
     {
-        Application.OpenURL("market://details?id=" + GALBETIASnsMana._androidID);
+        Application.OpenURL("market://details?id=" + SnsFunc._androidID);
     }
 }

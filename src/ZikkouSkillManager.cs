@@ -137,12 +137,13 @@ public class ZikkouSkillManager : MonoBehaviour {
         mainC.mainParaMana.errorCheckStr169 += "h";
     }
 
-    /// <summary>
-    /// Counts state 4 as active as well as 1, since both are running.
-    /// </summary>
     public int getSkillMode(int i) {
         return skillOn[i];
     }
+
+    /// <summary>
+    /// Counts state 4 as active as well as 1, since both are running.
+    /// </summary>
     public bool isActiveSkill() {
         int s2 = skillOn[2];
         int s3 = skillOn[3];
