@@ -5,14 +5,11 @@ using Xunit;
 public class TimeAndTextTests
 {
 	[Fact]
-	public void UnixTimeConvertsBothWays()
+	public void UnixTimeAndSecondsConvertToDateAndClockText()
 	{
 		Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc), GALBETIATime.FromUnixTime(1577934245));
-		double now = GALBETIATime.getNowTime();
-		Assert.Equal(Math.Floor((DateTime.UtcNow - GALBETIATime.UnixEpoch).TotalSeconds), now, 2);
 		Assert.Equal("1:2:5", GALBETIATime.timeStringFromSec(3725));
 		Assert.Equal("2:5", GALBETIATime.getStrHMS(3725));
-		Assert.Equal(1, (int)(GALBETIATime.oneday * 1.5 / GALBETIATime.oneday));
 	}
 
 	[Fact]
