@@ -68,12 +68,12 @@ public class DataVFennozo13
 	/* ディスクからの取り出し */
 	private void load()
 	{
-		startTime = fixLen(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "startTime"), startTimeLength);
-		nidA = fixLen(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "nidA"), nidALength);
+		startTime = ES2VarFennozo.LoadDoubleArrayTag(startTimeLength, FileNum, "startTime");
+		nidA = ES2VarFennozo.LoadDoubleArrayTag(nidALength, FileNum, "nidA");
 		crystalBuyIDZyun = ES2VarFennozo.LoadStringTag(string.Empty, FileNum, "crystalBuyIDZyun");
-		crystalBuyIDTimes = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "crystalBuyIDTimes"), crystalBuyIDTimesLength);
-		volumeA = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "volumeA"), volumeALength);
-		enemyDropItemInfo = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "enemyDropItemInfo"), enemyDropItemInfoLength);
+		crystalBuyIDTimes = ES2VarFennozo.LoadIntArrayTag(crystalBuyIDTimesLength, FileNum, "crystalBuyIDTimes");
+		volumeA = ES2VarFennozo.LoadIntArrayTag(volumeALength, FileNum, "volumeA");
+		enemyDropItemInfo = ES2VarFennozo.LoadIntArrayTag(enemyDropItemInfoLength, FileNum, "enemyDropItemInfo");
 		// 6.4 is the 320x50 banner, the ratio chNendAspect sets.
 		admobAspectRatio = ES2VarFennozo.LoadFloatTag(6.4f, FileNum, "admobAspectRatio");
 		setLange = ES2VarFennozo.LoadIntTag(0, FileNum, "setLange");

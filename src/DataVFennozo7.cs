@@ -52,13 +52,12 @@ public class DataVFennozo7
 
 		// Slot 0 stays 0 when nothing is stored: ParameMane.dataLoad_dataRefactoring then takes the
 		// old "heroSkillLV" key and raises slot 0 (the hero level) to 1.
-		heroSkillLV = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "heroSkillLV"), heroSkillLVLength, 0);
+		heroSkillLV = ES2VarFennozo.LoadIntArrayTag(heroSkillLVLength, FileNum, "heroSkillLV");
 		// One level per soldier kind; the length is the table's (dataMy.param.Count), which
 		// ParameMane knows. null when nothing is stored, so ParameMane moves the old "lvMy" key in.
 		lvMy = ES2VarFennozo.LoadIntArrayTag(0, FileNum, "lvMy");
-		// A 0 in the last slot makes KuesutoMana move the old quest keys in; slots missing from a
-		// shorter stored array count as filled (-1), as KuesutoMana fills them.
-		keO12 = fixLen(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "keO12"), keO12Length, -1);
+		// A 0 in the last slot makes KuesutoMana move the old quest keys in.
+		keO12 = ES2VarFennozo.LoadDoubleArrayTag(keO12Length, FileNum, "keO12");
 		m5ob = ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "m5ob");
 		if (m5ob == null)
 		{ m5ob = new double[0]; }
@@ -72,32 +71,10 @@ public class DataVFennozo7
 		double[] t = ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, key);
 		if (t != null && t.Length > 0)
 		{
-			big.setSaveArray(fixLen(t, 3, 0));
+			big.setSaveArray(t);
 			// As BigDoubleGALBETIA.load: an infinite num is clamped by set.
 			if (double.IsInfinity(big.num)) { big.set(big.num); }
 		}
-	}
-
-	/// <summary>
-	/// Always len slots. Nothing stored gives all 0; a stored array keeps its first len values, and
-	/// the slots a shorter one lacks get init.
-	/// </summary>
-	private static int[] fixLen(int[] t, int len, int init)
-	{
-		int[] re = new int[len];
-		if (t == null || t.Length == 0) { return re; }
-		for (int i = 0; i < len; i++)
-		{ re[i] = i < t.Length ? t[i] : init; }
-		return re;
-	}
-
-	private static double[] fixLen(double[] t, int len, double init)
-	{
-		double[] re = new double[len];
-		if (t == null || t.Length == 0) { return re; }
-		for (int i = 0; i < len; i++)
-		{ re[i] = i < t.Length ? t[i] : init; }
-		return re;
 	}
 
 

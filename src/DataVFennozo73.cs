@@ -65,22 +65,12 @@ public class DataVFennozo73
 		if (!ES2VarFennozo.fileCheck(FileName))
 		{ ES2VarFennozo.hukugenTag(FileNum); }
 
-		itemID = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "itemID"), itemLength, -1);
-		itemLV = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "itemLV"), itemLength, 0);
-		notGetItemData = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "notGetItemData"), notGetItemDataLength, 0);
+		// Nothing stored gives all 0; ItemFuncExtends fills itemID with -1 as it moves the old data in.
+		itemID = ES2VarFennozo.LoadIntArrayTag(itemLength, FileNum, "itemID");
+		itemLV = ES2VarFennozo.LoadIntArrayTag(itemLength, FileNum, "itemLV");
+		notGetItemData = ES2VarFennozo.LoadIntArrayTag(notGetItemDataLength, FileNum, "notGetItemData");
 		boxGoldLV2Stack = ES2VarFennozo.LoadListIntTag(FileNum, "boxGoldLV2Stack");
 		activeData = ES2VarFennozo.LoadIntTag(0, FileNum, "activeData");
-	}
-
-	/// <summary>
-	/// Always len slots: stored values up to len, init in the rest (all init when nothing is stored).
-	/// </summary>
-	private static int[] fixLen(int[] t, int len, int init)
-	{
-		int[] re = new int[len];
-		for (int i = 0; i < len; i++)
-		{ re[i] = (t != null && i < t.Length) ? t[i] : init; }
-		return re;
 	}
 
 

@@ -30,9 +30,6 @@ public class DataVFennozo81
 	/// </summary>
 	private const float delaySaveTime = 0.2f;
 
-	private const int pto15Length = 20;
-	private const int bfo25Length = 25;
-	private const int geiLength = 32;
 	private const int sin50Length = 50;
 
 	/// <summary>
@@ -67,41 +64,20 @@ public class DataVFennozo81
 		{ ES2VarFennozo.hukugenTag(FileNum); }
 
 		versionStr = ES2VarFennozo.LoadStringTag(string.Empty, FileNum, "versionStr");
-		pto15 = fixLen(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "pto15"), pto15Length, -1);
-		bfo25 = fixLen(ES2VarFennozo.LoadIntArrayTag(0, FileNum, "bfo25"), bfo25Length, -1);
-		gei = fixLen(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "gei"), geiLength, -1);
+		pto15 = ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "pto15");
+		bfo25 = ES2VarFennozo.LoadIntArrayTag(0, FileNum, "bfo25");
+		gei = ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "gei");
 		// SetA_Init fills slots not stored with -1.
 		sin50.SetA_Init(ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "sin50"));
 		double[] coin = ES2VarFennozo.LoadDoubleArrayTag(0, FileNum, "kidouBonusCoin");
 		if (coin != null && coin.Length > 0)
 		{
 			// Saved as getSaveArray gives it: [num, zeroKETA, sumKETA].
-			kidouBonusCoin.setSaveArray(fixLen(coin, 3, 0));
+			kidouBonusCoin.setSaveArray(coin);
 			// As BigDoubleGALBETIA.load: an infinite num is clamped by set.
 			if (double.IsInfinity(kidouBonusCoin.num)) { kidouBonusCoin.set(kidouBonusCoin.num); }
 		}
 		activeData = ES2VarFennozo.LoadIntTag(0, FileNum, "activeData");
-	}
-
-	/// <summary>
-	/// Always len slots: stored values up to len, init in the rest. Nothing stored stays null.
-	/// </summary>
-	private static int[] fixLen(int[] t, int len, int init)
-	{
-		if (t == null || t.Length == 0) { return null; }
-		int[] re = new int[len];
-		for (int i = 0; i < len; i++)
-		{ re[i] = i < t.Length ? t[i] : init; }
-		return re;
-	}
-
-	private static double[] fixLen(double[] t, int len, double init)
-	{
-		if (t == null || t.Length == 0) { return null; }
-		double[] re = new double[len];
-		for (int i = 0; i < len; i++)
-		{ re[i] = i < t.Length ? t[i] : init; }
-		return re;
 	}
 
 

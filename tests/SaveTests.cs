@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // Local save and load: what the game's own calls change is written to the save stores and read
-// back by the next start; delayed saves, damaged slots and wrong lengths.
+// back by the next start; delayed saves and damaged slots.
 public class SaveTests
 {
 	[Fact]
@@ -60,19 +60,5 @@ public class SaveTests
 		ES2VarFennozo.SaveTag(9, 500, "b");
 		Assert.Equal(new int[] { 1, 2, 3 }, ES2VarFennozo.LoadIntArrayTag(0, 500, "a"));
 		Assert.Equal(9, ES2VarFennozo.LoadIntTag(0, 500, "b"));
-	}
-
-	[Fact]
-	public void AStoredArrayOfTheWrongLengthLoadsAtItsFixedLength()
-	{
-		GameRun.NewFolder();
-		ES2VarFennozo.SaveTag(new double[] { -1, 5, 6 }, 81, "pto15");
-		ES2VarFennozo.SaveTag(new int[40], 81, "bfo25");
-		GameRun.Start(() =>
-		{
-			Assert.Equal(20, DataVFennozo81.inst.pto15.Length);
-			Assert.Equal(6, DataVFennozo81.inst.pto15[2]);
-			Assert.Equal(25, DataVFennozo81.inst.bfo25.Length);
-		});
 	}
 }
