@@ -1,7 +1,7 @@
 // Stand-in for the Google Mobile Ads (AdMob) banner, interstitial and rewarded-video API. No ad
-// network here: a banner "loads" at once (OnAdLoaded), keeps whether it is shown, and reports a
-// smart-banner size for this screen; an interstitial loads at once and, shown, reports closed; a
-// reward video loads at once and, shown, plays whole: started, rewarded, closed.
+// network here: a banner "loads" at once (OnAdLoaded) and reports a smart-banner size for this
+// screen; an interstitial loads at once and, shown, reports closed; a reward video loads at once
+// and, shown, plays whole: started, rewarded, closed.
 using System;
 using UnityEngine;
 
@@ -39,7 +39,6 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		public bool IsLoaded { get; private set; }
-		public bool IsShown { get; private set; }
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
@@ -49,7 +48,7 @@ namespace GoogleMobileAds.Api
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
-		public void Show() { IsShown = true; }
+		public void Show() { }
 
 		// A smart banner is as wide as the screen; it is 32, 50 or 90 dp high by the screen's height in dp.
 		public float GetWidthInPixels() { return Screen.width; }
@@ -85,11 +84,7 @@ namespace GoogleMobileAds.Api
 		public void Destroy() { loaded = false; }
 	}
 
-	public class Reward : EventArgs
-	{
-		public string Type;
-		public double Amount;
-	}
+	public class Reward : EventArgs { }
 
 	public class RewardBasedVideoAd
 	{
@@ -112,7 +107,7 @@ namespace GoogleMobileAds.Api
 			if (!loaded) return;
 			loaded = false;
 			OnAdStarted?.Invoke(this, EventArgs.Empty);
-			OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+			OnAdRewarded?.Invoke(this, new Reward());
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}

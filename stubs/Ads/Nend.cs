@@ -1,5 +1,5 @@
 // Stand-in for the nend ad SDK (NendUnityPlugin.AD): a banner is a component that is shown while its
-// object is active; the interstitial keeps whether it was loaded and how often it was shown.
+// object is active; the interstitial keeps whether it was loaded.
 using UnityEngine;
 
 namespace NendUnityPlugin.AD
@@ -18,11 +18,10 @@ namespace NendUnityPlugin.AD
 		public static NendAdInterstitial Instance { get { return _instance ?? (_instance = new NendAdInterstitial()); } }
 
 		public bool IsLoaded { get; private set; }
-		public int ShowCount { get; private set; }
 
 		public void Load(string apiKey, string spotId) { IsLoaded = true; }
 
-		/// <summary>Nothing is shown until an ad was loaded.</summary>
-		public void Show(string spotId) { if (IsLoaded) ShowCount++; }
+		/// <summary>No ad to show here.</summary>
+		public void Show(string spotId) { }
 	}
 }

@@ -2,7 +2,7 @@
 // the vendored OneSignalPlatform interface (src/OneSIgnalPlatform.cs) names. There is no push service here.
 public static class OneSignal
 {
-	public enum LOG_LEVEL { NONE, FATAL, ERROR, WARN, INFO, DEBUG, VERBOSE }
+	public enum LOG_LEVEL { }
 
 	public delegate void NotificationReceived(string notificationJson);
 }

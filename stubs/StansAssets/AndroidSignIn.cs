@@ -7,15 +7,11 @@ using SA.Android.GMS.Drive;
 
 namespace SA.Android.GMS.Drive
 {
-	public class AN_Scope
-	{
-		internal readonly string uri;
-		internal AN_Scope(string uri) { this.uri = uri; }
-	}
+	public class AN_Scope { }
 
 	public static class AN_Drive
 	{
-		public static readonly AN_Scope SCOPE_APPFOLDER = new AN_Scope("https://www.googleapis.com/auth/drive.appdata");
+		public static readonly AN_Scope SCOPE_APPFOLDER = new AN_Scope();
 	}
 }
 

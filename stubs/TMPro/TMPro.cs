@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-	public enum TextAlignmentOptions { TopLeft = 257, Top = 258, Center = 514, Left = 513 }
+	public enum TextAlignmentOptions { TopLeft = 257 }
 
 	public abstract class TMP_Text : Graphic
 	{

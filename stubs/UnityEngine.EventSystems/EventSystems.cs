@@ -1,6 +1,6 @@
 // Stand-in for Unity's EventSystems: the pointer handler interfaces, EventTrigger and the
-// EventSystem that the host's taps go through (IsPointerOverGameObject tells whether the last
-// tap was taken by a UI element).
+// EventSystem (IsPointerOverGameObject answers pointerOverUI, which nothing sets: a tap reaches
+// the game world).
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -27,7 +27,6 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current { get; set; }
-		/// <summary>Set by the host when a tap lands on a UI element rather than on the game world.</summary>
 		public bool pointerOverUI;
 		void Awake() { current = this; }
 		public bool IsPointerOverGameObject() { return pointerOverUI; }

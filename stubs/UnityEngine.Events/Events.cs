@@ -6,14 +6,6 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
-	public class UnityEvent
-	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-	}
-
 	public abstract class UnityEvent<T0>
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();

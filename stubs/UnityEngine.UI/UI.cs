@@ -1,8 +1,7 @@
 // Stand-in for Unity UI (uGUI): components that hold their values (Text.text, Image.sprite and
-// fillAmount, Selectable.interactable, Slider.value, InputField.text) and Button.onClick.
+// fillAmount, Selectable.interactable, Slider.value, InputField.text).
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -56,11 +55,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Button : Selectable
-	{
-		public class ButtonClickedEvent : UnityEvent { }
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-	}
+	public class Button : Selectable { }
 
 	public class Slider : Selectable
 	{

@@ -18,14 +18,14 @@ namespace UnityEngine
 		internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0; frameCount = 0; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended = 3, Canceled }
 	public struct Touch
 	{
 		public int fingerId;
 		public TouchPhase phase;
 		public Vector2 position;
 	}
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	/// <summary>Mouse and keys as the host reports them; the down and up flags last one frame.</summary>
 	public static class Input
@@ -47,7 +47,7 @@ namespace UnityEngine
 		internal static void EndFrame() { down = up = false; keysUp.Clear(); }
 	}
 
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait = 1, AutoRotation = 5 }
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class Screen
@@ -64,8 +64,8 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate) { width = w; height = h; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 	public enum SystemLanguage { Chinese = 6, English = 10, Indonesian = 20, Japanese = 22, Korean = 23, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41 }
 
 	/// <summary>The game runs as the Android build. GAME_DATA_DIR points the save folder at a folder of this machine.</summary>
@@ -89,8 +89,7 @@ namespace UnityEngine
 		{
 			get { string dir = Path.Combine(persistentDataPath, "cache"); Directory.CreateDirectory(dir); return dir; }
 		}
-		public static readonly List<string> OpenedURLs = new List<string>();
-		public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL: " + url); }
+		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { Engine.ApplicationQuit(); }
 	}
 
@@ -200,14 +199,12 @@ namespace UnityEngine
 	public class Rigidbody2D : Component { }
 
 	public class AudioClip : Object { }
-	/// <summary>No sound device: it keeps the volume and counts what was played.</summary>
+	/// <summary>No sound device: it keeps the volume and plays nothing.</summary>
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public AudioClip clip;
-		public int playCount;
-		public void Play() { playCount++; }
-		public void PlayOneShot(AudioClip c) { playCount++; }
+		public void Play() { }
+		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public class Canvas : Behaviour { public int sortingOrder; }

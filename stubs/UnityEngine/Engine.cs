@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the one small driver that the player and the tests share.
 // It holds the scene's objects, sends the MonoBehaviour messages (Awake, OnEnable, Start,
-// FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause/Focus/Quit), steps
+// FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit), steps
 // coroutines and Invoke, and runs the frame hooks of the tween stand-ins.
 using System;
 using System.Collections;
@@ -80,7 +80,6 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		public static void ApplicationPause(bool paused) { foreach (var b in Live()) { Send(b, "OnApplicationFocus", !paused); Send(b, "OnApplicationPause", paused); } }
 		public static void ApplicationQuit() { foreach (var b in Live()) Send(b, "OnApplicationQuit"); QuitRequested = true; }
 
 		static List<Behaviour> Live()

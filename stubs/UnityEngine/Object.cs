@@ -134,7 +134,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public bool activeSelf { get; internal set; } = true;
 		public GameObject gameObject { get { return this; } }
-		public int layer;
 		public string tag = "Untagged";
 
 		public GameObject() : this("GameObject") { }
@@ -241,8 +240,6 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -274,7 +271,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 	}
 
@@ -318,9 +314,7 @@ namespace UnityEngine
 			if (!co.done) Engine.coroutines.Add(co);
 			return co;
 		}
-		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, time)); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
 	}
 
 	public class YieldInstruction { }

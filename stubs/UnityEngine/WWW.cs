@@ -60,7 +60,6 @@ namespace UnityEngine
 
 		/// <summary>The body as UTF-8; a byte-order mark at its start stays as U+FEFF.</summary>
 		public string text { get { return isDone && bytes != null ? new UTF8Encoding(false).GetString(bytes) : ""; } }
-		public byte[] bytesData { get { return bytes; } }
 		public Texture2D texture { get { return new Texture2D(2, 2, TextureFormat.RGBA32, false); } }
 		public void Dispose() { }
 
