@@ -7,6 +7,7 @@
 //   drag X1 Y1 X2 Y2 [S] press at one point, move over S seconds (default 0.5) to another, release
 //   back                press the back key
 //   click Class.Method  call a handler on the scene's instance, as a Unity button does
+//   type Class.field TEXT  type the text into an input field (HuguaiHoukokuNet.inputField)
 //   screen              print the texts that are on screen
 //   quit                quit the application
 // Lines starting with # are comments.
@@ -62,6 +63,13 @@ public static partial class Scene
 		Engine.Frame(FrameTime);
 	}
 
+	/// <summary>Types into an input field, as a user does once it has the focus.</summary>
+	public static void TypeInto(string path, string text)
+	{
+		((InputField)At(path)).text += text;
+		Engine.Frame(FrameTime);
+	}
+
 	public static void Back()
 	{
 		Input.KeyUp(KeyCode.Escape);
@@ -113,6 +121,7 @@ public static class Program
 					case "drag": float[] d = w.Skip(1).Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray(); Scene.Drag(d[0], d[1], d[2], d[3], d.Length > 4 ? d[4] : 0.5f); break;
 					case "back": Scene.Back(); break;
 					case "click": Scene.Click(w[1], w.Skip(2).ToArray()); break;
+					case "type": Scene.TypeInto(w[1], string.Join(' ', w.Skip(2))); break;
 					case "screen": foreach (string t in Scene.Texts()) Console.WriteLine(t); break;
 					case "quit": Application.Quit(); break;
 					default: Console.WriteLine("unknown command: " + w[0]); break;

@@ -48,7 +48,12 @@ static class GameRun
 	}
 
 	/// <summary>A new install: an empty save folder for the starts that follow.</summary>
-	public static void NewFolder() { Environment.SetEnvironmentVariable("GAME_DATA_DIR", TempFolder()); }
+	public static string NewFolder()
+	{
+		string dir = TempFolder();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		return dir;
+	}
 
 	/// <summary>Starts the game server stand-in where the game looks for it, its settings changed by
 	/// the "key=value" lines given.</summary>
