@@ -12,7 +12,6 @@ using Xunit;
 public class OnlineTests
 {
 	static int Net(string field) { return (int)typeof(TimeRankingNetworkMana).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Scene.Get<TimeRankingNetworkMana>()); }
-	static string ServerFolder(GameServer server) { return (string)typeof(GameServer).GetField("dataDir", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server); }
 
 	// A player of league A plays a 10-minute ranking battle, ends it on that floor and gets its rank.
 	static void RankingRun(int floor)
@@ -90,7 +89,7 @@ public class OnlineTests
 				GameRun.RunUntil(() => result.text != "...", 30);
 				Assert.Equal(L.g("報告あり"), result.text);
 			});
-			string folder = ServerFolder(server);
+			string folder = server.dataDir;
 			Assert.Contains("The hero froze", File.ReadAllText(Path.Combine(folder, "mail.txt")));
 			string zip = Directory.GetFiles(folder, "*.zip").Single();
 			using (var archive = System.IO.Compression.ZipFile.OpenRead(zip))

@@ -37,7 +37,7 @@ public sealed class GameServer : IDisposable
 
 	static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
 	readonly HttpListener listener = new HttpListener();
-	readonly string dataDir;
+	public readonly string dataDir;
 	public readonly State state;
 
 	public static int Main()
