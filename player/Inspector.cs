@@ -97,6 +97,7 @@ public static partial class Scene
 		("OptionMana.windowInfo", "InfoWindow"),
 		("OptionMana.windowOuen", "OuenWindowC"),
 		("OptionMana.windowHoukoku", "HuguaiHoukokuNet"),
+		("OptionMana.optionBack", "OptionMana"),  // OptionMana is on the option screen it shows (its back-key entry hides with it)
 		("MainTuchCheck.optionWindow", "OptionMana.optionBack"),     // taps are off while the option screen is open
 		("MainTuchCheck.uiWallBackObj", "WindowUIMana.wallBackObj"), // and while a window's black wall is up
 	};

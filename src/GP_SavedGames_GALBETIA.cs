@@ -124,7 +124,7 @@ public class GP_SavedGames_GALBETIA {
                     else
                     {
                         //Error
-                        End_LoadError(result.Error.FullMessage);
+                        End_LoadError(string.Empty);
                     }
                 }
                 else

@@ -212,6 +212,10 @@ public class LoginBonusMana : MonoBehaviour
 		}
 
 		int kakurenbo = (int)DataVFennozo81Wrapper.inst.getPto15(15);
+		if (kakurenbo == -1)
+		{
+			kakurenbo = 0;
+		}
 		kakurenbo++;
 		DataVFennozo81Wrapper.inst.setPto15Save(15, kakurenbo);
 	}
