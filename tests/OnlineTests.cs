@@ -7,8 +7,8 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs that need the game server: the time ranking, the bug report, the PHP cloud backup and
-// real-money purchases.
+// The jobs that need the game server: the time ranking, the bug report, the cloud backups (PHP and
+// Google saved games) and real-money purchases.
 public class OnlineTests
 {
 	static int Net(string field) { return (int)typeof(TimeRankingNetworkMana).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Scene.Get<TimeRankingNetworkMana>()); }
@@ -59,6 +59,8 @@ public class OnlineTests
 				mana.resOkDayID--;
 				// The result before was collected yesterday, so no day was missed.
 				mana.resDayID = mana.lastEndBattleDayID;
+				// A better place held before stays the best.
+				mana.best10Rank = 50;
 				int crystals = DataVFennozo81Wrapper.crystalBfo25;
 				Scene.Click("TimeRankingMana.BUTTON_housyuWindow");
 				GameRun.RunUntil(() => mana.resDayID != mana.lastEndBattleDayID, 30);
@@ -68,6 +70,7 @@ public class OnlineTests
 				Assert.Equal(mana.resOkDayID, mana.resDayID);
 				Assert.Equal(crystals + mana.timeRankingHousyuMana.GetHousyu(2, 100).crystal, DataVFennozo81Wrapper.crystalBfo25);
 				Assert.Equal(1, mana.myLeague);
+				Assert.Equal(50, mana.best10Rank);
 				Assert.Empty(Engine.Errors);
 			});
 		}
@@ -130,6 +133,66 @@ public class OnlineTests
 				Scene.Run(3);
 				// A restore starts a new dungeon: the floor reached is kept as the best.
 				Assert.Equal(7, DataVFennozo81Wrapper.bestFloorOrBestFloorSum);
+			});
+		}
+	}
+
+	// The title's Backup button on this device: Google saved games, after the server's time is asked.
+	static void CloudMenu(string choice, string confirm)
+	{
+		Scene.Run(3);
+		Scene.Click("CloudSaveLoadMana.backupButtonON");
+		GameRun.RunUntil(() => Scene.Get<TitlePopWindow>().isActiveAndEnabled, 30);
+		Scene.Click("CloudSaveLoadMana." + choice);
+		Scene.Click("CloudSaveLoadMana." + confirm);
+		Scene.Run(2);
+	}
+
+	static void WithSnapshots(string from)
+	{
+		string to = Path.Combine(GameRun.NewFolder(), "snapshots");
+		Directory.CreateDirectory(to);
+		foreach (string f in Directory.GetFiles(Path.Combine(from, "snapshots"))) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+	}
+
+	[Fact]
+	public void ACloudBackupWithPlayTimeRestoresItemsAndCrystalsOnAFreshInstall()
+	{
+		using (GameRun.Server())
+		{
+			string first = GameRun.NewFolder();
+			GameRun.Start(() => CloudMenu("backupKakunin1", "selectBackup"));
+			// A backup made before any play has no play time: its restore fails, and the title answers again.
+			WithSnapshots(first);
+			string second = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+			GameRun.Start(() =>
+			{
+				CloudMenu("hukugenKakunin1", "selectHukugen");
+				Assert.Contains(Scene.Texts(), t => t.EndsWith(L.g("復元に失敗")));
+				Scene.Click("TitlePopWindow.c1ButtonON");
+				Assert.DoesNotContain(Scene.Texts(), t => t.Contains(L.g("復元中")));
+				Scene.Tap(360, 640);
+				Scene.Run(3);
+				Assert.True(Scene.Get<MainGame>().gameStartOn);
+				ItemFuncExtends.inst.itemLVUP(3);
+				DataVFennozo81Wrapper.crystalBfo25 += 50;
+				// The game saves on quit once it has run five seconds.
+				Scene.Run(3);
+				Application.Quit();
+			});
+			GameRun.Start(() => CloudMenu("backupKakunin1", "selectBackup"));
+			WithSnapshots(second);
+			GameRun.Start(() =>
+			{
+				CloudMenu("hukugenKakunin1", "selectHukugen");
+				Scene.Click("CloudSaveLoadMana.hukugensuru");
+			});
+			GameRun.Start(() =>
+			{
+				Scene.Run(3);
+				Assert.Equal(1, ItemFuncExtends.inst.getItemLV(3));
+				Assert.Equal(50, DataVFennozo81Wrapper.crystalBfo25);
+				Assert.Empty(Engine.Errors);
 			});
 		}
 	}

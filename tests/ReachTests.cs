@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Reaching every screen: a drag scrolls a bottom list to its later rows; the back key opens the quit dialog.
+// Reaching every screen: a drag scrolls a bottom list to its later rows; the back key opens the quit dialog, also after the option screen.
 public class ReachTests
 {
 	[Fact]
@@ -43,6 +43,11 @@ public class ReachTests
 			Assert.True(dialog.activeInHierarchy);
 			Scene.Back();
 			Assert.False(dialog.activeInHierarchy);
+			// The option screen closed by its own button leaves the key to the game.
+			Scene.Click("OptionMana.BUTTON_OptionOpen");
+			Scene.Click("OptionMana.BUTTON_Close");
+			Scene.Back();
+			Assert.True(dialog.activeInHierarchy);
 			Assert.Empty(Engine.Errors);
 		});
 	}

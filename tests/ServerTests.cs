@@ -53,26 +53,29 @@ public class ServerTests
 			});
 	}
 
+	// Starts the game on the day after the last login and takes the daily bonus from the green box.
+	static int BonusOfTheNextDay()
+	{
+		Scene.Run(1);
+		DataVFennozo81Wrapper.inst.setPto15Save(14, Today - 1);
+		GameRun.ToGame();
+		LeftTopButtonUIMana box = Scene.Get<LeftTopButtonUIMana>();
+		GameRun.RunUntil(() => box.buttonObj_BoxGreen.gameObject.activeInHierarchy, 30);
+		int crystals = (int)DataVFennozo81Wrapper.crystalBfo25;
+		Scene.Click("LeftTopButtonUIMana.BUTTON_BoxGreen");
+		GameRun.RunUntil(() => DataVFennozo81Wrapper.crystalBfo25 > crystals, 30);
+		Assert.Equal(Today, (int)DataVFennozo81Wrapper.inst.getPto15(14));
+		return (int)DataVFennozo81Wrapper.crystalBfo25 - crystals;
+	}
+
 	[Fact]
 	public void LoginOnANewServerDayPaysItsBonusOnceThatDay()
 	{
 		GameRun.NewFolder();
 		using (GameRun.Server())
 		{
-			GameRun.Start(() =>
-			{
-				Scene.Run(1);
-				DataVFennozo81Wrapper.inst.setPto15Save(14, Today - 1);
-				GameRun.ToGame();
-				LeftTopButtonUIMana box = Scene.Get<LeftTopButtonUIMana>();
-				GameRun.RunUntil(() => box.buttonObj_BoxGreen.gameObject.activeInHierarchy, 30);
-				int crystals = (int)DataVFennozo81Wrapper.crystalBfo25;
-				Scene.Click("LeftTopButtonUIMana.BUTTON_BoxGreen");
-				GameRun.RunUntil(() => DataVFennozo81Wrapper.crystalBfo25 > crystals, 30);
-				// The first login pays 8 crystals.
-				Assert.Equal(crystals + 8, (int)DataVFennozo81Wrapper.crystalBfo25);
-				Assert.Equal(Today, (int)DataVFennozo81Wrapper.inst.getPto15(14));
-			});
+			// The first login pays 8 crystals.
+			GameRun.Start(() => Assert.Equal(8, BonusOfTheNextDay()));
 			GameRun.Start(() =>
 			{
 				GameRun.ToGame();
@@ -84,6 +87,8 @@ public class ServerTests
 				Scene.Run(1);
 				Assert.Equal(crystals, (int)DataVFennozo81Wrapper.crystalBfo25);
 			});
+			// The second login pays the 10 that the first promised for tomorrow.
+			GameRun.Start(() => Assert.Equal(10, BonusOfTheNextDay()));
 		}
 	}
 
