@@ -100,6 +100,27 @@ public class OnlineTests
 		}
 	}
 
+	// On the title, a backup button (backupButtonON: this device's Google saved games, once the
+	// server's time is in; backupButtonONPHP: the PHP path), then backup or restore and its confirm.
+	static void TitleBackupMenu(string button, string choice, string confirm)
+	{
+		Scene.Run(3);
+		Scene.Click("CloudSaveLoadMana." + button);
+		GameRun.RunUntil(() => Scene.Get<TitlePopWindow>().isActiveAndEnabled, 30);
+		Scene.Click("CloudSaveLoadMana." + choice);
+		Scene.Click("CloudSaveLoadMana." + confirm);
+		Scene.Run(2);
+	}
+
+	// A fresh install that holds the snapshots saved from another folder.
+	static string WithSnapshots(string from)
+	{
+		string folder = GameRun.NewFolder(), to = Path.Combine(folder, "snapshots");
+		Directory.CreateDirectory(to);
+		foreach (string f in Directory.GetFiles(Path.Combine(from, "snapshots"))) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+		return folder;
+	}
+
 	[Fact]
 	public void APhpBackupRestoresOnAFreshInstall()
 	{
@@ -108,23 +129,18 @@ public class OnlineTests
 		{
 			GameRun.Start(() =>
 			{
-				Scene.Run(3);
+				Scene.Run(1);
 				DataVFennozo81Wrapper.bestFloor = 7;
 				DataVFennozo81.inst.SAVE();
-				Scene.Click("CloudSaveLoadMana.backupButtonONPHP");
-				Scene.Click("CloudSaveLoadMana.backupKakunin1");
-				Scene.Click("CloudSaveLoadMana.selectBackup");
+				TitleBackupMenu("backupButtonONPHP", "backupKakunin1", "selectBackup");
 				GameRun.RunUntil(() => Scene.Texts().Any(t => t.EndsWith(L.g("バックアップが完了しました。"))), 30);
 				Assert.Contains(Scene.Texts(), t => t.EndsWith(L.g("バックアップが完了しました。")));
 			});
 			GameRun.NewFolder();
 			GameRun.Start(() =>
 			{
-				Scene.Run(3);
+				TitleBackupMenu("backupButtonONPHP", "hukugenKakunin1", "selectHukugen");
 				Assert.Equal(1, DataVFennozo81Wrapper.bestFloor);
-				Scene.Click("CloudSaveLoadMana.backupButtonONPHP");
-				Scene.Click("CloudSaveLoadMana.hukugenKakunin1");
-				Scene.Click("CloudSaveLoadMana.selectHukugen");
 				GameRun.RunUntil(() => Scene.Texts().Any(t => t.EndsWith(L.g("復元する"))), 30);
 				Scene.Click("CloudSaveLoadMana.hukugensuru");
 			});
@@ -137,37 +153,18 @@ public class OnlineTests
 		}
 	}
 
-	// The title's Backup button on this device: Google saved games, after the server's time is asked.
-	static void CloudMenu(string choice, string confirm)
-	{
-		Scene.Run(3);
-		Scene.Click("CloudSaveLoadMana.backupButtonON");
-		GameRun.RunUntil(() => Scene.Get<TitlePopWindow>().isActiveAndEnabled, 30);
-		Scene.Click("CloudSaveLoadMana." + choice);
-		Scene.Click("CloudSaveLoadMana." + confirm);
-		Scene.Run(2);
-	}
-
-	static void WithSnapshots(string from)
-	{
-		string to = Path.Combine(GameRun.NewFolder(), "snapshots");
-		Directory.CreateDirectory(to);
-		foreach (string f in Directory.GetFiles(Path.Combine(from, "snapshots"))) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
-	}
-
 	[Fact]
 	public void ACloudBackupWithPlayTimeRestoresItemsAndCrystalsOnAFreshInstall()
 	{
 		using (GameRun.Server())
 		{
 			string first = GameRun.NewFolder();
-			GameRun.Start(() => CloudMenu("backupKakunin1", "selectBackup"));
+			GameRun.Start(() => TitleBackupMenu("backupButtonON", "backupKakunin1", "selectBackup"));
 			// A backup made before any play has no play time: its restore fails, and the title answers again.
-			WithSnapshots(first);
-			string second = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+			string second = WithSnapshots(first);
 			GameRun.Start(() =>
 			{
-				CloudMenu("hukugenKakunin1", "selectHukugen");
+				TitleBackupMenu("backupButtonON", "hukugenKakunin1", "selectHukugen");
 				Assert.Contains(Scene.Texts(), t => t.EndsWith(L.g("復元に失敗")));
 				Scene.Click("TitlePopWindow.c1ButtonON");
 				Assert.DoesNotContain(Scene.Texts(), t => t.Contains(L.g("復元中")));
@@ -180,11 +177,11 @@ public class OnlineTests
 				Scene.Run(3);
 				Application.Quit();
 			});
-			GameRun.Start(() => CloudMenu("backupKakunin1", "selectBackup"));
+			GameRun.Start(() => TitleBackupMenu("backupButtonON", "backupKakunin1", "selectBackup"));
 			WithSnapshots(second);
 			GameRun.Start(() =>
 			{
-				CloudMenu("hukugenKakunin1", "selectHukugen");
+				TitleBackupMenu("backupButtonON", "hukugenKakunin1", "selectHukugen");
 				Scene.Click("CloudSaveLoadMana.hukugensuru");
 			});
 			GameRun.Start(() =>
