@@ -90,8 +90,8 @@ public class NewDungeonTests
 			Scene.Run(1);
 			Assert.Equal("x3", window.getNum[0].text);
 			Assert.Equal("x1", window.getNum[1].text);
-			// keO12[4] is the quest's start time: ten minutes earlier, the next start finds the quest over.
-			DataVFennozo7.inst.keO12[4] -= 600;
+			// keO12[4] is the quest's start time: more than its ten minutes earlier, the next start finds the quest over.
+			DataVFennozo7.inst.keO12[4] -= 601;
 			Environment.SetEnvironmentVariable("TEST_REWARDS", DataVFennozo81Wrapper.crystalBfo25 + " " + DataVFennozo81Wrapper.notGetItemTimes);
 			Assert.Empty(Engine.Errors);
 			Application.Quit();
