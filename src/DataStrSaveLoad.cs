@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
+using System.Globalization;
 
 public class DataStrSaveLoad :MonoBehaviour {
 
@@ -116,9 +117,9 @@ public class DataStrSaveLoad :MonoBehaviour {
     {
         String s = @"[";
         if (data.Length >= 1)
-            s += data[0];
+            s += data[0].ToString(CultureInfo.InvariantCulture);
         for (int i = 1; i < data.Length; i++)
-            s += "," + data[i];
+            s += "," + data[i].ToString(CultureInfo.InvariantCulture);
         source += id + ":" + s + "],";
         return source;
     }
@@ -133,9 +134,9 @@ public class DataStrSaveLoad :MonoBehaviour {
     {
         String s = @"[";
         if (data.Length >= 1)
-            s += data[0];
+            s += data[0].ToString(CultureInfo.InvariantCulture);
         for (int i = 1; i < data.Length; i++)
-            s += "," + data[i];
+            s += "," + data[i].ToString(CultureInfo.InvariantCulture);
         source += id + ":" + s + "],";
         return source;
     }
@@ -164,19 +165,20 @@ public class DataStrSaveLoad :MonoBehaviour {
         String[] s1 = s.Split(',');
         double[] r = new double[s1.Length];
         for (int i = 0; i < r.Length; i++)
-            r[i] = double.Parse(s1[i]);
+            r[i] = double.Parse(s1[i], CultureInfo.InvariantCulture);
         return r;
     }
 
     public int[] getIntA(String source, String id)
     {
         String s = getH(source, id);
-        // There is no empty check here: a missing key splits into one empty string, and int.Parse
-        // throws.
+        // A missing key or an empty array gives an empty array.
+        if (s == String.Empty)
+            return new int[0];
         String[] s1 = s.Split(',');
         int[] r = new int[s1.Length];
         for (int i = 0; i < r.Length; i++)
-            r[i] = int.Parse(s1[i]);
+            r[i] = int.Parse(s1[i], CultureInfo.InvariantCulture);
         return r;
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 
 using System.Security.Cryptography;
@@ -15,10 +16,10 @@ public static class StringMakeData
 	static public string setDoubleA ( string source, string id, double[] data ) {
 		string str = "[" ;
 		if ( data.Length >= 1 ) {
-			str += data[0] ;
+			str += data[0].ToString( CultureInfo.InvariantCulture ) ;
 		}
 		for ( int i = 1 ; i < data.Length ; i ++ ) {
-			str += "," + data[i] ;
+			str += "," + data[i].ToString( CultureInfo.InvariantCulture ) ;
 		}
 		source += id + ":" + str +"]," ;
 		return source ;
@@ -26,10 +27,10 @@ public static class StringMakeData
     static public string setIntA ( string source, string id, int[] data ) {
 		string str = "[" ;
 		if ( data.Length >= 1 ) {
-			str += data[0] ;
+			str += data[0].ToString( CultureInfo.InvariantCulture ) ;
 		}
 		for ( int i = 1 ; i < data.Length ; i ++ ) {
-			str += "," + data[i] ;
+			str += "," + data[i].ToString( CultureInfo.InvariantCulture ) ;
 		}
 		source += id + ":" + str +"]," ;
 		return source ;
@@ -56,21 +57,23 @@ public static class StringMakeData
 		double[] id_data = new double[base_data.Length] ;
 
 		for ( int i = 0 ; i < id_data.Length ; i ++ ) {
-			id_data[i] = (double) double.Parse( base_data[i] )  ;
+			id_data[i] = (double) double.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
 		}
 
 		return id_data ;
 	}
     /// <summary>
-    /// Unlike getDoubleA, a missing or empty entry makes int.Parse throw.
+    /// A missing id or an empty "[]" gives an empty array.
     /// </summary>
     static public int[] getIntA ( string source, string id ) {
 		string str =  getH( source, id ) ;
+        if ( str == String.Empty )
+            return new int[0] ;
 		string[] base_data = str.Split(',') ;
 		int[] id_data = new int[base_data.Length] ;
 
 		for ( int i = 0 ; i < id_data.Length ; i ++ ) {
-			id_data[i] = (int) int.Parse( base_data[i] )  ;
+			id_data[i] = (int) int.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
 		}
 
 		return id_data ;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 // Time conversions and the clock check, and the save text that cloud backups are made of.
@@ -36,6 +37,34 @@ public class TimeAndTextTests
 		Assert.Equal(new double[3], StringMakeData.getDoubleA(s, "gei", 3));
 		// Entries are found by ",id:", so "pto" is not found inside another id.
 		Assert.Equal(new double[0], StringMakeData.getDoubleA(s + "xpt:[1],", "pt"));
+		// An empty int array and a missing one read back empty.
+		Assert.Empty(StringMakeData.getIntA(StringMakeData.setIntA(s, "itemID", new int[0]), "itemID"));
+		Assert.Empty(StringMakeData.getIntA(s, "itemLV"));
+	}
+
+	// A backup made on a phone whose numbers read "−1" and "12,5" restores on a phone in English.
+	[Fact]
+	public void ABackupMadeUnderADecimalCommaCultureRestoresElsewhere()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			Scene.Run(3);
+			DataStrSaveLoad d = Scene.Get<DataStrSaveLoad>();
+			DataVFennozo81.inst.pto15[4] = 12.5;
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("nb-NO");
+			string backup, text;
+			try { backup = d.hozon(); text = StringMakeData.setDoubleA(",", "pto", new double[] { -1, 12.5 }); }
+			finally { CultureInfo.CurrentCulture = culture; }
+			d.hukugen(d.kaitou(backup));
+			Assert.Equal(12.5, DataVFennozo81.inst.pto15[4]);
+			Assert.Equal(-1, DataVFennozo81.inst.pto15[0]);
+			Assert.Equal(-1, DataVFennozo73.inst.itemID[0]);
+			Assert.Equal(new double[] { -1, 12.5 }, StringMakeData.getDoubleA(text, "pto"));
+			// A backup without an int array reads it as empty.
+			Assert.Empty(d.getIntA(backup, "cryBuyIDTimes"));
+		});
 	}
 
 	[Fact]
