@@ -156,18 +156,15 @@ public class BigDoubleGALBETIA
         sumKETA = k;
         return this;
     }
-    private static BigDoubleGALBETIA pulasutemp = new BigDoubleGALBETIA(0);
     public static BigDoubleGALBETIA operator+(BigDoubleGALBETIA z, double p)
     {
-        // The operators return a shared static result; if the left operand is that same object, a
-        // fresh one is made so set(z) does not read its own output.
-        if (object.ReferenceEquals(pulasutemp, z)) pulasutemp = new BigDoubleGALBETIA();
-        return pulasutemp.set(z).plu(temp.set(p));
+        // Each operator returns a new object, so a kept result is not changed by a later operation
+        // and an operand that is an earlier result is read as it is.
+        return new BigDoubleGALBETIA(z).plu(temp.set(p));
     }
     public static BigDoubleGALBETIA operator +(BigDoubleGALBETIA z, BigDoubleGALBETIA p)
     {
-        if (object.ReferenceEquals(pulasutemp, z)) pulasutemp = new BigDoubleGALBETIA();
-        return pulasutemp.set(z).plu(p);
+        return new BigDoubleGALBETIA(z).plu(p);
     }
 
 
@@ -236,17 +233,13 @@ public class BigDoubleGALBETIA
         return this;
     }
 
-    private static BigDoubleGALBETIA mainasutemp = new BigDoubleGALBETIA(0);
-
     public static BigDoubleGALBETIA operator- (BigDoubleGALBETIA z, double p)
     {
-        if (object.ReferenceEquals(mainasutemp, z)) mainasutemp = new BigDoubleGALBETIA();
-        return mainasutemp.set(z).mainasu(temp.set(p));
+        return new BigDoubleGALBETIA(z).mainasu(temp.set(p));
     }
     public static BigDoubleGALBETIA operator -(BigDoubleGALBETIA z, BigDoubleGALBETIA p)
     {
-        if (object.ReferenceEquals(mainasutemp, z)) mainasutemp = new BigDoubleGALBETIA();
-        return mainasutemp.set(z).mainasu(p);
+        return new BigDoubleGALBETIA(z).mainasu(p);
     }
 
     public BigDoubleGALBETIA mainasu(double p)
@@ -262,7 +255,7 @@ public class BigDoubleGALBETIA
         //これが＋なら、対象の桁数のほうが高い　= 対象の0を復元　する必要がある
         if (KETA > 0)
         {
-            if (KETA > keisanLimit) { set(p); return this; }
+            if (KETA > keisanLimit) { set(p); num = -num; return this; }
 
             targetNum *= pow10[KETA];
         }
@@ -307,11 +300,9 @@ public class BigDoubleGALBETIA
     }
 
 
-    private static BigDoubleGALBETIA kakerutemp = new BigDoubleGALBETIA(0);
     public static BigDoubleGALBETIA operator *(BigDoubleGALBETIA z, double p)
     {
-        if (object.ReferenceEquals(kakerutemp, z)) kakerutemp = new BigDoubleGALBETIA();
-        return kakerutemp.set(z).kakeru(p);
+        return new BigDoubleGALBETIA(z).kakeru(p);
     }
 
     public BigDoubleGALBETIA kakeru(double m)

@@ -43,6 +43,18 @@ public class BigDoubleTests
 	}
 
 	[Fact]
+	public void OperatorResultsStayAsTheyWereMadeAndNestOnTheRight()
+	{
+		var one = new BigDoubleGALBETIA(1);
+		var two = new BigDoubleGALBETIA(2);
+		BigDoubleGALBETIA sum = one + two, difference = one - two, product = two * 3;
+		Assert.Equal(13, (one + (two + 10)).getDouble());
+		Assert.Equal(12, (one - (two - 13)).getDouble());
+		Assert.Equal(6, (two * 4 - two * 1).getDouble());
+		Assert.Equal((3.0, -1.0, 6.0), (sum.getDouble(), difference.getDouble(), product.getDouble()));
+	}
+
+	[Fact]
 	public void ComparisonFollowsSignAndDigits()
 	{
 		var big = new BigDoubleGALBETIA(1e30);
