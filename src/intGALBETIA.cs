@@ -15,8 +15,8 @@ public class intGALBETIA
 	/// </summary>
 	int activeLimit = 15; //計算・保存しているintのアクティブ桁の上限
 	/// <summary>
-	/// Operands whose zero counts differ by more than 50 are dropped, as adding them would change
-	/// nothing.
+	/// An operand whose zero count is more than 50 below this one's is dropped, as adding it would
+	/// change nothing; one more than 50 above takes this value's place.
 	/// </summary>
 	int keisanLimit = 50;
 	
@@ -98,7 +98,9 @@ public class intGALBETIA
 		// the table.
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても無意味(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the sum is p
+				num=p.num;
+				zeroKETA=p.zeroKETA;
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];
@@ -139,7 +141,9 @@ public class intGALBETIA
 		double psmallnum=p.num;
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても消すことができない(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the difference is -p
+				num=-p.num;
+				zeroKETA=p.zeroKETA;
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];

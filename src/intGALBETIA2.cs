@@ -60,9 +60,9 @@ public class intGALBETIA2
 			zeroKETA=nn;
 			num/=pow10[zeroKETA];
 		}
-		// The local sumKETA hides the field, so this line writes the total digit count to the
-		// field.
-		this.sumKETA=sumKETA+zeroKETA;
+		// The local sumKETA hides the field; it counted p's digits before the division, so it is
+		// already the total digit count.
+		this.sumKETA=sumKETA;
 	}
 	
 	public void plu(double p){
@@ -87,6 +87,7 @@ public class intGALBETIA2
 			if(dt>0){
 				num/=pow10[dt];
 				zeroKETA+=dt;
+				sumKETA-=dt;
 			}
 		}else if(zeroKETA>0){//数値が小さい場合、0ケタをけずる
 			int dt=sumKETA+zeroKETA-activeLimit;
@@ -98,6 +99,7 @@ public class intGALBETIA2
 				num*=pow10[rt];
 				// zeroKETA changes only when rt is positive, so it never goes below zero.
 				zeroKETA-=rt;
+				sumKETA+=rt;
 			}
 			
 		}
@@ -109,7 +111,8 @@ public class intGALBETIA2
 		double psmallnum=p.num;
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても無意味(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the sum is p
+				set(p);
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];
@@ -136,6 +139,7 @@ public class intGALBETIA2
 			if(dt>0){
 				num/=pow10[dt];
 				zeroKETA+=dt;
+				sumKETA-=dt;
 			}
 		}else if(zeroKETA>0){//数値が小さい場合、0ケタをけずる
 			int dt=sumKETA+zeroKETA-activeLimit;
@@ -146,6 +150,7 @@ public class intGALBETIA2
 			if(rt>0){
 				num*=pow10[rt];
 				zeroKETA-=rt;
+				sumKETA+=rt;
 			}
 		}
 		
@@ -155,7 +160,9 @@ public class intGALBETIA2
 		double psmallnum=p.num;
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても消すことができない(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the difference is -p
+				set(p);
+				num=-num;
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];
@@ -182,6 +189,7 @@ public class intGALBETIA2
 			if(dt>0){
 				num/=pow10[dt];
 				zeroKETA+=dt;
+				sumKETA-=dt;
 			}
 		}else if(zeroKETA>0){//数値が小さい場合、0ケタをけずる
 			int dt=sumKETA+zeroKETA-activeLimit;
@@ -192,6 +200,7 @@ public class intGALBETIA2
 			if(rt>0){
 				num*=pow10[rt];
 				zeroKETA-=rt;
+				sumKETA+=rt;
 			}
 		}
 		
@@ -214,6 +223,7 @@ public class intGALBETIA2
 			if(dt>0){
 				num/=pow10[dt];
 				zeroKETA+=dt;
+				sumKETA-=dt;
 			}
 		}else if(zeroKETA>0){//数値が小さい場合、0ケタをけずる
 			int dt=sumKETA+zeroKETA-activeLimit;
@@ -224,6 +234,7 @@ public class intGALBETIA2
 			if(rt>0){
 				num*=pow10[rt];
 				zeroKETA-=rt;
+				sumKETA+=rt;
 			}
 		}
 		

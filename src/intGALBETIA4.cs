@@ -87,7 +87,9 @@ public class intGALBETIA4
 		double psmallnum=p.num;
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても無意味(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the sum is p
+				num=p.num;
+				zeroKETA=p.zeroKETA;
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];
@@ -134,7 +136,9 @@ public class intGALBETIA4
 		double psmallnum=p.num;
 		int ketaSA=p.zeroKETA-zeroKETA;
 		if(ketaSA>=0){
-			if(ketaSA>keisanLimit){//桁が大きいと足しても消すことができない(ほとんど)
+			if(ketaSA>keisanLimit){//this is negligible beside p, so the difference is -p
+				num=-p.num;
+				zeroKETA=p.zeroKETA;
 				return;
 			}else{
 				psmallnum*=pow10[ketaSA];

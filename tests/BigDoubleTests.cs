@@ -55,6 +55,28 @@ public class BigDoubleTests
 	}
 
 	[Fact]
+	public void TheIntTypesAddAFarLargerValueAndCountTheWholeValuesDigits()
+	{
+		var a = new intGALBETIA(); var b = new intGALBETIA();
+		a.set(5); b.set(1e80);
+		a.plu(b);
+		var a2 = new intGALBETIA2(); var b2 = new intGALBETIA2();
+		a2.set(5); b2.set(1e80);
+		a2.plu(b2);
+		var a4 = new intGALBETIA4(); var b4 = new intGALBETIA4();
+		a4.set(5); b4.set(1e80);
+		a4.plu(b4);
+		Assert.Equal((b.num, b.zeroKETA), (a.num, a.zeroKETA));
+		Assert.Equal((b2.num, b2.zeroKETA, b2.sumKETA), (a2.num, a2.zeroKETA, a2.sumKETA));
+		Assert.Equal((b4.num, b4.zeroKETA), (a4.num, a4.zeroKETA));
+		// The digit count stays the count of the whole value, set directly or reached by adding.
+		Assert.Equal(81, b2.sumKETA);
+		b2.set(9e14);
+		b2.plu(2e14);
+		Assert.Equal(16, b2.sumKETA);
+	}
+
+	[Fact]
 	public void ComparisonFollowsSignAndDigits()
 	{
 		var big = new BigDoubleGALBETIA(1e30);
