@@ -40,8 +40,9 @@ public class ItemDataVarChange
         itemIDLV = ES2Load.LoadIntArray(itemMax, "itemIDLV");
         int[] itemIDLVB = ES2Load.LoadIntArray(itemMax, "itemIDLVB");
         // First pass, for the older layout with levels at 0..99. Type 1 means something is in
-        // 0..99 and nothing is in 100..299, so the block moves up by 100. Type 2 means both ranges
-        // hold data, so only the old block is cleared.
+        // 0..99 and nothing is in 100..299, so the block moves up by 150 to the current layout
+        // (by 100, the second pass would cut it in two). Type 2 means both ranges hold data, so
+        // only the old block is cleared.
         int itemCheckA = 100; int itemCheckType = 0;
         for (int i = 0; i < itemCheckA; i++)
         {
@@ -66,9 +67,9 @@ public class ItemDataVarChange
         {
             for (int i = 0; i < itemCheckA; i++)
             {
-                // Source 0..99 and target 100..199 don't overlap, so the copy order doesn't
+                // Source 0..99 and target 150..249 don't overlap, so the copy order doesn't
                 // matter.
-                itemIDLV[itemCheckA + i] = itemIDLV[i];//100-199
+                itemIDLV[itemCheck + i] = itemIDLV[i];//150-249
                 itemIDLV[i] = 0;
             }
             ES2Load.Save(itemIDLV, "itemIDLV");
@@ -106,7 +107,7 @@ public class ItemDataVarChange
         {
             for (int i = 0; i < itemCheckA; i++)
             {
-                itemIDLVB[itemCheckA + i] = itemIDLVB[i];//100-199
+                itemIDLVB[itemCheck + i] = itemIDLVB[i];//150-249
                 itemIDLVB[i] = 0;
             }
             ES2Load.Save(itemIDLVB, "itemIDLVB");

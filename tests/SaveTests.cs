@@ -31,6 +31,24 @@ public class SaveTests
 		});
 	}
 
+	// The oldest layout kept item N's level at index N of "itemIDLV"; the first start moves it to
+	// the item store.
+	[Fact]
+	public void ItemLevelsOfTheOldestLayoutKeepTheirItems()
+	{
+		GameRun.NewFolder();
+		int[] levels = new int[300];
+		levels[3] = 4;
+		levels[60] = 2;
+		ES2Load.Save(levels, "itemIDLV");
+		ES2Load.Save(new int[] { 3, 60, -1 }, "getItemID");
+		GameRun.Start(() =>
+		{
+			Scene.Run(3);
+			Assert.Equal((4, 2, 0), (ItemFuncExtends.inst.getItemLV(3), ItemFuncExtends.inst.getItemLV(60), ItemFuncExtends.inst.getItemLV(10)));
+		});
+	}
+
 	[Fact]
 	public void DelayedSaveIsWrittenOnlyAfterItsDelay()
 	{
