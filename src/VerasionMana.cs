@@ -124,12 +124,13 @@ public class VerasionMana
     /// "1.0.0","1.0.5"
     /// </summary>
     public string getVerStr1() {
-        // Dots are removed. For example, "1.0.0","1.0.5" give "100,105".
+        // Dots are removed. For example, "1.0.0","1.0.5" give "100,105". Slots past the stored
+        // entries are null and read as empty.
         string[] ds = ES2Load.LoadStringArray(250, "versionStr");
         string result = string.Empty;
-        result += ds[0].Replace(".", string.Empty);
+        result += (ds[0] ?? string.Empty).Replace(".", string.Empty);
         for (int a = 1; a < ds.Length; a++) {
-            string val2 = ds[a].Replace(".", string.Empty);
+            string val2 = (ds[a] ?? string.Empty).Replace(".", string.Empty);
             if (val2 == string.Empty) {
                 break;
             }

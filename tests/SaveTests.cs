@@ -50,6 +50,14 @@ public class SaveTests
 	}
 
 	[Fact]
+	public void TheStoredVersionListReadsBackWithoutDots()
+	{
+		GameRun.NewFolder();
+		ES2Load.Save(new string[] { "1.9.6", "1.9.8" }, "versionStr");
+		Assert.Equal("196,198", new VerasionMana().getVerStr1());
+	}
+
+	[Fact]
 	public void DelayedSaveIsWrittenOnlyAfterItsDelay()
 	{
 		GameRun.NewFolder();
