@@ -42,8 +42,9 @@ public class GALBETIAArray {
         Dictionary<int, List<int>> d = new Dictionary<int, List<int>>();
         if ( s == String.Empty )
             return d;
-        // Probes every key from 0 to count-1 and skips those not found.
-        int maxLen = int.Parse( s.Substring( 0, s.IndexOf(',') ) );
+        // Probes every key from 0 to count-1 and skips those not found. An empty dictionary is the
+        // count alone, with no comma.
+        int maxLen = int.Parse( s.Split( ',' )[0] );
 		for ( int i = 0 ; i < maxLen ; i ++ ) {
 			string key = tempFastString.Clear().Append( "," ).Append( i ).Append( "[" ).ToString();
 			int indexOf = s.IndexOf(key);

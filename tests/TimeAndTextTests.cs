@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Xunit;
 
@@ -78,5 +79,10 @@ public class TimeAndTextTests
 		copy[0] = 1;
 		Assert.Equal(5, a[0]);
 		Assert.Throws<FormatException>(() => "1,,2".ChengeString_TA<int>());
+		// A dictionary's text reads back, an empty one too.
+		var levels = new Dictionary<int, List<int>>();
+		Assert.Empty(GALBETIAArray.DictIntLInt_FromStr(GALBETIAArray.Str_FromDictIntLInt(levels)));
+		levels[2] = new List<int> { 3, 1 };
+		Assert.Equal(levels, GALBETIAArray.DictIntLInt_FromStr(GALBETIAArray.Str_FromDictIntLInt(levels)));
 	}
 }
