@@ -234,8 +234,8 @@ public class ItemFuncExtends
 
     public int getItemIDTypeSum()
     {
-        // Slots fill in order, so the first -1 index equals the number of used slots. Returns 0
-        // when no slot holds -1.
+        // Slots fill in order, so the first -1 index equals the number of used slots. Returns the
+        // length when no slot holds -1.
         int[] m19 = DataVFennozo73.inst.itemID;
         for (int a = 0;a < m19.Length;a ++ )
         {
@@ -244,7 +244,7 @@ public class ItemFuncExtends
                 return a;
             }
         }
-        return 0;
+        return m19.Length;
     }
 
     /// <summary>
