@@ -154,8 +154,8 @@ public class WWWMana : MonoBehaviour
                     {
                         for (int i = 0; i < str2.Length; i++)
                         {
-                            // Splitting on '=' gives at least two parts only when the pair has
-                            // '='; a segment without one makes GetEqualStr123 throw at a[1].
+                            // A segment without '=' (an empty one from a trailing or doubled '&',
+                            // or text after a '&' inside a value) reads as an empty value.
                             string[] s2 = str2[i].Split('=');
                             tempDict[s2[0]] = GetEqualStr123(s2);
                         }
@@ -230,7 +230,7 @@ public class WWWMana : MonoBehaviour
     //「=」以降の値を取り出す(値の中の「=」もつなげる)
     string GetEqualStr123(string[] a)
     {
-        string s = a[1];
+        string s = a.Length > 1 ? a[1] : string.Empty;
 
         if (a.Length >= 3)
         {

@@ -36,6 +36,21 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void AMessageWithAnAmpersandStillOpens()
+	{
+		GameRun.NewFolder();
+		// The '&' cuts the reply's message short and leaves a part without '='.
+		using (GameRun.Server("massage=Maintenance tonight & tomorrow"))
+			GameRun.Start(() =>
+			{
+				GameRun.ToGame();
+				GameRun.RunUntil(() => MessageShown, 30);
+				Assert.Contains(Scene.Texts(), t => t.EndsWith(": Maintenance tonight "));
+				Assert.Empty(Engine.Errors);
+			});
+	}
+
+	[Fact]
 	public void OfflineRewardAtStartIsPaidFromTheServerTime()
 	{
 		GameRun.NewFolder();
