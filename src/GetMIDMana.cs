@@ -92,7 +92,8 @@ public class GetMIDMana : MonoBehaviour
 
     public string GetMIDStr()
     {
-        if (!IsGet()) Debug.LogError("MID未取得でStrは取得できない");
+        // The placeholder of a MID not yet known is returned but not kept.
+        if (!IsGet()) { Debug.LogError("MID未取得でStrは取得できない"); return GetMID(false).ToString(); }
 
         if (tMIDStr.Length == 0) tMIDStr = GetMID(false).ToString();
 

@@ -47,8 +47,8 @@ public class ReWWW
         }
         else
         {
-            // After all delays are used, the caller gets null; errorTimes is never reset, so later
-            // sends fail after one reply.
+            // After all delays are used, the caller gets null; each new send starts its retries
+            // again.
             if (errorTimes < sikouTimeA.Length)
             {
                 DOVirtual.DelayedCall(sikouTimeA[errorTimes], delegate
@@ -86,6 +86,7 @@ public class ReWWW
         {
             this.resFunc = resFunc;
             isNow = true;
+            errorTimes = 0;
 
             WWWMana.inst.POST(Receive, url, SendDict, Bom);
             return true;

@@ -138,6 +138,28 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void AMidAskedForAgainWhileTheServerIsDownIsRetriedAndReplacesItsPlaceholder()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			// The server is down: the MID request of the start fails after its one retry, and the
+			// shop's receipt check would send the placeholder.
+			GameRun.RunUntil(() => false, 59);
+			Assert.Equal("-2", GetMIDMana.inst.GetMIDStr());
+			// The request a minute after the start fails too; the server is up before its retry
+			// (the next request would go a minute later).
+			GameRun.RunUntil(() => false, 1.5f);
+			using (GameRun.Server())
+			{
+				GameRun.RunUntil(() => GetMIDMana.inst.IsGet(), 30);
+				Assert.True(GetMIDMana.inst.IsGet());
+				Assert.Equal("1", GetMIDMana.inst.GetMIDStr());
+			}
+		});
+	}
+
+	[Fact]
 	public void WithTheServerDownTheGameUsesItsDefaultsAndAsksAgainLater()
 	{
 		GameRun.NewFolder();
