@@ -9,9 +9,9 @@ public class GetLange : MonoBehaviour
         if (_webView == null)
         {
             _webView = gameObject.AddComponent<UniWebView>();
-            _webView.OnReceivedMessage += OnReceivedMessage;
-            _webView.OnLoadComplete += OnLoadComplete;
         }
+        _webView.OnReceivedMessage += OnReceivedMessage;
+        _webView.OnLoadComplete += OnLoadComplete;
         string html = string.Empty;
         html += "<html><body><script type='text/javascript'>";
         html += "location.replace('uniwebview://'+navigator.language);";

@@ -21,6 +21,20 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheLanguageIsReadThroughAWebViewTheTitleAlreadyCarries()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			// A web view placed on the language object in the scene is used as it is.
+			Scene.Get<GetLange>().gameObject.AddComponent<UniWebView>();
+			Scene.Run(3);
+			Assert.Equal(1, L.getContry());
+			Assert.Equal(6, Scene.Get<FirstLoad>().mode);
+		});
+	}
+
+	[Fact]
 	public void TitleIgnoresTapsWhileTheLanguageIsUnknown()
 	{
 		GameRun.NewFolder();
