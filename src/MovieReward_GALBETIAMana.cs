@@ -138,8 +138,18 @@ public class MovieReward_GALBETIAMana : MonoBehaviour
 	{
 		bool b_Admob = admobMovieRewardC.IsReady();
 		bool b_ADF = adfManagerC.getIsReady();
-		// PlayStart fires before any attempt. If neither network is still ready, nothing plays and
-		// no later callback follows.
+		// If neither network is still ready, the music comes back and the failure callback runs, as
+		// before the fade. Otherwise PlayStart fires before the attempt.
+		if (!b_Admob && !b_ADF)
+		{
+			AudioMana.inst.FeadVolume1(null);
+			if (callback_MovieEnd_PlayFailedOrNoPlay != null)
+			{
+				callback_MovieEnd_PlayFailedOrNoPlay();
+			}
+			End();
+			return;
+		}
 		if (callback_MovieEnd_PlayStart != null)
 		{
 			callback_MovieEnd_PlayStart();
