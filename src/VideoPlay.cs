@@ -34,6 +34,7 @@ public class VideoPlay : MonoBehaviour
 
     void Start()
     {
+        objectName = gameObject.name;
     }
 
     /// <summary>
