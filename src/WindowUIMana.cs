@@ -527,8 +527,8 @@ public class WindowUIMana : MonoBehaviour
 
             messageURL = url;
 
-            // Only an empty url leaves the yes button without a link handler.
-            if (messageURL != string.Empty) {
+            // An empty url or the default "0" leaves the yes button without a link handler.
+            if (messageURL != string.Empty && messageURL != "0") {
                 if (noStr == "0") {
                     massageWindowC.setStart(setimeiStr, yesStr, onMessageURL);
                 } else {
