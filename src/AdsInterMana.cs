@@ -434,6 +434,7 @@ public class AdsInterMana : MonoBehaviour {
             if (Application.systemLanguage == SystemLanguage.Japanese)
             {
                 startWindow(2);
+                setNotInterTime_adBefore();
                 return true;
             }
         }
@@ -479,6 +480,7 @@ public class AdsInterMana : MonoBehaviour {
             if (googleAdsC.getIsInterReady() == true)
             {
                 startWindow(1);
+                setNotInterTime_adBefore();
                 return true;
             }
         }
