@@ -45,9 +45,9 @@ public class HuguaiHoukokuNet : MonoBehaviour
         // A value of zero or less means no network time yet, so the clock text is blanked.
         if (sec > 0d) {
             string timeString = string.Empty;
-            timeString += "NET TIME\t"+ GALBETIATime.GetTimeFromtDataTime(DateTime.Now);
+            timeString += "<size=19>LOCAL TIME</size>\t"+ GALBETIATime.GetTimeFromtDataTime(DateTime.Now);
             DateTime localTime = GALBETIATime.FromUnixTime(sec+ GALBETIATime.GetTimeZoneOffSetSec());
-            timeString += "\n<size=19>LOCAL TIME</size>\t" + GALBETIATime.GetTimeFromtDataTime(localTime);
+            timeString += "\nNET TIME\t" + GALBETIATime.GetTimeFromtDataTime(localTime);
             timeCheckText.text = timeString;
         } else {
             timeCheckText.text = string.Empty;
