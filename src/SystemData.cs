@@ -38,13 +38,15 @@ public class SystemData
     {
         try
         {
-            var st = new AndroidJavaObject("android.os.StatFs", Application.temporaryCachePath);
-            // Counts are converted to float before multiplying so count * size cannot overflow
-            // int.
-            float count = st.Call<int>("getAvailableBlocks");
-            float size = st.Call<int>("getBlockSize");
-            float result = (count * size) / (1024 * 1024);
-            return result;
+            using (var st = new AndroidJavaObject("android.os.StatFs", Application.temporaryCachePath))
+            {
+                // Counts are converted to float before multiplying so count * size cannot overflow
+                // int.
+                float count = st.Call<int>("getAvailableBlocks");
+                float size = st.Call<int>("getBlockSize");
+                float result = (count * size) / (1024 * 1024);
+                return result;
+            }
         }
         catch
         {
