@@ -31,5 +31,6 @@ public class WWWTextureLoader : MonoBehaviour {
 		} else {
 			OnLoad(null);
 		}
+		www.Dispose();
 	}
 }
