@@ -129,7 +129,7 @@ public class My : MonoBehaviour
 		for (int i = 0; i < floorEnemies.Length; i++)
 		{
 			Enemy enemy = floorEnemies[i];
-			if (enemy != null && enemy.floorBoss && dead)
+			if (enemy != null && enemy.floorBoss && enemy.dead)
 			{
 				maxEnemyDeadFloor_okFloor = currentFloorNum + 1;
 				return false;
@@ -569,6 +569,7 @@ public class My : MonoBehaviour
 	{
 		skillDopingSpeedBairitu = 1f;
 		skillDoping = false;
+		setSpeed();
 		spriteRenderer.color = GALBETIAColor.c1111;
 	}
 

@@ -58,7 +58,7 @@ public abstract class PoolObjMana<T> : MonoBehaviour
     /// </summary>
     public static PoolObjMana<T> GetObj(PoolObjMana<T> c, Transform parentTF, int max)
     {
-        if (poolNum <= -max) return null;
+        if (poolList.Count - poolNum >= max) return null;
 
         if (poolNum > 0)//当前还有物体可用
         {

@@ -46,6 +46,37 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AHeroAtTheStairsGoesUpWhileTheFloorBossIsDyingFromAHitThatAlsoKilledItsHitter()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			GameRun.ToGame();
+			// Summoned past floor 0's enemies, a few steps from its stairs (the boss stands at x -75).
+			Scene.Tap(141, 520);
+			// Such a kill does not mark the floor cleared; the boss is still dying when the hero arrives.
+			Scene.Get<EnemyFloorManager>().GetEnemyA(0)[2].DamageOn(new BigDoubleGALBETIA(1e30), 1, true);
+			Scene.Run(0.3f);
+			Assert.Equal(2, DataVFennozo81Wrapper.bestFloor);
+			Assert.Empty(Engine.Errors);
+		});
+	}
+
+	[Fact]
+	public void TheCoinsFlyingFromManyKillsAtOnceStopAtTheirLimit()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			GameRun.ToGame();
+			// A chest's kill throws 8 or 9 coins, later ones 3 each; 25 fly at most.
+			for (int i = 0; i < 10; i++) Scene.Get<Effect>().OnGetCoin(Vector3.zero, new BigDoubleGALBETIA(100), true);
+			Assert.Equal(25, PoolObjMana<GetCoin>.GetPoolCount());
+			Assert.Empty(Engine.Errors);
+		});
+	}
+
+	[Fact]
 	public void CoinsGrowWithTheFloorTheCoinPotAndTheGoldenSkill()
 	{
 		GameRun.NewFolder();
