@@ -627,8 +627,7 @@ public class KakeraParameMane : MonoBehaviour {
                 int tubo = 0;
                 if(itemLv >= 10)
                     tubo = 150 + itemLv * 8;
-
-                if(itemLv >= 5)
+                else if(itemLv >= 5)
                     tubo = 60 + ((itemLv - 5) * 8);
 
                 if(floor < 180 + itemLv * 36 + tubo) {

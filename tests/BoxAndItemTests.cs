@@ -40,6 +40,24 @@ public class BoxAndItemTests
 	}
 
 	[Fact]
+	public void TheQuestItemAtLevelTenComesFromABoxOnlyFromItsFloorGate()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			GameRun.ToGame();
+			KakeraParameMane items = Scene.Get<KakeraParameMane>();
+			// These levels put item 39 within reach of a floor 700 pick; at level 10 its gate is floor 770.
+			foreach (int id in new[] { 4, 7, 49, 50, 25, 33, 41, 39 }) for (int i = 0; i < 10; i++) ItemFuncExtends.inst.itemLVUP(id);
+			for (int i = 0; i < 3; i++) ItemFuncExtends.inst.itemLVUP(57);
+			UnityEngine.Random.InitState(0);
+			// Only the rare floor bonuses (+100, +150, floor 999) lift a floor 700 pick past the gate.
+			Assert.InRange(Enumerable.Range(0, 2000).Count(_ => items.LVUPITEM_GetItemFromFloorLevel(700, false).itemID == 39), 0, 10);
+			Assert.Empty(Engine.Errors);
+		});
+	}
+
+	[Fact]
 	public void PressingABoxButtonWithNoBoxHeldGivesNothing()
 	{
 		GameRun.NewFolder();
