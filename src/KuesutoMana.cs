@@ -160,6 +160,7 @@ public class KuesutoMana : MonoBehaviour
 		kueStartTimes = (int)getKeO12(1);
 		kuesutoBestFloorSum = (int)getKeO12(2);
 		kuesutoOn = (int)getKeO12(3);
+		rekisenTimes = (int)getKeO12(8);
 		if (kuesutoOn >= 1)
 		{
 			kuestStartTime = (double)getKeO12(4);
@@ -170,7 +171,6 @@ public class KuesutoMana : MonoBehaviour
 			housyuRedBoxTimes = ES2VarFennozo.LoadIntArrayTag(0, 98, "housyuRedTkarabakoTimes", null);
 			housyuCrystal = ES2VarFennozo.LoadIntArrayTag(0, 98, "housyuKurisutaru", null);
 			kuesutoBestFloor = (int)getKeO12(7);
-			rekisenTimes = (int)getKeO12(8);
 			if (kuesutoOn == 2)
 			{
 				isRekisenKuesutoON = true;
@@ -279,14 +279,15 @@ public class KuesutoMana : MonoBehaviour
 	//クエスト開始抽選
 	public bool kuesutoStartHantei()
 	{
-		// Reset first so an early false return never leaves the rekisen flag set.
-		isRekisenKuesutoON = false;
-
 		//クエスト中なら次のクエストは起動できない
 		if (kuesutoOn >= 1)
 		{
 			return false;
 		}
+
+		// Reset after the running-quest check, so a running quest keeps its rekisen flag and no
+		// later early false return leaves the flag set.
+		isRekisenKuesutoON = false;
 
 		//仙霊タコ子が入手済か
 		if (mainC.mainParaMana.kakeraParaMana.GetDataFromIID(39, false).lv == 0)
@@ -346,7 +347,7 @@ public class KuesutoMana : MonoBehaviour
 			{
 				// Until the first rekisen run, there is an extra 30% chance whenever getPara(54)
 				// is above 1%.
-				if (rekisenTimes == 0)
+				if (rekisenTimes <= 0)
 				{
 					//歴戦クエストが開始されてないなら 30%
 					float sk = mainC.mainParaMana.kakeraParaMana.getPara(54) * 0.01f;

@@ -26,6 +26,15 @@ public class NewDungeonTests
 		Assert.Equal(18, DataVFennozo81Wrapper.autoHuinNum);
 	}
 
+	// Draws quests until a rekisen (veteran) quest comes, and starts it.
+	static void StartARekisenQuest()
+	{
+		KuesutoMana quests = Scene.Get<KuesutoMana>();
+		for (int i = 0; i < 1000 && !(quests.kuesutoStartHantei() && quests.IsRekisenKuesuto()); i++) { }
+		Assert.True(quests.IsRekisenKuesuto());
+		quests.startKuesut();
+	}
+
 	[Fact]
 	public void ANewDungeonClearsCoinsFloorAndLevelsAndKeepsItemsCrystalsAndTheBestFloor()
 	{
@@ -103,6 +112,32 @@ public class NewDungeonTests
 			int[] before = Environment.GetEnvironmentVariable("TEST_REWARDS").Split(' ').Select(int.Parse).ToArray();
 			Assert.Equal(before[0] + 3, DataVFennozo81Wrapper.crystalBfo25);
 			Assert.Equal(before[1] + 1, DataVFennozo81Wrapper.notGetItemTimes);
+			Assert.Empty(Engine.Errors);
+		});
+	}
+
+	[Fact]
+	public void TheRekisenQuestsRunAreCountedOnAfterARestart()
+	{
+		GameRun.NewFolder();
+		GameRun.Start(() =>
+		{
+			GameRun.ToGame();
+			foreach (int id in new[] { 39, 54 }) for (int i = 0; i < 10; i++) ItemFuncExtends.inst.itemLVUP(id);
+			Climb(100);
+			StartARekisenQuest();
+			Scene.Get<KuesutoMana>().endKuesto(0);
+			// keO12[8] counts the rekisen quests run.
+			Assert.Equal(1, DataVFennozo7.inst.keO12[8]);
+			Scene.Run(1); // the delayed saves
+			Assert.Empty(Engine.Errors);
+			Application.Quit();
+		});
+		GameRun.Start(() =>
+		{
+			GameRun.ToGame();
+			StartARekisenQuest();
+			Assert.Equal(2, DataVFennozo7.inst.keO12[8]);
 			Assert.Empty(Engine.Errors);
 		});
 	}
