@@ -12,7 +12,7 @@ public class ThreedSyori : MonoBehaviour
 
     private Thread m_Thread;
 
-    bool on;
+    volatile bool on;
     public bool threadPause;
 
     void Start()
@@ -76,8 +76,8 @@ public class ThreedSyori : MonoBehaviour
             if(ManeColliderTime>0.105f)
             {
                 ManeColliderTime = 0;
-                on = true;
                 mainC.enemyFloorMana.ManaCollider3(mainC.myMana.myFloorTiems);
+                on = true;
             }
            
         }
