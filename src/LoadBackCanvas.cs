@@ -36,6 +36,7 @@ public class LoadBackCanvas : MonoBehaviour {
 		}
 		inUseNow = true;
 		gameObject.SetActive(value: true);
+		loadText.DOKill();
 		loadText.setColorA(0f);
 		loadText.DOFade(1f, 0.2f);
 	}

@@ -232,7 +232,7 @@ public class OptionMana : MonoBehaviour {
         //オプションのトップが開いているか
         if (windowOption.activeInHierarchy) {
             //キーを消す
-            AndroidEscapeFunc.RemoveEscapeFunc(windowOption);
+            AndroidEscapeFunc.RemoveEscapeFunc(gameObject);
 
             //オプションを閉じる ////////////////////////////////////
             AudioMana.ok();

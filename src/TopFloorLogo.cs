@@ -33,7 +33,7 @@ public class TopFloorLogo : MonoBehaviour
 
 			// Also covers the +3 lookup below: it is skipped when the floor array is too short, so
 			// topFloorObj stays null and Update does nothing.
-			if(enemyFloorMana.floorA.Length<=My.zissouFloor_okFloor){
+			if(enemyFloorMana.floorA.Length<=My.zissouFloor_okFloor + 3){
 
 				return;
 			}
