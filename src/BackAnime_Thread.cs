@@ -321,11 +321,11 @@ public class BackAnime_Thread : MonoBehaviour
 
         if(parentKumoNum == num)
         {
-            num = getKumoSPNum();
+            return getKumoSPNum();
         }
         else if (parentKumoNum2 == num)
         {
-            num = getKumoSPNum();
+            return getKumoSPNum();
         }
 
         parentKumoNum2 = parentKumoNum;

@@ -35,11 +35,13 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 
 	private void OnAnime(TakarabakoBounsButton button) {
 		button.gameObject.SetActive(true);
-		// Running tweens are killed first, so a repeated call restarts the animation cleanly
-		// instead of stacking tweens.
+		// Running tweens are killed first, the mark's scale tween on its transform too, so a
+		// repeated call restarts the animation instead of stacking tweens. A delayed scale call
+		// still waiting from the last call is not killed.
 		button.back.DOKill();
 		button.ico.DOKill();
 		button.bikkuri.DOKill();
+		button.bikkuri.transform.DOKill();
 		// Despite its name, this color is transparent black, so each element fades in from
 		// invisible.
 		Color white = new Color(0f, 0f, 0f, 0f);

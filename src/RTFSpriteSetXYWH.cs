@@ -22,8 +22,8 @@ public class RTFSpriteSetXYWH : MonoBehaviour
         float spW1 = tSprite.rect.width / tSprite.pixelsPerUnit;
         float spH1 = tSprite.rect.height / tSprite.pixelsPerUnit;
 
-        float spW2 = spW1 * trans.localScale.x;
-        float spH2 = spH1 * trans.localScale.y;
+        float spW2 = spW1 * trans.lossyScale.x;
+        float spH2 = spH1 * trans.lossyScale.y;
 
         receiveRTF.SetPosXY(trans.transform.position);
 

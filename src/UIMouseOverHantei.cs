@@ -22,7 +22,9 @@ public class UIMouseOverHantei : MonoBehaviour
 
 	private void OnDisable ()
 	{
-		instant = null;
+		if (instant == this) {
+			instant = null;
+		}
 	}
 
 	public static bool IsMouseOver (Vector3 mPos)

@@ -175,7 +175,7 @@ public class ZikkouSkillManager : MonoBehaviour {
                 if (skillOn[i] == 0) {
                     skillOn[i] = 3;
                 }
-                if (skillOn[i] == 1) {
+                if (skillOn[i] == 1 || skillOn[i] == 4) {
                     skillButton[i].interactable = true;
                     skillImage[i].color = a100;
                     skillButton[i].targetGraphic.color = a100;
