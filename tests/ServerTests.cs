@@ -60,7 +60,7 @@ public class ServerTests
 				Scene.Run(1);
 				DataVFennozo81Wrapper.inst.setPto15Save(9, GALBETIATime.getNowTime() - 2 * 3600);
 				GameRun.ToGame();
-				GameRun.RunUntil(() => Scene.Get<CommonPopWindow>() != null, 30);
+				GameRun.RunUntil(() => Scene.Get<CommonPopWindow>().isActiveAndEnabled, 30);
 				// With the server's time the reward window opens at once; nothing waits on the button.
 				Assert.Contains(Scene.Texts(), t => t.StartsWith("game/CommonPopWindow/titleText"));
 				Assert.Equal(0, DataVFennozo81.inst.kidouBonusCoin.getDouble());
@@ -98,7 +98,7 @@ public class ServerTests
 				Assert.False(Scene.Get<LeftTopButtonUIMana>().buttonObj_BoxGreen.gameObject.activeInHierarchy);
 				int crystals = (int)DataVFennozo81Wrapper.crystalBfo25;
 				Scene.Click("LoginBonusMana.LoguinBonusOpenCheckStart");
-				GameRun.RunUntil(() => Scene.Get<CommonPopWindow>() != null, 30);
+				GameRun.RunUntil(() => Scene.Get<CommonPopWindow>().isActiveAndEnabled, 30);
 				Scene.Run(1);
 				Assert.Equal(crystals, (int)DataVFennozo81Wrapper.crystalBfo25);
 			});
