@@ -1,4 +1,4 @@
-// The inspector values that the scene file would hold and the jobs need: Awake order, object names
+// The inspector values that the scene file would hold and the game needs: Awake order, object names
 // the code looks up, which classes are prefabs or per-object parts, the hierarchy (title side and
 // game root), which objects start hidden, shared references, array lengths, sprite names and
 // numbers. A path names a scene behaviour by class ("FirstLoad"), a field under it

@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs that need the game server: the time ranking, the bug report, the cloud backups (PHP and
+// What needs the game server: the time ranking, the bug report, the cloud backups (PHP and
 // Google saved games) and real-money purchases.
 public class OnlineTests
 {
