@@ -71,20 +71,20 @@ public class MainParameMana : MonoBehaviour
 		// then deleted so the move happens once.
 		if (DataVFennozo7.inst.coinRuikeiExp.getMonitorData() == 0.0 && ES2Sousa.fileCheck("coinRuikei"))
 		{
-			double num = ES2VarFennozo.LoadDouble(0.0, "coinRuikei", false, 0.0);
-			DataVFennozo7.inst.coinRuikeiExp.set(num);
+			double oldCoinRuikei = ES2VarFennozo.LoadDouble(0.0, "coinRuikei", false, 0.0);
+			DataVFennozo7.inst.coinRuikeiExp.set(oldCoinRuikei);
 			ES2Sousa.Delete("coinRuikei");
 		}
 		if (DataVFennozo7.inst.coinRuikeiSumExp.getMonitorData() == 0.0 && ES2Sousa.fileCheck("coinRuikeiSum"))
 		{
-			double num2 = ES2VarFennozo.LoadDouble(0.0, "coinRuikeiSum", false, 0.0);
-			DataVFennozo7.inst.coinRuikeiSumExp.set(num2);
+			double oldCoinRuikeiSum = ES2VarFennozo.LoadDouble(0.0, "coinRuikeiSum", false, 0.0);
+			DataVFennozo7.inst.coinRuikeiSumExp.set(oldCoinRuikeiSum);
 			ES2Sousa.Delete("coinRuikeiSum");
 		}
 		if (DataVFennozo7.inst.coinExp.getMonitorData() == 0.0 && ES2Sousa.fileCheck("coin"))
 		{
-			double num3 = ES2VarFennozo.LoadDouble(0.0, "coin", true, -999999.0);
-			DataVFennozo7.inst.coinExp.set(num3);
+			double oldCoin = ES2VarFennozo.LoadDouble(0.0, "coin", true, -999999.0);
+			DataVFennozo7.inst.coinExp.set(oldCoin);
 			ES2Sousa.Delete("coin");
 		}
 		this.kakeraParaMana.setCrystalValue(DataVFennozo81Wrapper.crystalBfo25);
@@ -242,16 +242,15 @@ public class MainParameMana : MonoBehaviour
 
 	public void setNotGetItem(int[] floor, bool kuest_mahouRanpu_ranking, bool bfoSaveOn)
 	{
-		int num = floor.Length;
-		for (int i = 0; i < num; i++)
+		int floorLength = floor.Length;
+		for (int i = 0; i < floorLength; i++)
 		{
-			int num2 = floor[i];
-			bool flag = ItemFuncExtends.inst.setFloor_NotGetItem(num2);
+			int dropFloor = floor[i];
 			// The best drop floor is updated only for boxes this call newly set, and never for
 			// quest, lamp or ranking boxes.
-			if (flag && !kuest_mahouRanpu_ranking)
+			if (ItemFuncExtends.inst.setFloor_NotGetItem(dropFloor) && !kuest_mahouRanpu_ranking)
 			{
-				this.mainC.enemyFloorMana.setBestDropGetFloor(num2);
+				this.mainC.enemyFloorMana.setBestDropGetFloor(dropFloor);
 			}
 		}
 		DataVFennozo81Wrapper.notGetItemTimes = ItemFuncExtends.inst.getNotGetItemTimes();
@@ -312,11 +311,11 @@ public class MainParameMana : MonoBehaviour
 		itemParame = this.kakeraParaMana.LVUPITEM_GetItemFromItemID(46, true, false);
 		if (itemParame != null)
 		{
-			int num = (int)DataVFennozo81Wrapper.inst.getPto15(11);
+			int bestLv = (int)DataVFennozo81Wrapper.inst.getPto15(11);
 			// Slot 11 keeps the highest level reached for item 46.
-			if (itemParame.lv > num)
+			if (itemParame.lv > bestLv)
 			{
-				DataVFennozo81Wrapper.inst.setPto15Save(11, (double)itemParame.lv);
+				DataVFennozo81Wrapper.inst.setPto15Save(11, itemParame.lv);
 			}
 			this.windowUIMana.onTakarabakoWindow(itemParame, this.skillTounokakeraGraMane.item[itemParame.itemID]);
 		}
@@ -368,25 +367,25 @@ public class MainParameMana : MonoBehaviour
 		{
 			targetMaxFloor = DataVFennozo81Wrapper.bestFloorOrBestFloorSum;
 		}
-		int[] array = new int[times];
-		for (int i = 0; i < array.Length; i++)
+		int[] floorArray = new int[times];
+		for (int i = 0; i < floorArray.Length; i++)
 		{
 			// The int Range excludes its upper bound. The pick is rounded down to a multiple of 5,
 			// clamped to 110..990, then reduced by one. For example, 273 becomes 270, then 269.
-			int num = UnityEngine.Random.Range(110, targetMaxFloor - 50);
-			num -= num % 5;
-			if (num < 110)
+			int dropFloor = UnityEngine.Random.Range(110, targetMaxFloor - 50);
+			dropFloor -= dropFloor % 5;
+			if (dropFloor < 110)
 			{
-				num = 110;
+				dropFloor = 110;
 			}
-			if (num > 990)
+			if (dropFloor > 990)
 			{
-				num = 990;
+				dropFloor = 990;
 			}
-			num--;
-			array[i] = num;
+			dropFloor--;
+			floorArray[i] = dropFloor;
 		}
-		this.setNotGetItem(array, true, true);
+		this.setNotGetItem(floorArray, true, true);
 	}
 
 
@@ -434,21 +433,21 @@ public class MainParameMana : MonoBehaviour
 
 	public string getInfoTitle()
 	{
-		string text = string.Empty;
+		string infoTitle = string.Empty;
 		// Each title line pairs with the same line of getInfoData. Both texts must keep the same
 		// line count and order.
-		text = text + L.g("現在") + "\n";
-		text = text + "　" + L.g("コイン") + "\n";
-		text = text + "　" + L.g("プレイ時間") + "\n";
-		text = text + "　" + L.g("最上階") + "\n";
-		text = text + "　+" + L.g("攻撃力") + "\n\n";
-		text = text + L.g("累積") + "\n";
-		text = text + "　" + L.g("コイン") + "\n";
-		text = text + "　" + L.g("プレイ時間") + "\n";
-		text = text + "　" + L.g("勇者召喚数") + "\n";
-		text = text + "　" + L.g("最上階") + "\n";
-		text = text + "　" + L.g("獲得アイテム") + "\n";
-		return text + "　" + L.g("別世界") + "\n";
+		infoTitle = infoTitle + L.g("現在") + "\n";
+		infoTitle = infoTitle + "　" + L.g("コイン") + "\n";
+		infoTitle = infoTitle + "　" + L.g("プレイ時間") + "\n";
+		infoTitle = infoTitle + "　" + L.g("最上階") + "\n";
+		infoTitle = infoTitle + "　+" + L.g("攻撃力") + "\n\n";
+		infoTitle = infoTitle + L.g("累積") + "\n";
+		infoTitle = infoTitle + "　" + L.g("コイン") + "\n";
+		infoTitle = infoTitle + "　" + L.g("プレイ時間") + "\n";
+		infoTitle = infoTitle + "　" + L.g("勇者召喚数") + "\n";
+		infoTitle = infoTitle + "　" + L.g("最上階") + "\n";
+		infoTitle = infoTitle + "　" + L.g("獲得アイテム") + "\n";
+		return infoTitle + "　" + L.g("別世界") + "\n";
 	}
 
 
@@ -462,24 +461,24 @@ public class MainParameMana : MonoBehaviour
 		// The item percentages are summed, then scaled by the pot percentage, with the base 100
 		// removed. For example, P1 values 10, 0, 0, P2 of 5 and a pot of 20 give 1.15*1.2*100-100
 		// = 38%.
-		float num = ((1f + (float)dataFromIID.getParaP1 * 0.01f + (float)dataFromIID2.getParaP1 * 0.01f + (float)dataFromIID3.getParaP1 * 0.01f + (float)dataFromIID4.getParaP2 * 0.01f) * (1f + para48_49_50_tubo * 0.01f) * 100f - 100f);
-		string attackText = L.Tani((double)num);
+		float attackPercent = ((1f + dataFromIID.getParaP1 * 0.01f + dataFromIID2.getParaP1 * 0.01f + dataFromIID3.getParaP1 * 0.01f + dataFromIID4.getParaP2 * 0.01f) * (1f + para48_49_50_tubo * 0.01f) * 100f - 100f);
+		string attackText = L.Tani((double)attackPercent);
 		int bestFloor = DataVFennozo81Wrapper.bestFloor;
-		string text = string.Empty;
-		text += "\n";
-		text = text + L.Tani(DataVFennozo7.inst.coinExp) + "\n";
-		text = text + GALBETIATime.timeStringFromSec((int)DataVFennozo81Wrapper.playTime) + "\n";
-		text = text + bestFloor + "\n";
-		text = text + attackText + "%\n";
-		text += "\n";
-		text += "\n";
-		text = text + L.Tani(DataVFennozo7.inst.coinRuikeiExp + DataVFennozo7.inst.coinRuikeiSumExp) + "\n";
-		text = text + GALBETIATime.timeStringFromSec((int)(DataVFennozo81Wrapper.playTime + DataVFennozo81Wrapper.playTimeSum)) + "\n";
-		text = text + L.Tani((double)DataVFennozo81Wrapper.heroMakeSum) + "\n";
+		string infoData = string.Empty;
+		infoData += "\n";
+		infoData = infoData + L.Tani(DataVFennozo7.inst.coinExp) + "\n";
+		infoData = infoData + GALBETIATime.timeStringFromSec((int)DataVFennozo81Wrapper.playTime) + "\n";
+		infoData = infoData + bestFloor + "\n";
+		infoData = infoData + attackText + "%\n";
+		infoData += "\n";
+		infoData += "\n";
+		infoData = infoData + L.Tani(DataVFennozo7.inst.coinRuikeiExp + DataVFennozo7.inst.coinRuikeiSumExp) + "\n";
+		infoData = infoData + GALBETIATime.timeStringFromSec((int)(DataVFennozo81Wrapper.playTime + DataVFennozo81Wrapper.playTimeSum)) + "\n";
+		infoData = infoData + L.Tani((double)DataVFennozo81Wrapper.heroMakeSum) + "\n";
 		// Shows the higher of the current and lifetime best floor.
-		text = text + ((bestFloor <= DataVFennozo81Wrapper.bestFloorSum) ? DataVFennozo81Wrapper.bestFloorSum : bestFloor) + "\n";
-		text = text + ItemFuncExtends.inst.getItemIDTypeSum() + "\n";
-		return text + DataVFennozo81Wrapper.resetTimes + "\n";
+		infoData = infoData + ((bestFloor <= DataVFennozo81Wrapper.bestFloorSum) ? DataVFennozo81Wrapper.bestFloorSum : bestFloor) + "\n";
+		infoData = infoData + ItemFuncExtends.inst.getItemIDTypeSum() + "\n";
+		return infoData + DataVFennozo81Wrapper.resetTimes + "\n";
 	}
 
 
@@ -518,8 +517,7 @@ public class MainParameMana : MonoBehaviour
 	public void SkillReset()
 	{
 		Debug.Log("skillReset");
-		bool flag = UNM_AppUpd_AppNew_Mess.inst.CheckAppUPD();
-		if (!flag)
+		if (!UNM_AppUpd_AppNew_Mess.inst.CheckAppUPD())
 		{
 			string mm = L.g("装備アイテムとクリスタルを引き継ぎ");
 			CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton2_EscapeButton2(L.g("新しいダンジョンに移動する"), mm, L.gTMP("はい"), L.gTMP("閉じる"), new UnityAction(this.SkillResetOK), null);
