@@ -27,15 +27,15 @@ public class BigDoubleGALBETIA
     /// overwrites what an earlier caller holds.
     /// </summary>
     double[] saveDoubleArray = new double[3];
-    public BigDoubleGALBETIA(double p = (double)0) { set(p); }
+    public BigDoubleGALBETIA(double p = 0) { set(p); }
     public BigDoubleGALBETIA(BigDoubleGALBETIA p) { set(p); }
     public static double[] setpow10()
     {
         // Indices 0..299 only; callers must keep zeroKETA and any shift below 300 or the lookup
         // throws.
         double[] d = new double[300];
-        d[0] = (double)1;
-        for (int i = 1; i < 300; i++) d[i] = d[i - 1] * (double)10;
+        d[0] = 1;
+        for (int i = 1; i < d.Length; i++) d[i] = d[i - 1] * 10;
         return d;
     }
 
@@ -130,7 +130,7 @@ public class BigDoubleGALBETIA
 
         if (double.IsNaN(num))
         {
-            num =(double) 0;
+            num = 0;
             Debug.Log("エラー");
         }
         else if (double.IsInfinity(p))
@@ -420,13 +420,13 @@ public class BigDoubleGALBETIA
 
         // Example: 10 digits against 15 returns 0.00001.
         if (tuketa < tmxketa - 4)
-            return (double)0.00001;
+            return 0.00001;
         if (tuketa < tmxketa - 3)
-            return (double)0.0001;
+            return 0.0001;
         if (tuketa > tmxketa + 4)
-            return (double)1000;
+            return 1000;
         if (tuketa > tmxketa + 3)
-            return (double)100;
+            return 100;
         //ここまでくれば　少し計算すれば、doubleで精度が足りている
         int d = t.zeroKETA - tm.zeroKETA;
         if (d > 0)
@@ -611,12 +611,12 @@ public class BigDoubleGALBETIA
     public string gettrace()
     {
         double fff = (getDouble());
-        bool b = fff < 0 ? true : false;
-        if (b) fff *= -1;
+        bool isMinus = fff < 0 ? true : false;
+        if (isMinus) fff *= -1;
         // Digit count of the full double value, shown next to sumKETA so the two can be checked
         // against each other.
         int f = fff != 0 ? (int)Math.Log10(fff) + 1 : 0;
-        if (b) fff *= -1;
+        if (isMinus) fff *= -1;
 
         return (num + " zero:" + zeroKETA + " | R:" + getDouble() + 
                 " | SumKeta:" + sumKETA + " " + f);
@@ -624,10 +624,10 @@ public class BigDoubleGALBETIA
     public string gettrace2()
     {
         double fff = (getDouble());
-        bool b = fff < 0 ? true : false;
-        if (b) fff *= -1;
+        bool isMinus = fff < 0 ? true : false;
+        if (isMinus) fff *= -1;
         int f = fff != 0 ? (int)Math.Log10(fff) + 1 : 0;
-        if (b) fff *= -1;
+        if (isMinus) fff *= -1;
 
         return (getDouble() + " | num:" + num + " | zero:" + zeroKETA +
                 " | SumKeta:" + sumKETA + " " + f);
