@@ -141,8 +141,7 @@ public class AdsInterMana : MonoBehaviour {
 
             if (notTouchTimeMax >= 600f)
             {
-                bool ok = showInter();
-                if (ok == true)
+                if (showInter() == true)
                 {
                     notTouchTimeMax = 0f;
                 }
@@ -219,7 +218,7 @@ public class AdsInterMana : MonoBehaviour {
             notInterTime += 300f;
         }
 
-        float adafti = (float)adAfterFuncTimes;
+        float adafti = adAfterFuncTimes;
 
         if (adafti > 10f)
         {
@@ -271,9 +270,8 @@ public class AdsInterMana : MonoBehaviour {
 
     public void setAddTimeBairitu(int num = 100)
     {
-        float b = num;
         // num is a percentage. 100 is normal speed, and 50 halves the countdown rate.
-        timeBairitu = b * 0.01f;
+        timeBairitu = num * 0.01f;
     }
 
     private int show_listCloseCount = 0;
@@ -338,12 +336,12 @@ public class AdsInterMana : MonoBehaviour {
         {
             // Starts from resetTimes 5. Japanese players see it on multiples of 3, 7 or 22, others
             // on multiples of 2 or 11. Each has a 95% chance.
-            int ad = DataVFennozo81Wrapper.resetTimes;
+            int resetTimes = DataVFennozo81Wrapper.resetTimes;
             if (Application.systemLanguage == SystemLanguage.Japanese)
             {
-                if (ad >= 5)
+                if (resetTimes >= 5)
                 {
-                    if (ad % 3 == 0 || ad % 7 == 0 || ad % 22 == 0)
+                    if (resetTimes % 3 == 0 || resetTimes % 7 == 0 || resetTimes % 22 == 0)
                     {
                         if (Random.value < 0.95f)
                         {
@@ -354,9 +352,9 @@ public class AdsInterMana : MonoBehaviour {
             }
             else
             {
-                if (ad >= 5)
+                if (resetTimes >= 5)
                 {
-                    if (ad % 2 == 0 || ad % 11 == 0)
+                    if (resetTimes % 2 == 0 || resetTimes % 11 == 0)
                     {
                         if (Random.value < 0.95f)
                         {
