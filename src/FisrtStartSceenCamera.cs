@@ -358,11 +358,11 @@ public class FisrtStartSceenCamera : MonoBehaviour
                 if (offKumoTimesOnTimes < offKumoTimes)
                 {
                     // Hidden clouds are revealed in index order and placed at world y 0.
-                    int num = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
-                    kumo[num].gameObject.SetActive(true);
-                    var v2 = kumo[num].position;
+                    int kumoIndex = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
+                    kumo[kumoIndex].gameObject.SetActive(true);
+                    var v2 = kumo[kumoIndex].position;
                     v2.y = 0;
-                    kumo[num].position = v2;
+                    kumo[kumoIndex].position = v2;
 
                     offKumoTimesOnTimes += 1;
                 }
