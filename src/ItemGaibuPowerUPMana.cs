@@ -244,11 +244,11 @@ public class ItemGaibuPowerUPMana
                 parentFloor = lis[0];
                 SetCurrentItem(lis[1],lis[2]);
                 changeTimes = lis[3];
-                int num = 4;
-                int j = (lis.Count-4)/2;
-                for(int k=0;k<j;k++){
-                    SetCurrentItem(lis[num],lis[num+1]);
-                    num += 2;
+                int lisIndex = 4;
+                int pairCount = (lis.Count-4)/2;
+                for(int k=0;k<pairCount;k++){
+                    SetCurrentItem(lis[lisIndex],lis[lisIndex+1]);
+                    lisIndex += 2;
                 }
             }
         }
@@ -309,9 +309,9 @@ public class ItemGaibuPowerUPMana
         }
 
         //UPするレベルを取得
-        int s = tool.GetRandPlusLV(itemID);
+        int plusLV = tool.GetRandPlusLV(itemID);
         //リストにセット
-        SetCurrentItem(itemID, s);
+        SetCurrentItem(itemID, plusLV);
     }
 
     //個数取得
@@ -325,15 +325,14 @@ public class ItemGaibuPowerUPMana
     public string GetCurrentItemStr(int num)
     {
         if(num >= currentItemPlusDataList.Count)return string.Empty;
-        int a = currentItemPlusDataList[num].itemID;
+        int itemID = currentItemPlusDataList[num].itemID;
         //プラスの個数
-        int c = currentItemPlusDataList[num].plusLV;
+        int plusLV = currentItemPlusDataList[num].plusLV;
         
-        if(c>=1){
-            string s = kakeraParameMane.GetDataFromIID(a,false).GetName()+" +"+ c + "LV";
-            return s;
+        if(plusLV>=1){
+            return kakeraParameMane.GetDataFromIID(itemID,false).GetName()+" +"+ plusLV + "LV";
         }else{
-            return "<s> "+kakeraParameMane.GetDataFromIID(a,false).GetName()+" </s>";
+            return "<s> "+kakeraParameMane.GetDataFromIID(itemID,false).GetName()+" </s>";
         }
         
     }
