@@ -106,20 +106,20 @@ public class GP_SavedGames_GALBETIA {
             if (result.IsSucceeded) {
                 // Zero snapshots reports no data rather than an error.
                 if (result.Snapshots.Count >= 1) {
-                    AN_SnapshotMetadata oldestscs = null;
-                    long oldestScsPlayTime = 0;
+                    AN_SnapshotMetadata mostPlayedMeta = null;
+                    long mostPlayedTime = 0;
                     foreach (AN_SnapshotMetadata meta in result.Snapshots) {
                         // Keeps the snapshot with the highest PlayedTime, and ties keep the first
                         // one seen. The comparison starts at 0, so a snapshot with PlayedTime 0 or
                         // less is never chosen. If all are like that, the error path runs.
-                        if (oldestScsPlayTime < meta.PlayedTime) {
-                            oldestScsPlayTime = meta.PlayedTime;
-                            oldestscs = meta;
+                        if (mostPlayedTime < meta.PlayedTime) {
+                            mostPlayedTime = meta.PlayedTime;
+                            mostPlayedMeta = meta;
                         }
                         PrintMeta(meta);
                     }
-                    if (oldestscs != null) {
-                        RestoreSnapshot(oldestscs.Title);
+                    if (mostPlayedMeta != null) {
+                        RestoreSnapshot(mostPlayedMeta.Title);
                     }
                     else
                     {
