@@ -26,7 +26,7 @@ public class intGALBETIA3
 	public static double[] setpow10(){
 		double[] tt=new double[300];
 		tt[0]=1;
-		for(int i=1;i<300;i++){
+		for(int i=1;i<tt.Length;i++){
 			tt[i]=tt[i-1]*10;
 		}
 		return tt;
@@ -212,36 +212,36 @@ public class intGALBETIA3
 	}
 	
 	public void trace(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+" sum:"+sumKETA+"| R:"+str2);
+		trace(num+" zero:"+zeroKETA+" sum:"+sumKETA+"| R:"+fullStr);
 	}
 	
 	public string gettrace(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
 		
-		return num+" zero:"+zeroKETA+" sum:"+sumKETA+"| R:"+str2;
+		return num+" zero:"+zeroKETA+" sum:"+sumKETA+"| R:"+fullStr;
 	}
 	
 	public void traceR(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
-		trace(str2);
+		trace(fullStr);
 	}
 	
 	public string gettraceR(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
-		return str2;
+		return fullStr;
 	}
 }
