@@ -148,9 +148,8 @@ public class AndroidEscapeFunc : MonoBehaviour
         {
             return;
         }
-        bool escape = Input.GetKeyUp(KeyCode.Escape);
         
-        if (escape)
+        if (Input.GetKeyUp(KeyCode.Escape))
         {
             if(escapeFunc.Count != 0)
             {
