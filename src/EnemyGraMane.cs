@@ -147,10 +147,10 @@ public class EnemyGraMane : MonoBehaviour
             }
         }
         floor /= 5;
-        int num = monListIDFromFloor[floor];
-        int rand = Random.Range(0, enemyGraDataA[num].Length);
-        if (enemyGraDataA[num][rand] == null) setSprite(num, rand);
-        return enemyGraDataA[num][rand];
+        int monListID = monListIDFromFloor[floor];
+        int rand = Random.Range(0, enemyGraDataA[monListID].Length);
+        if (enemyGraDataA[monListID][rand] == null) setSprite(monListID, rand);
+        return enemyGraDataA[monListID][rand];
     }
 
     public Sprite getTakarabakoSprite()
