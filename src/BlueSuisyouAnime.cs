@@ -18,17 +18,17 @@ public class BlueSuisyouAnime : MonoBehaviour
         AoiSuisyouSR.setColorA(0);
         AoiSuisyouSR.DOFade(1, 0.3f).OnComplete(() => {
             for (int i = 0; i < getcry; i++) {
-                var g = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
-                g.sr.sprite = crySp;
+                var cryPiece = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
+                cryPiece.sr.sprite = crySp;
                 // 72 is the height offset above the camera where each piece starts.
-                g.AnimeStart(72);
-                g.transform.DOScale(3, 0.5f).SetEase(Ease.InOutSine);
+                cryPiece.AnimeStart(72);
+                cryPiece.transform.DOScale(3, 0.5f).SetEase(Ease.InOutSine);
             }
             for (int i = 0; i < getitem; i++) {
-                var g = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
-                g.sr.sprite = itemSp;
-                g.AnimeStart(72);
-                g.transform.DOScale(2, 0.5f).SetEase(Ease.InOutSine);
+                var itemPiece = BlueSuisyouAnime_Crystal_Takarabako.GetObj( GetItemCryP, transform ) as BlueSuisyouAnime_Crystal_Takarabako;
+                itemPiece.sr.sprite = itemSp;
+                itemPiece.AnimeStart(72);
+                itemPiece.transform.DOScale(2, 0.5f).SetEase(Ease.InOutSine);
             }
             AoiSuisyouSR.DOFade(0, 1.1f).SetEase(Ease.InExpo);
         });
