@@ -97,10 +97,9 @@ public class KumoTakarabako : MonoBehaviour
     }
     public void setMpos(Vector3 pos)
     {
-        float w = Vector3.Distance(pos, transform.position);
         // A tap within 40 units hides the box, parks it off-screen and opens the video offer;
         // later taps do nothing until startBlueBox.
-        if (w < 40) {
+        if (Vector3.Distance(pos, transform.position) < 40) {
             aoTkarabakoStartOk = 0;
             Vector3 towPos = transform.position;
             towPos.x = -2000;
