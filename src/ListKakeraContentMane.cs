@@ -64,9 +64,9 @@ public class ListKakeraContentMane : ExtendsListContentMane {
 
     public override void itemUpdate(GameObject content, int listID, int contentID) {
         // contentID picks the item data while listID picks the reused row, so the two can differ.
-        var t = kakeraParameMane.getData(contentID);
-        imageIcon[listID].sprite = skillTounokakeraGraMane.item[t.itemID];
-        setTextButtonUpdate(listID, t);
+        var itemParame = kakeraParameMane.getData(contentID);
+        imageIcon[listID].sprite = skillTounokakeraGraMane.item[itemParame.itemID];
+        setTextButtonUpdate(listID, itemParame);
         return;
     }
 
@@ -78,8 +78,8 @@ public class ListKakeraContentMane : ExtendsListContentMane {
         seigen();
     }
 
-    private void setTextButtonUpdate(int listID, ItemParame t) {
-        textName[listID].text = t.name;
-        textSetumei[listID].text = t.setumei + "\n" + t.paraStr;
+    private void setTextButtonUpdate(int listID, ItemParame itemParame) {
+        textName[listID].text = itemParame.name;
+        textSetumei[listID].text = itemParame.setumei + "\n" + itemParame.paraStr;
     }
 }
