@@ -8,11 +8,11 @@ public class SavePHP : MonoBehaviour
 {
     public CloudSaveLoadMana cloudSaveLoadMana;
 
-    public void saveFunc(int lan,double id ,string data)
+    public void saveFunc(int varInt,double id ,string data)
     {
-        // The lan argument is always replaced by VerasionMana.currentVarInt, so the caller's value
+        // The varInt argument is always replaced by VerasionMana.currentVarInt, so the caller's value
         // is never sent.
-        lan = VerasionMana.currentVarInt;
+        varInt = VerasionMana.currentVarInt;
         // tempDict is shared, so it is cleared before filling to drop keys left from an earlier
         // request.
         WWWMana.inst.tempDict.Clear();
@@ -20,7 +20,7 @@ public class SavePHP : MonoBehaviour
         WWWMana.inst.tempDict.Add("s_gmail", "tester@example.com");
         WWWMana.inst.tempDict.Add("s_gid", "1111");
         WWWMana.inst.tempDict.Add("s_id", id + string.Empty);
-        WWWMana.inst.tempDict.Add("s_var", lan + string.Empty);
+        WWWMana.inst.tempDict.Add("s_var", varInt + string.Empty);
         WWWMana.inst.tempDict.Add("s_os", SystemData.GetOSStr());
         WWWMana.inst.tempDict.Add("s_mdata", data);
         WWWMana.inst.POST(receive, TTKURL.url_Save, WWWMana.inst.tempDict);
