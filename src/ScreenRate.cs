@@ -59,8 +59,8 @@ public class ScreenRate : MonoBehaviour
             // happens then.
             screenRate_x = 1 / rate_1;
 
-            int width = (int)((float)Screen.width * rate_1);
-            int height = (int)((float)Screen.height * rate_1);
+            int width = (int)(Screen.width * rate_1);
+            int height = (int)(Screen.height * rate_1);
             Screen.SetResolution(width, height, true, 60);
         }
     }
