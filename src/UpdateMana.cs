@@ -31,8 +31,7 @@ public class UpdateMana : MonoBehaviour
 	{
 		
 
-		float dt = Time.deltaTime;
-		TimeSUM += dt;
+		TimeSUM += Time.deltaTime;
 		
 		_MainGame.UPD ();
 		_FloorMana.UPD ();
