@@ -90,10 +90,10 @@ public class MainParameMana : MonoBehaviour
 		this.kakeraParaMana.setCrystalValue(DataVFennozo81Wrapper.crystalBfo25);
 		this.dataSyori();
 		this.snsTimes = ES2Load.LoadIntArray(4, "snsTimes");
-		int num4 = (int)DataVFennozo81Wrapper.inst.getPto15(6);
+		int kidouTimes = (int)DataVFennozo81Wrapper.inst.getPto15(6);
 		// A player with no real progress is marked with the current version as their reset
 		// version.
-		if (num4 <= 1 && DataVFennozo7.inst.coinRuikeiExp + DataVFennozo7.inst.coinRuikeiSumExp < 2.0)
+		if (kidouTimes <= 1 && DataVFennozo7.inst.coinRuikeiExp + DataVFennozo7.inst.coinRuikeiSumExp < 2.0)
 		{
 			DataVFennozo81Wrapper.gameResetVarInt = MainParameMana.currentVarInt;
 		}
