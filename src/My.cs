@@ -233,7 +233,7 @@ public class My : MonoBehaviour
 			atk.kakeru(5.0 * myManaC.item7BaersakaNouryoku);
 			tempSpeed *= 1.35f;
 			tempSpeed += 5f;
-			localScale.x = 1.45f * (float)(-muki);
+			localScale.x = 1.45f * -muki;
 			localScale.y = 1.45f;
 			spriteRenderer.color = GALBETIAColor.c1045045;
 		}
@@ -262,7 +262,7 @@ public class My : MonoBehaviour
 				tempSpeed = 70f;
 			}
 			tempSpeed += myManaC.item45MazinSpeed;
-			localScale.x = 2.1f * (float)(-muki);
+			localScale.x = 2.1f * -muki;
 			localScale.y = 2.1f;
 			spriteRenderer.color = GALBETIAColor.c1111;
 		}
@@ -482,7 +482,7 @@ public class My : MonoBehaviour
 		{
 			float hopPower = 0.95f + UnityEngine.Random.value * 0.1f;
 			float hopTimeRate = hopPower * 0.3f + 0.7f;
-			SetJump((float)muki * 23f * hopPower, 10f, 0.25f * hopTimeRate);
+			SetJump(muki * 23f * hopPower, 10f, 0.25f * hopTimeRate);
 		}
 	}
 
@@ -498,7 +498,7 @@ public class My : MonoBehaviour
 		Vector3 viewportPos = gameCamera.WorldToViewportPoint(base.transform.position);
 		// Only vertical position counts: the unit is off screen below -0.1 or above 1.1 in
 		// viewport y.
-		if ((double)viewportPos.y <= (double)negativeMargin || (double)viewportPos.y >= (double)positiveMargin)
+		if (viewportPos.y <= negativeMargin || viewportPos.y >= positiveMargin)
 		{
 			return true;
 		}
@@ -582,7 +582,7 @@ public class My : MonoBehaviour
 		// kaidanOff_nextKaidan then raises currentFloorNum to match.
 		position = enemyFloorMana.getEnemyFirstPos(currentFloorNum + 1);
 		position.y = nextFloorY + 25f;
-		position.x += (float)muki * 50f;
+		position.x += muki * 50f;
 		if (position.x < -132f)
 		{
 			position.x = -132f;
@@ -594,7 +594,7 @@ public class My : MonoBehaviour
 		base.transform.position = position;
 		if (spriteROn)
 		{
-			position.x -= (float)muki * 7f;
+			position.x -= muki * 7f;
 			effectC.OnEneWapu(fromPos, position);
 		}
 		enemyFloorMana.setKousokuActiveFloor(currentFloorNum + 1);
@@ -669,10 +669,10 @@ public class My : MonoBehaviour
 				if (deadColorUpdTime > 0.08f)
 				{
 					deadColorUpdTime = 0f;
-					SpriteRenderer spriteRenderer = this.spriteRenderer;
-					Color color = spriteRenderer.color;
+					SpriteRenderer deadRenderer = spriteRenderer;
+					Color color = deadRenderer.color;
 					color.b = (color.g = (color.r = 1f - deadTime / 0.6f));
-					spriteRenderer.color = color;
+					deadRenderer.color = color;
 				}
 				Vector3 localScale = base.transform.localScale;
 				localScale.y = 0.8f - deadTime / 1.4f;
@@ -708,7 +708,7 @@ public class My : MonoBehaviour
 		{
 			Vector3 walkPos = base.transform.position;
 			float step = ((updateTime > maxStep) ? maxStep : updateTime);
-			walkPos.x += (float)muki * speed * step;
+			walkPos.x += muki * speed * step;
 			if ((129f < walkPos.x && muki == 1) || (-129f > walkPos.x && muki == -1))
 			{
 				walkPos.x = 129 * muki - muki * 1;
@@ -732,7 +732,7 @@ public class My : MonoBehaviour
 		{
 			Vector3 airPos = base.transform.position;
 			float step = ((updateTime > maxStep) ? maxStep : updateTime);
-			airPos.x += (float)muki * speed * step;
+			airPos.x += muki * speed * step;
 			if ((129f < airPos.x && muki == 1) || (-129f > airPos.x && muki == -1))
 			{
 				airPos.x = 129 * muki - muki * 1;
@@ -888,15 +888,13 @@ public class My : MonoBehaviour
 				Enemy enemy = floorEnemies[i];
 				if (!(enemy == null) && !(enemy.gameObject == null) && !(enemy.hp <= 0.0))
 				{
-					bool enemyKilled = enemy.DamageOn(atk, muki, atkDiff <= 0.0);
-					if (enemyKilled && maxEnemyDeadFloor_okFloor < currentFloorNum + 1)
+					if (enemy.DamageOn(atk, muki, atkDiff <= 0.0) && maxEnemyDeadFloor_okFloor < currentFloorNum + 1)
 					{
 						maxEnemyDeadFloor_okFloor = currentFloorNum + 1;
 					}
 				}
 			}
-			bool targetKilled = currentEnemeyC.DamageOn(atk, muki, atkDiff <= 0.0);
-			if (!targetKilled)
+			if (!currentEnemeyC.DamageOn(atk, muki, atkDiff <= 0.0))
 			{
 				MyDamageOn(enemyAtk);
 			}
@@ -914,8 +912,7 @@ public class My : MonoBehaviour
 			}
 			return;
 		}
-		bool killed = currentEnemeyC.DamageOn(atk, muki, atkDiff <= 0.0);
-		if (!killed)
+		if (!currentEnemeyC.DamageOn(atk, muki, atkDiff <= 0.0))
 		{
 			MyDamageOn(enemyAtk);
 			return;
