@@ -14,172 +14,172 @@ public class ES2VarFennozoTest
 
 	public static int[] LoadIntArray(int len, string key)
 	{
-		int[] array = new int[len];
+		int[] result = new int[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				int[] array2 = ES2.LoadArray<int>(key);
+				int[] stored = ES2.LoadArray<int>(key);
 				if (len == 0)
 				{
-					return array2;
+					return stored;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = stored.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = stored[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static double[] LoadDoubleArray(int len, string key)
 	{
-		double[] array = new double[len];
+		double[] result = new double[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				double[] array2 = ES2.LoadArray<double>(key);
+				double[] stored = ES2.LoadArray<double>(key);
 				if (len == 0)
 				{
-					return array2;
+					return stored;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = stored.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = stored[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static float[] LoadFloatArray(int len, string key)
 	{
-		float[] array = new float[len];
+		float[] result = new float[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				float[] array2 = ES2.LoadArray<float>(key);
+				float[] stored = ES2.LoadArray<float>(key);
 				if (len == 0)
 				{
-					return array2;
+					return stored;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = stored.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = stored[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static bool[] LoadBoolArray(int len, string key)
 	{
-		bool[] array = new bool[len];
+		bool[] result = new bool[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				bool[] array2 = ES2.LoadArray<bool>(key);
+				bool[] stored = ES2.LoadArray<bool>(key);
 				if (len == 0)
 				{
-					return array2;
+					return stored;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = stored.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = stored[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static string[] LoadStringArray(int len, string key)
 	{
-		string[] array = new string[len];
+		string[] result = new string[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				string[] array2 = ES2.LoadArray<string>(key);
+				string[] stored = ES2.LoadArray<string>(key);
 				if (len == 0)
 				{
-					return array2;
+					return stored;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = stored.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = stored[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static string LoadString(string init, string key)
@@ -327,17 +327,17 @@ public class ES2VarFennozoTest
 	{
 		if (fileCheck(headname + fileID))
 		{
-			byte[] array = ES2.LoadRaw(headname + fileID);
-			if (array.LongLength != 0)
+			byte[] rawData = ES2.LoadRaw(headname + fileID);
+			if (rawData.LongLength != 0)
 			{
 				try
 				{
-					ES2.SaveRaw(array, getBackUpName(fileID));
+					ES2.SaveRaw(rawData, getBackUpName(fileID));
 				}
 				catch
 				{
 					Delete(getBackUpName(fileID));
-					ES2.SaveRaw(array, getBackUpName(fileID));
+					ES2.SaveRaw(rawData, getBackUpName(fileID));
 				}
 			}
 		}
@@ -352,19 +352,19 @@ public class ES2VarFennozoTest
 		{
 			return;
 		}
-		byte[] array = new byte[0];
+		byte[] rawData = new byte[0];
 		try
 		{
-			array = ES2.LoadRaw(getBackUpName(fileID));
+			rawData = ES2.LoadRaw(getBackUpName(fileID));
 		}
 		catch
 		{
-			array = new byte[0];
+			rawData = new byte[0];
 		}
-		if (array.LongLength != 0)
+		if (rawData.LongLength != 0)
 		{
 			Delete(headname + fileID);
-			ES2.SaveRaw(array, headname + fileID);
+			ES2.SaveRaw(rawData, headname + fileID);
 		}
 	}
 
