@@ -264,8 +264,8 @@ public class ZikkouSkillManager : MonoBehaviour {
     /// Adds time passed while away to every timer, scaled by 0.95 plus 0.9; e.g. 100 s adds 95.9 s.
     /// The next UPD call then moves states past any limit, one phase per call.
     /// </summary>
-    public void kidouziParentTimeSkillKaihuku(double k) {
-        float add = (float)k;
+    public void kidouziParentTimeSkillKaihuku(double parentTimeSa) {
+        float add = (float)parentTimeSa;
         add *= 0.95f;
         add += 0.9f;
         if (add < 0f) {
