@@ -330,7 +330,7 @@ public class ItemParame
     {
         string s = string.Empty;
 
-        s += "ID:"+itemID+" "+name+string.Empty;
+        s += "ID:"+itemID+" "+name;
 
         if(s.Length<=14){
             s += "\t";
