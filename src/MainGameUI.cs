@@ -206,9 +206,9 @@ public class MainGameUI : MonoBehaviour
         }
     }
 
-    public void setCoin(BigDoubleGALBETIA t)
+    public void setCoin(BigDoubleGALBETIA coin)
     {
-        topInfoUITextMana.SetCoin(t);
+        topInfoUITextMana.SetCoin(coin);
     }
 
     public void setHeroTimes(int times, int syoukan)
@@ -221,9 +221,9 @@ public class MainGameUI : MonoBehaviour
         topInfoUITextMana.SetSoldierTimes(times);
     }
 
-    public void setBestFloor(int times)
+    public void setBestFloor(int floor)
     {
-        topInfoUITextMana.SetBestFloor(times);
+        topInfoUITextMana.SetBestFloor(floor);
     }
 
     public void setHuinTimes(int times)
@@ -249,10 +249,10 @@ public class MainGameUI : MonoBehaviour
         keikokuText.color = tmpcol;
     }
 
-    public void setCrystalValue(int t)
+    public void setCrystalValue(int crystal)
     {
-        kakeraParaMana.setCrystalValue(t);
-        bottomMainListWindowMana.shopCrystalBonusUIMana.SetCrystalDisplyChange(t);
+        kakeraParaMana.setCrystalValue(crystal);
+        bottomMainListWindowMana.shopCrystalBonusUIMana.SetCrystalDisplyChange(crystal);
 
         enemyFloorMane.updateItem50_whenCrystalCh();
 
