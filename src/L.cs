@@ -158,16 +158,16 @@ public class L : MonoBehaviour
     {
         int k = ketaTani();
         tani = (b.sumKETA - 1) / k;
-        // num * 10^e holds the top two groups as one whole number.
+        // absNum * 10^e holds the top two groups as one whole number.
         int e = b.zeroKETA - (tani - 1) * k;
-        double num = Math.Abs(b.num);
-        double v = e >= 0 ? num * BigDoubleGALBETIA.pow10[e] : num / BigDoubleGALBETIA.pow10[-e];
+        double absNum = Math.Abs(b.num);
+        double v = e >= 0 ? absNum * BigDoubleGALBETIA.pow10[e] : absNum / BigDoubleGALBETIA.pow10[-e];
         // A tiny lift, so a quotient that should be whole (10000) but lands just under it
         // (9999.999999999998) is not cut down by one.
-        long n2 = (long)Math.Floor(v * 1.000000000001);
+        long topTwo = (long)Math.Floor(v * 1.000000000001);
         long p = (long)BigDoubleGALBETIA.pow10[k];
-        ue = n2 / p;
-        sita = n2 % p;
+        ue = topTwo / p;
+        sita = topTwo % p;
         if (ue >= p)
         {
             sita = ue % p;
