@@ -228,36 +228,36 @@ public class intGALBETIA
 	/// Rebuilds the full value for the log by writing zeroKETA zeros after the integer part.
 	/// </summary>
 	public void trace(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+"| R:"+str2);
+		trace(num+" zero:"+zeroKETA+"| R:"+fullStr);
 	}
 	
 	public string gettrace(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
 		
-		return num+" zero:"+zeroKETA+"| R:"+str2;
+		return num+" zero:"+zeroKETA+"| R:"+fullStr;
 	}
 	
 	public void traceR(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
-		trace(str2);
+		trace(fullStr);
 	}
 	
 	public string gettraceR(){
-		string str2=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullStr+="0";
 		}
-		return str2;
+		return fullStr;
 	}
 }
