@@ -183,14 +183,14 @@ public class BottomMainListWindowMana : MonoBehaviour
     // Closes the list before showing the help message box.
     ListWindowClick(WindowType.NoneWindow, false);
 
-    int py = (23 +(int)L.LZ(0, -2, 2, 2, 0, -4,0));
+    int textSize = (23 +L.LZ(0, -2, 2, 2, 0, -4,0));
 
   
     
       var m = OverloadWindowMana.inst.ComMesageButton1(L.g("装備アイテム"), L.g_item("setumei2"), L.gTMP("閉じる"), null);
 
     m.SetWH(600, 600);
-    m.SetTextSize(py);
+    m.SetTextSize(textSize);
   
 
 
