@@ -37,21 +37,21 @@ public class LoguinBonusPlusWindow : MonoBehaviour
 			isInit = true;
 			// The midnight UTC reset is shown in local time, e.g. a +9:00 offset gives 09:00:00.
 			// With a zero offset the text is left untouched.
-			DateTime dateTime = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+			DateTime midnightUtc = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 			TimeSpan utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
 			if (utcOffset.TotalSeconds != 0.0)
 			{
-				updateTimeText.text = L.g("更新時間") + " " + dateTime.Add(utcOffset).ToString("HH:mm:ss");
+				updateTimeText.text = L.g("更新時間") + " " + midnightUtc.Add(utcOffset).ToString("HH:mm:ss");
 			}
-			Vector2 vector = panelOneP.transform.localPosition;
+			Vector2 basePos = panelOneP.transform.localPosition;
 			for (int i = 0; i < panelOneA.Length; i++)
 			{
-				LoguinBonusPlusDayPanalOne loguinBonusPlusDayPanalOne = UnityEngine.Object.Instantiate<LoguinBonusPlusDayPanalOne>(panelOneP, panelOneP.transform.parent);
+				LoguinBonusPlusDayPanalOne newPanel = UnityEngine.Object.Instantiate<LoguinBonusPlusDayPanalOne>(panelOneP, panelOneP.transform.parent);
 				// Five columns 135 units apart and rows 145 units lower: index 7 goes to column 2,
 				// row 1.
-				loguinBonusPlusDayPanalOne.transform.setLocal(vector.x + (float)(i % 5) * 135f, vector.y - (float)(i / 5) * 145f);
-				loguinBonusPlusDayPanalOne.Set(i, buleItemLV, page);
-				panelOneA[i] = loguinBonusPlusDayPanalOne;
+				newPanel.transform.setLocal(basePos.x + (i % 5) * 135f, basePos.y - (i / 5) * 145f);
+				newPanel.Set(i, buleItemLV, page);
+				panelOneA[i] = newPanel;
 			}
 			baseBackUIImageColor = panelOneP.backUIImage.color;
 			// The template is destroyed once its back colour is saved, so Open can restore that
@@ -71,10 +71,10 @@ public class LoguinBonusPlusWindow : MonoBehaviour
 	{
 		// The page counts whole blocks of fifteen days, e.g. renzoku 17 is page 1 and panels show
 		// days 15 to 29.
-		int num = renzoku / panelOneA.Length;
+		int page = renzoku / panelOneA.Length;
 		for (int i = 0; i < panelOneA.Length; i++)
 		{
-			panelOneA[i].SetDay(i + num * 15);
+			panelOneA[i].SetDay(i + page * 15);
 		}
 	}
 
@@ -85,120 +85,120 @@ public class LoguinBonusPlusWindow : MonoBehaviour
 
 	public void Open(int parentRenzoku, int renzoku, int buleItemLV)
 	{
-		int j;
+		int coverLast;
 		// Init must run before SetDay, because SetDay reads panelOneA, which Init fills.
-		int num = renzoku / panelOneA.Length;
-		Init(buleItemLV, num);
+		int page = renzoku / panelOneA.Length;
+		Init(buleItemLV, page);
 		SetDay(renzoku);
 		base.gameObject.SetActive(true);
 		AndroidEscapeFunc.AddEscapeFunc(base.gameObject, BUTTON_Close);
 		MainTuchCheck.inst.AddNotTouchObj(base.gameObject);
-		int num2 = -1;
-		int num3;
+		int revealLast = -1;
+		int dayIndex;
 		// When parentRenzoku is greater than renzoku, the days up to parentRenzoku % 15 get
 		// covered and then revealed by animation.
 		if (parentRenzoku > renzoku)
 		{
-			num3 = renzoku % 15;
-			j = num3 - 1;
-			num2 = parentRenzoku % 15;
+			dayIndex = renzoku % 15;
+			coverLast = dayIndex - 1;
+			revealLast = parentRenzoku % 15;
 		}
 		else
 		{
-			num3 = renzoku % 15;
-			j = num3 - 1;
+			dayIndex = renzoku % 15;
+			coverLast = dayIndex - 1;
 		}
 
 		// renzoku % 15 is always within 0..14, so the index stays inside the fifteen panels.
-		currentPanel = panelOneA[num3];
+		currentPanel = panelOneA[dayIndex];
 
 		titleText.text = L.g("デイリーボーナス") + " ( " + L.gTMP("[0]日目").Replace("[0]", (renzoku + 1) + "") + " )";
-		string str = L.gTMP("以下を獲得しました") + "\n";
+		string setumei = L.gTMP("以下を獲得しました") + "\n";
 		// Crystals are always listed. Red items win over gold, so at most one second reward is
 		// shown.
-		str = str + " <sprite=\"GALBETIAEmoji\" index=4> x " + currentPanel.getCry;
+		setumei = setumei + " <sprite=\"GALBETIAEmoji\" index=4> x " + currentPanel.getCry;
 
 		if (currentPanel.getRed >= 1)
 		{
-			str += "     ";
-			str = str + " <sprite=\"GALBETIAEmoji\" index=6> x " + currentPanel.getRed;
+			setumei += "     ";
+			setumei = setumei + " <sprite=\"GALBETIAEmoji\" index=6> x " + currentPanel.getRed;
 		}
 		else if (currentPanel.GetGold >= 1)
 		{
-			str += "     ";
-			str = str + " <sprite=\"GALBETIAEmoji\" index=8> x " + currentPanel.GetGold;
+			setumei += "     ";
+			setumei = setumei + " <sprite=\"GALBETIAEmoji\" index=8> x " + currentPanel.GetGold;
 		}
-		setumeiText.text = str;
+		setumeiText.text = setumei;
 
 		for (int i = 0; i < panelOneA.Length; i++)
 		{
-			LoguinBonusPlusDayPanalOne loguinBonusPlusDayPanalOne = panelOneA[i];
+			LoguinBonusPlusDayPanalOne dayPanel = panelOneA[i];
 			// Scale, overlay alpha and back colour are reset on every open so leftover animation
 			// state does not carry over.
-			loguinBonusPlusDayPanalOne.transform.setScale(1f);
-			if (num2 < 0)
+			dayPanel.transform.setScale(1f);
+			if (revealLast < 0)
 			{
-				if (i <= j)
+				if (i <= coverLast)
 				{
-					loguinBonusPlusDayPanalOne.overUIImage.gameObject.SetActive(true);
+					dayPanel.overUIImage.gameObject.SetActive(true);
 				}
 				else
 				{
-					loguinBonusPlusDayPanalOne.overUIImage.gameObject.SetActive(false);
+					dayPanel.overUIImage.gameObject.SetActive(false);
 				}
 			}
-			else if (i <= num2)
+			else if (i <= revealLast)
 			{
-				loguinBonusPlusDayPanalOne.overUIImage.gameObject.SetActive(true);
+				dayPanel.overUIImage.gameObject.SetActive(true);
 			}
 			else
 			{
-				loguinBonusPlusDayPanalOne.overUIImage.gameObject.SetActive(false);
+				dayPanel.overUIImage.gameObject.SetActive(false);
 			}
-			loguinBonusPlusDayPanalOne.overUIImage.setColorA(0.5f);
-			loguinBonusPlusDayPanalOne.backUIImage.color = baseBackUIImageColor;
+			dayPanel.overUIImage.setColorA(0.5f);
+			dayPanel.backUIImage.color = baseBackUIImageColor;
 		}
-		// Reveals run backwards from num2 down to panel 0, one step apart. Only panel 0 plays the
+		// Reveals run backwards from revealLast down to panel 0, one step apart. Only panel 0 plays the
 		// current-day animation when it finishes.
 		if (parentRenzoku > renzoku)
 		{
 			// Start delay: 0.12s when parentRenzoku is below 2, otherwise 0.6s. Each step is
 			// shorter for larger values (0.4, 0.375, 0.35).
-			float num4 = 0.12f;
+			float startDelay = 0.12f;
 			if (parentRenzoku >= 2)
 			{
-				num4 = 0.6f;
+				startDelay = 0.6f;
 			}
-			float num5 = 0.4f;
+			float stepTime = 0.4f;
 			if (parentRenzoku >= 5)
 			{
-				num5 = 0.375f;
+				stepTime = 0.375f;
 			}
 			if (parentRenzoku >= 10)
 			{
-				num5 = 0.35f;
+				stepTime = 0.35f;
 			}
-			int num6 = 0;
-			for (int k = num2; k >= 0; k--)
+			int stepCount = 0;
+			for (int k = revealLast; k >= 0; k--)
 			{
 				// Each delegate takes its own copy of panel, so the delayed callbacks do not all
 				// act on the last one.
 				LoguinBonusPlusDayPanalOne panel = panelOneA[k];
 				if (k == 0)
 				{
-					DOVirtual.DelayedCall(num4 + (float)num6 * num5, delegate
+					DOVirtual.DelayedCall(startDelay + stepCount * stepTime, delegate
 					{
-						panel.overUIImage.DOFade(0f, num5).SetEase(Ease.InCirc).OnComplete(panel.CurrentOnAnime);
+						panel.overUIImage.DOFade(0f, stepTime).SetEase(Ease.InCirc).OnComplete(panel.CurrentOnAnime);
 					});
 				}
 				else
 				{
-					DOVirtual.DelayedCall(num4 + (float)num6 * num5, delegate
+					DOVirtual.DelayedCall(startDelay + stepCount * stepTime, delegate
 					{
-						panel.overUIImage.DOFade(0f, num5).SetEase(Ease.InCirc);
+						panel.overUIImage.DOFade(0f, stepTime).SetEase(Ease.InCirc);
 					});
 				}
-				num6++;
+				stepCount++;
 			}
 		}
 		else
