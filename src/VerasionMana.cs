@@ -79,22 +79,22 @@ public class VerasionMana
         }
 
         
-        List<string> list = getList(DataVFennozo81.inst.versionStr);
+        List<string> versionList = getList(DataVFennozo81.inst.versionStr);
         // Append only when the current version differs from the last entry. Repeat launches then
         // do not grow the history, but returning to an older version adds it again.
-        if (list.Count == 0 || list[list.Count - 1] != currentVar) {//最後が同じものかチェック
-            list.Add(currentVar);
-            DataVFennozo81.inst.versionStr = getStr(list);
+        if (versionList.Count == 0 || versionList[versionList.Count - 1] != currentVar) {//最後が同じものかチェック
+            versionList.Add(currentVar);
+            DataVFennozo81.inst.versionStr = getStr(versionList);
             DataVFennozo81.inst.DelaySAVE(0.3f);
         }
         
-        firstVarInt = int.Parse("0" + list[0].Replace(".", string.Empty));
+        firstVarInt = int.Parse("0" + versionList[0].Replace(".", string.Empty));
         maxVarInt = 0;
         // This gives the highest version, not the latest. For example, "1.9.6,1.9.8,1.9.7" gives
         // 198. Every entry must be digits and dots or int.Parse throws.
-        for (int a = 0; a < list.Count; a++) {
-            int num = int.Parse(list[a].Replace(".", string.Empty));
-            if (maxVarInt < num) { maxVarInt = num; }//最大値取得
+        for (int a = 0; a < versionList.Count; a++) {
+            int varInt = int.Parse(versionList[a].Replace(".", string.Empty));
+            if (maxVarInt < varInt) { maxVarInt = varInt; }//最大値取得
 
         }
 
@@ -148,11 +148,11 @@ public class VerasionMana
     /// </summary>
     public List<string> getList(string stringArray) {
         // Stops at the first empty piece, so both "" and ",1.9.8" give an empty list.
-        string[] str = stringArray.Split(',');
+        string[] pieces = stringArray.Split(',');
         List<string> val = new List<string>();
-        for (int a = 0; a < str.Length; a++) {
-            if (str[a] != string.Empty) {
-                val.Add(str[a]);
+        for (int a = 0; a < pieces.Length; a++) {
+            if (pieces[a] != string.Empty) {
+                val.Add(pieces[a]);
             } else {
                 break;
             }
