@@ -41,8 +41,8 @@ public class ADFRewardMovieMana : MonoBehaviour
 			return false;
 		}
 
-		bool rr = _ADFRewardUtility.isPreparedMovieReward();
-		if (rr)
+		bool prepared = _ADFRewardUtility.isPreparedMovieReward();
+		if (prepared)
 		{
 			addLog("確認 準備完了");
 		}
@@ -50,7 +50,7 @@ public class ADFRewardMovieMana : MonoBehaviour
 		{
 			addLog("確認 準備未完了");
 		}
-		return rr;
+		return prepared;
 	}
 
 	float readyUPDTimeer;
