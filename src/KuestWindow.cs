@@ -78,20 +78,20 @@ public class KuestWindow : ExtWindow {
 			if(L.getContry() == 1) {
 				kuestHousyuBlockP.housyu.fontSize -= 2f;
 			}
-			GameObject gameObject = kuestHousyuBlockP.gameObject;
-			Vector3 localPosition = gameObject.transform.localPosition;
+			GameObject templateObj = kuestHousyuBlockP.gameObject;
+			Vector3 rowPos = templateObj.transform.localPosition;
 			// Five rows are cloned from the template, each 92 units below the one before. The
 			// template is then destroyed, so this block must run only once.
 			kuestHousyuBlockA = new KuestHousyuBlock[5];
 			for(int i = 0; i < 5; i++) {
-				KuestHousyuBlock kuestHousyuBlock = Object.Instantiate(kuestHousyuBlockP, gameObject.transform.parent);
-				kuestHousyuBlock.transform.localPosition = localPosition;
-				kuestHousyuBlock.transform.localScale = Vector3.one;
-				localPosition.y -=92f;
-				kuestHousyuBlockA[i] = kuestHousyuBlock;
+				KuestHousyuBlock newBlock = Object.Instantiate(kuestHousyuBlockP, templateObj.transform.parent);
+				newBlock.transform.localPosition = rowPos;
+				newBlock.transform.localScale = Vector3.one;
+				rowPos.y -=92f;
+				kuestHousyuBlockA[i] = newBlock;
 			}
-			gameObject.SetActive(false);
-			Object.Destroy(gameObject.gameObject);
+			templateObj.SetActive(false);
+			Object.Destroy(templateObj.gameObject);
 		}
 	}
 
@@ -99,23 +99,23 @@ public class KuestWindow : ExtWindow {
 		int getFloorListID, int[] kuriaLine,
 		int[] housyuCrystal, int[] housyuRedBoxTimes,
 		int[] housyuRedBoxFloor, int[] getH) {
-		int num = kuestHousyuBlockA.Length;
-		for(int i = 0; i < num; i++) {
+		int rowCount = kuestHousyuBlockA.Length;
+		for(int i = 0; i < rowCount; i++) {
 			// Rows start at the entry after getFloorListID, so every array must hold at least
 			// getFloorListID + 6 entries.
-			int num2 = getFloorListID + i + 1;
-			kuestHousyuBlockA[i].Kai.text = L.gTMP("[0]階").Replace("[0]", kuriaLine[num2] + string.Empty);
-			string text = string.Empty;
-			if(housyuCrystal[num2] != 0) {
-				text = text + L.gTMP("クリスタル") + " x" + housyuCrystal[num2];
+			int listID = getFloorListID + i + 1;
+			kuestHousyuBlockA[i].Kai.text = L.gTMP("[0]階").Replace("[0]", kuriaLine[listID] + string.Empty);
+			string housyuStr = string.Empty;
+			if(housyuCrystal[listID] != 0) {
+				housyuStr = housyuStr + L.gTMP("クリスタル") + " x" + housyuCrystal[listID];
 			}
-			if(housyuRedBoxTimes[num2] != 0) {
-				if(text != string.Empty) {
-					text += "\n";
+			if(housyuRedBoxTimes[listID] != 0) {
+				if(housyuStr != string.Empty) {
+					housyuStr += "\n";
 				}
-				text = text + L.gTMP("[0]階相当のアイテム").Replace("[0]", housyuRedBoxFloor[num2] + string.Empty) + " x" + housyuRedBoxTimes[num2];
+				housyuStr = housyuStr + L.gTMP("[0]階相当のアイテム").Replace("[0]", housyuRedBoxFloor[listID] + string.Empty) + " x" + housyuRedBoxTimes[listID];
 			}
-			kuestHousyuBlockA[i].housyu.text = text;
+			kuestHousyuBlockA[i].housyu.text = housyuStr;
 
 			kuestHousyuBlockA[i].ico[0].enabled = false;
 			kuestHousyuBlockA[i].ico[1].enabled = false;
@@ -124,10 +124,10 @@ public class KuestWindow : ExtWindow {
 
 			// Both rewards use icons 0 and 1, crystals alone use icon 2, and anything else,
 			// including no reward at all, uses icon 3.
-			if(housyuCrystal[num2] != 0 && housyuRedBoxTimes[num2] != 0) {
+			if(housyuCrystal[listID] != 0 && housyuRedBoxTimes[listID] != 0) {
 				kuestHousyuBlockA[i].ico[0].enabled = true;
 				kuestHousyuBlockA[i].ico[1].enabled = true;
-			}else if(housyuCrystal[num2] != 0) {
+			}else if(housyuCrystal[listID] != 0) {
 				kuestHousyuBlockA[i].ico[2].enabled = true;
 			}else {
 				kuestHousyuBlockA[i].ico[3].enabled = true;
