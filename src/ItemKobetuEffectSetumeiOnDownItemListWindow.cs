@@ -28,9 +28,9 @@ public class ItemKobetuEffectSetumeiOnDownItemListWindow : MonoBehaviour {
 		time += Time.deltaTime;
 		// One character is revealed every 0.03 s, e.g. after 0.3 s the first 10 characters of
 		// plusAnimeStr are shown.
-		float num = (float)time / 0.03f;
-		if(num <= (float)plusAnimeStr.Length) {
-			setumeiTMP.text = fastStr + plusAnimeStr.Substring(0, (int)num);
+		float shownCount = time / 0.03f;
+		if(shownCount <= plusAnimeStr.Length) {
+			setumeiTMP.text = fastStr + plusAnimeStr.Substring(0, (int)shownCount);
 		} else {
 			// When the animation ends, the revealed text is folded into fastStr so a later change
 			// animates only the new part.
@@ -41,11 +41,11 @@ public class ItemKobetuEffectSetumeiOnDownItemListWindow : MonoBehaviour {
 	}
 
 	private string GetGaibuItemNameStr() {
-		string text = string.Empty;
+		string nameStr = string.Empty;
 		for(int i = 0; i < KakeraParameMane.GetItemGaibuPowerUPMana().GetCurrentItemTimes(); i++) {
-			text = text + "    " + KakeraParameMane.GetItemGaibuPowerUPMana().GetCurrentItemStr(i) + "\n";
+			nameStr = nameStr + "    " + KakeraParameMane.GetItemGaibuPowerUPMana().GetCurrentItemStr(i) + "\n";
 		}
-		return text;
+		return nameStr;
 	}
 
 	public void OpenCheck() {
@@ -73,35 +73,34 @@ public class ItemKobetuEffectSetumeiOnDownItemListWindow : MonoBehaviour {
 	}
 
 	public void BUTTON_Option() {
-		ItemParame dataFromIID = StaticMana.inst.kakeraParameMane.GetDataFromIID(58);
-		string name = dataFromIID.GetName();
-		string b = "<sprite=\"GALBETIAEmoji\" index=4>x20";
-		string text = string.Empty;
-		text = text + "<size=35%>\n</size>" + L.gTMP("強化中のアイテム") + "<size=90%>\n";
-		text += GetGaibuItemNameStr();
-		text = text + "<size=45%>\n\n<size=82%>" + L.gTMP("強化中のアイテムを変更することができます");
-		text += "<size=55%>\n\n</size>";
+		ItemParame itemParame = StaticMana.inst.kakeraParameMane.GetDataFromIID(58);
+		string itemName = itemParame.GetName();
+		string buttonStr = "<sprite=\"GALBETIAEmoji\" index=4>x20";
+		string message = string.Empty;
+		message = message + "<size=35%>\n</size>" + L.gTMP("強化中のアイテム") + "<size=90%>\n";
+		message += GetGaibuItemNameStr();
+		message = message + "<size=45%>\n\n<size=82%>" + L.gTMP("強化中のアイテムを変更することができます");
+		message += "<size=55%>\n\n</size>";
 		// The change limit is shown as 2 here, and this text is independent of the count that
 		// IsChangeOK_Times checks.
-		string text2 = "<size=80%>" + L.gTMP("n回まで変更可能").Replace("[0]", 2.ToString());
+		string changeTimesStr = "<size=80%>" + L.gTMP("n回まで変更可能").Replace("[0]", 2.ToString());
 		if(!KakeraParameMane.GetItemGaibuPowerUPMana().IsChangeOK_Times()) {
-			text2 = "<color=#FF2D54>" + text2 + "</color>";
+			changeTimesStr = "<color=#FF2D54>" + changeTimesStr + "</color>";
 		}
-		text += text2;
+		message += changeTimesStr;
 		if(!KakeraParameMane.GetItemGaibuPowerUPMana().IsChangeOK_Floor()) {
-			text = text + "\n<color=#FF2D54>" + L.gTMP("前回の記録がn階以上必要").Replace("[0]", 100.ToString()) + "</color>";
+			message = message + "\n<color=#FF2D54>" + L.gTMP("前回の記録がn階以上必要").Replace("[0]", 100.ToString()) + "</color>";
 		}
-		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(name, text, b, delegate {
+		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(itemName, message, buttonStr, delegate {
 			// Both conditions are checked again on confirm, because state may change while the
 			// popup stays open.
-			bool num2 = MainGame.inst.mainParaMana.isCrUP(20);
-			if(!num2) {
+			if(!MainGame.inst.mainParaMana.isCrUP(20)) {
 				return;
 			}
 			if(!KakeraParameMane.GetItemGaibuPowerUPMana().IsChangeOK()) {
 				return;
 			}
-			Debug.Log((object)"変更処理");
+			Debug.Log("変更処理");
 			KakeraParameMane.GetItemGaibuPowerUPMana().Change();
 			fastStr = string.Empty;
 			plusAnimeStr = string.Empty;
@@ -116,8 +115,7 @@ public class ItemKobetuEffectSetumeiOnDownItemListWindow : MonoBehaviour {
 		if(!KakeraParameMane.GetItemGaibuPowerUPMana().IsChangeOK()) {
 			commonPopWindow.button1.interactable = false;
 		}
-		bool num = MainGame.inst.mainParaMana.isCrUP(20);
-		if(!num) {
+		if(!MainGame.inst.mainParaMana.isCrUP(20)) {
 			commonPopWindow.button1.interactable = false;
 		}
 		commonPopWindow.SetWH(540f, 440f);
