@@ -46,9 +46,9 @@ public class ADFInterMovieMana : MonoBehaviour
             return false;
         }
 
-        bool ik = au.isPreparedMovieInterstitial();
+        bool prepared = au.isPreparedMovieInterstitial();
 
-        if (ik == true)
+        if (prepared == true)
         {
             addLog("確認 準備完了");
         }
@@ -57,7 +57,7 @@ public class ADFInterMovieMana : MonoBehaviour
             addLog("確認 準備未完了");
         }
 
-        return ik;
+        return prepared;
     }
 
     private float ttt;
@@ -89,11 +89,11 @@ public class ADFInterMovieMana : MonoBehaviour
     {
         // vars holds the status code, scene and network name in that order. The casts throw if the
         // types differ.
-        int num = (int)vars[0];
+        int status = (int)vars[0];
         string scene = (string)vars[1];
         string adn = (string)vars[2];
 
-        switch ((AdfurikunMovieInterstitialUtility.ADF_MovieStatus)num)
+        switch ((AdfurikunMovieInterstitialUtility.ADF_MovieStatus)status)
         {
             case AdfurikunMovieInterstitialUtility.ADF_MovieStatus.NotPrepared:
                 addLog(string.Empty + scene + ":準備が未完了" + "(" + adn + ")");
