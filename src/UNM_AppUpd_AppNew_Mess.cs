@@ -81,11 +81,11 @@ public class UNM_AppUpd_AppNew_Mess : MonoBehaviour
     string newAppName;
 
     //新作アプリ
-    public void NewAppOpen(string url, string name)
+    public void NewAppOpen(string url, string appName)
     {
         // The url comes escaped in the reply, like the message window's.
         newAppURL = WWW.UnEscapeURL(url);
-        newAppName = name;
+        newAppName = appName;
         NewAppCheck();
     }
 
