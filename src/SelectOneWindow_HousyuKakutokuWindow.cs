@@ -78,10 +78,10 @@ public class SelectOneWindow_HousyuKakutokuWindow : ExtWindow
     /// </summary>
     public void settingWH(float sizeH = 500f, float sizeW = 546f)
     {
-        Vector3 temp= windowRTF.sizeDelta;
-        temp.y = sizeH;
-        temp.x = sizeW;
-        windowRTF.sizeDelta = temp;
+        Vector3 windowSize= windowRTF.sizeDelta;
+        windowSize.y = sizeH;
+        windowSize.x = sizeW;
+        windowRTF.sizeDelta = windowSize;
     }
 
     public void BUTTON_yes()
