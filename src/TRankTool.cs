@@ -37,6 +37,6 @@ public class TRankTool
 	/// </summary>
 	public static int getZyuni(int rank, int sumPlayer)
 	{
-		return (int)((float)rank / (float)sumPlayer * 99f + 1f);
+		return (int)((float)rank / sumPlayer * 99f + 1f);
 	}
 }
