@@ -83,7 +83,7 @@ public class ZikkouSkillManager : MonoBehaviour {
         itemSkillTimeHatudouMax = new float[count];
         itemSkillTimeKaihukuMax = new float[count];
         // Multipliers start neutral until updateItem applies item bonuses.
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < count; i++) {
             itemSkillTimeKaihukuMax[i] = itemSkillTimeHatudouMax[i] = 1f;
         }
     }
