@@ -27,7 +27,7 @@ public class intGALBETIA
 	public static double[] setpow10(){
 		double[] tt=new double[300];
 		tt[0]=1;
-		for(int i=1;i<300;i++){
+		for(int i=1;i<tt.Length;i++){
 			tt[i]=tt[i-1]*10;
 		}
 		return tt;
