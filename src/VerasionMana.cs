@@ -38,7 +38,7 @@ public class VerasionMana
             if (DataVFennozo81.inst.versionStr.Length == 0) {
                 string[] ds = ES2VarFennozo.LoadStringArray(250, "versionStr");
                 if (ds[249] == null) {
-                    for (int a = 0; a < 250; a++) {
+                    for (int a = 0; a < ds.Length; a++) {
                         if (ds[a] == null) {
                             ds[a] = string.Empty;
                         }
