@@ -35,17 +35,17 @@ public class ParameHeroMyMana: MonoBehaviour
         // return point.
         haniwaDataMyPrame.coinDataOnly = true;
         haniwaDataMyPrame.lv = lv;
-        double costLv = (double)lv;
-        double lvValue = (double)lv;
-        double nextLv = (double)(lv + 1);
+        double costLv = lv;
+        double lvValue = lv;
+        double nextLv = lv + 1;
         float speedValue;
 
         double growthBase = lvValue + lvValue * nextLv * 0.5 * 0.45;
         growthBase += this.g(nextLv, 10.0, 0.4, 0.0) + this.g(nextLv, 50.0, 0.4, 0.0);
         // The level rounded down to a multiple of 10, e.g. 57 becomes 50.
-        double tenStep = (double)((int)(lvValue * 0.1)) * 10.0;
+        double tenStep = (int)(lvValue * 0.1) * 10.0;
         // Adds 0.5 per full 1000 levels; for example, level 2500 gives 2.0.
-        double lvBonus = 1.0 + (double)((int)(lvValue * 0.001)) * 0.5;
+        double lvBonus = 1.0 + (int)(lvValue * 0.001) * 0.5;
         // bigDouble1 holds the product of the growth factors and is read again for attack below,
         // so nothing may write to it in between.
         GALBETIATemp.bigDouble1.set(1.0);
@@ -164,7 +164,7 @@ public class ParameHeroMyMana: MonoBehaviour
                                         // 1998+k*1000. So levels such as 1999 or 2999 sit one
                                         // level past their bracket's end and get slightly more
                                         // than rateTo.
-                                        double thousands = (double)((int)(costLv / 1000.0)) - 1.0;
+                                        double thousands = (int)(costLv / 1000.0) - 1.0;
                                         if (thousands < 0.0)
                                         {
                                             thousands = 0.0;
@@ -186,12 +186,12 @@ public class ParameHeroMyMana: MonoBehaviour
         }
         // From here the same growth formulas run one level higher. The next level's HP and attack,
         // before any skill or kakera bonus, are what the upgrade is priced from.
-        lvValue = (double)(lv + 1);
+        lvValue = lv + 1;
         nextLv = lvValue + 1.0;
         double nextGrowthBase = lvValue + lvValue * nextLv * 0.5 * 0.45;
         nextGrowthBase += this.g(nextLv, 10.0, 0.4, 0.0) + this.g(nextLv, 50.0, 0.4, 0.0);
-        tenStep = (double)((int)(lvValue * 0.1)) * 10.0;
-        lvBonus = 1.0 + (double)((int)(lvValue * 0.001)) * 0.5;
+        tenStep = (int)(lvValue * 0.1) * 10.0;
+        lvBonus = 1.0 + (int)(lvValue * 0.001) * 0.5;
         growthMul = 1.0;
         growthMul *= 1.0 + this.g(nextLv, 100.0, 1.5 + lvValue * 0.007 + tenStep * 0.008, 0.5);
         growthMul *= 1.0 + this.g(nextLv, 500.0, 1.75 + lvValue * 0.002, 0.0);
@@ -214,13 +214,13 @@ public class ParameHeroMyMana: MonoBehaviour
         GALBETIATemp.bigDouble1.kakeru(0.45);
         GALBETIATemp.bigDouble2.kakeru(0.55);
         GALBETIATemp.bigDouble3.set(GALBETIATemp.bigDouble1).plu(GALBETIATemp.bigDouble2);
-        float costDiscount = 1f - (float)this.kakeraParaMana.getPara(21) * 0.01f;
+        float costDiscount = 1f - this.kakeraParaMana.getPara(21) * 0.01f;
         haniwaDataMyPrame.coinNextCost.set(costRate);
         haniwaDataMyPrame.coinNextCost.kakeru(GALBETIATemp.bigDouble3);
         // cost = floor((costRate * blend - 4) * discount), where the discount is a percentage
         // taken from kakera parameter 21.
         haniwaDataMyPrame.coinNextCost.mainasu(4.0);
-        haniwaDataMyPrame.coinNextCost.kakeru((double)costDiscount);
+        haniwaDataMyPrame.coinNextCost.kakeru(costDiscount);
         haniwaDataMyPrame.coinNextCost.floor();
         // With coinOnly the method stops here. hp and atk then hold raw level values without skill
         // or kakera bonuses, speed is left untouched, and coinDataOnly stays true to mark this.
@@ -230,7 +230,7 @@ public class ParameHeroMyMana: MonoBehaviour
         }
         haniwaDataMyPrame.coinDataOnly = false;
         // Integer division gives one point per 10 levels on top of a base of 100.
-        speedValue = (float)(100 + lv / 10);
+        speedValue = 100 + lv / 10;
         // Each stage halves the excess over its threshold and works on the already reduced value.
         // For example, level 1000 gives 200, then 160, then stops at 140 because the next check is
         // strictly greater. The final cap is 225.
@@ -267,25 +267,25 @@ public class ParameHeroMyMana: MonoBehaviour
             speedValue = 225f;
         }
         SkillParame skillParame = this.parameMana.getSkillParame(5, 0, false);
-        float hpSkillRate = 1f + (float)skillParame.i1 * 0.01f;
-        float atkSkillRate = 1f + (float)skillParame.i2 * 0.01f;
+        float hpSkillRate = 1f + skillParame.i1 * 0.01f;
+        float atkSkillRate = 1f + skillParame.i2 * 0.01f;
         SkillParame skillParame2 = this.parameMana.getSkillParame(10, 0, false);
-        float atkBonusRate = (float)this.kakeraParaMana.getPara2(46) * 0.01f;
-        float hpKakeraRate = 1f + (float)this.kakeraParaMana.getPara(1) * 0.01f + (float)this.kakeraParaMana.getPara(29) * 0.01f + (float)this.kakeraParaMana.getPara(31) * 0.01f;
-        float atkKakeraRate = 1f + (float)this.kakeraParaMana.getPara(2) * 0.01f + (float)this.kakeraParaMana.getPara(30) * 0.01f + (float)this.kakeraParaMana.getPara(32) * 0.01f + atkBonusRate;
-        float atkTuboRate = 1f + (float)this.kakeraParaMana.getPara48_49_50_tubo(48) * 0.01f;
-        float hpTuboRate = 1f + (float)this.kakeraParaMana.getPara48_49_50_tubo(49) * 0.01f;
-        float atkFlat = (float)this.kakeraParaMana.getPara(46);
-        float speedRate = 1f + (float)this.kakeraParaMana.getPara(3) * 0.01f;
+        float atkBonusRate = this.kakeraParaMana.getPara2(46) * 0.01f;
+        float hpKakeraRate = 1f + this.kakeraParaMana.getPara(1) * 0.01f + this.kakeraParaMana.getPara(29) * 0.01f + this.kakeraParaMana.getPara(31) * 0.01f;
+        float atkKakeraRate = 1f + this.kakeraParaMana.getPara(2) * 0.01f + this.kakeraParaMana.getPara(30) * 0.01f + this.kakeraParaMana.getPara(32) * 0.01f + atkBonusRate;
+        float atkTuboRate = 1f + this.kakeraParaMana.getPara48_49_50_tubo(48) * 0.01f;
+        float hpTuboRate = 1f + this.kakeraParaMana.getPara48_49_50_tubo(49) * 0.01f;
+        float atkFlat = this.kakeraParaMana.getPara(46);
+        float speedRate = 1f + this.kakeraParaMana.getPara(3) * 0.01f;
 
-        haniwaDataMyPrame.hp.kakeru((double)(hpSkillRate * hpKakeraRate * hpTuboRate));
+        haniwaDataMyPrame.hp.kakeru(hpSkillRate * hpKakeraRate * hpTuboRate);
         // Flat kakera attack is added before the multiplier, so the rates scale it too.
-        haniwaDataMyPrame.atk.plu((double)atkFlat);
-        haniwaDataMyPrame.atk.kakeru((double)(atkSkillRate * atkKakeraRate * atkTuboRate));
+        haniwaDataMyPrame.atk.plu(atkFlat);
+        haniwaDataMyPrame.atk.kakeru(atkSkillRate * atkKakeraRate * atkTuboRate);
         // Adds skill 10's i1 percent of allSolderATK to hero attack. bigDouble1 is free to reuse
         // here because the cost is already stored.
         GALBETIATemp.bigDouble1.set(this.allSolderATK);
-        GALBETIATemp.bigDouble1.kakeru((double)((float)skillParame2.i1 * 0.01f));
+        GALBETIATemp.bigDouble1.kakeru(skillParame2.i1 * 0.01f);
         haniwaDataMyPrame.atk.plu(GALBETIATemp.bigDouble1);
 
         // Hero speed applies kakera parameter 3 as a percentage, while soldiers add the same
@@ -303,7 +303,7 @@ public class ParameHeroMyMana: MonoBehaviour
         dataMyPrame.lv = lv;
         // The cost uses the level as given. The stats below use a zero-based level, where both 0
         // and 1 map to 0.
-        double costLv = (double)lv;
+        double costLv = lv;
         if (lv == 0)
         {
             lv = 1;
@@ -314,14 +314,14 @@ public class ParameHeroMyMana: MonoBehaviour
         float addTimeValue;
         float speedValue;
 
-        double lvValue = (double)lv;
+        double lvValue = lv;
         double nextLv = lvValue + 1.0;
         double secondLv = lvValue + 2.0;
         double growthBase = lvValue + lvValue * nextLv * 0.5 * 0.025;
         growthBase += this.g(secondLv, 10.0, 0.5, 0.2) + this.g(secondLv, 50.0, 0.45, 0.0);
         // Adds a full 1.0 per 1000 levels, twice the hero's step, and also appears additively as
         // lvBonus * 4.
-        double lvBonus = 1.0 + (double)((int)(lvValue * 0.001)) * 1.0;
+        double lvBonus = 1.0 + (int)(lvValue * 0.001) * 1.0;
         double expBonus = 1.0;
         expBonus *= 1.0 + this.g(secondLv, 100.0, 5.0 + lvValue * 0.0075, 0.5);
         expBonus *= 1.0 + this.g(secondLv, 500.0, 5.0 + lvValue * 0.001, 0.0);
@@ -334,10 +334,10 @@ public class ParameHeroMyMana: MonoBehaviour
         expBonus *= 1.0 + this.g(secondLv, 200000.0, 0.01 * lvValue * lvValue * lvValue, 1000000.0);
         expBonus *= 1.0 + this.g(secondLv, 500000.0, 0.01 * lvValue * lvValue * lvValue * lvValue, 1.0E+08);
         expBonus *= 1.0 + this.g(secondLv, 1000000.0, 0.01 * lvValue * lvValue * lvValue * lvValue, 1.0E+10);
-        dataMyPrame.hp.set((double)param.Hp * lvBonus + lvValue * 0.0082 + lvBonus * 4.0);
+        dataMyPrame.hp.set(param.Hp * lvBonus + lvValue * 0.0082 + lvBonus * 4.0);
         dataMyPrame.hp.kakeru(1.0 + growthBase * expBonus * 0.388);
         dataMyPrame.hp.plu(lvValue * 2.0 + 16.0);
-        dataMyPrame.atk.set((double)param.Atk * lvBonus + lvValue * 0.006 + lvBonus * 4.0);
+        dataMyPrame.atk.set(param.Atk * lvBonus + lvValue * 0.006 + lvBonus * 4.0);
         dataMyPrame.atk.kakeru(1.0 + growthBase * expBonus * 0.365);
         dataMyPrame.atk.plu(lvValue * 2.0 + 11.0);
         double costRate;
@@ -438,7 +438,7 @@ public class ParameHeroMyMana: MonoBehaviour
                                                 // The per-thousand brackets add 1.2 each and have
                                                 // the same edge at levels 1999, 2999 and so on as
                                                 // the hero curve.
-                                                double thousands = (double)((int)(costLv / 1000.0)) - 1.0;
+                                                double thousands = (int)(costLv / 1000.0) - 1.0;
                                                 if (thousands < 0.0)
                                                 {
                                                     thousands = 0.0;
@@ -462,12 +462,12 @@ public class ParameHeroMyMana: MonoBehaviour
 
         // lv is zero-based here, so lvValue returns to the level passed in (1 for 0). This is the
         // next zero-based level and is used only for the cost.
-        lvValue = (double)(lv + 1);
+        lvValue = lv + 1;
         nextLv = lvValue + 1.0;
         secondLv = lvValue + 2.0;
         growthBase = lvValue + lvValue * nextLv * 0.5 * 0.025;
         growthBase += this.g(secondLv, 10.0, 0.5, 0.2) + this.g(secondLv, 50.0, 0.45, 0.0);
-        lvBonus = 1.0 + (double)((int)(lvValue * 0.001)) * 1.0;
+        lvBonus = 1.0 + (int)(lvValue * 0.001) * 1.0;
         expBonus = 1.0;
         expBonus *= 1.0 + this.g(secondLv, 100.0, 5.0 + lvValue * 0.0075, 0.5);
         expBonus *= 1.0 + this.g(secondLv, 500.0, 5.0 + lvValue * 0.001, 0.0);
@@ -482,30 +482,30 @@ public class ParameHeroMyMana: MonoBehaviour
         expBonus *= 1.0 + this.g(secondLv, 1000000.0, 0.01 * lvValue * lvValue * lvValue * lvValue, 1.0E+10);
 
         // Unlike the stat lines above, the cost stats leave out the +16 and +11 constants.
-        GALBETIATemp.bigDouble1.set((double)param.Hp * lvBonus + lvValue * 0.0082 + lvBonus * 4.0);
+        GALBETIATemp.bigDouble1.set(param.Hp * lvBonus + lvValue * 0.0082 + lvBonus * 4.0);
         GALBETIATemp.bigDouble1.kakeru(1.0 + growthBase * expBonus * 0.388);
         GALBETIATemp.bigDouble1.plu(lvValue * 2.0);
-        GALBETIATemp.bigDouble2.set((double)param.Atk * lvBonus + lvValue * 0.006 + lvBonus * 4.0);
+        GALBETIATemp.bigDouble2.set(param.Atk * lvBonus + lvValue * 0.006 + lvBonus * 4.0);
         GALBETIATemp.bigDouble2.kakeru(1.0 + growthBase * expBonus * 0.365);
         GALBETIATemp.bigDouble2.plu(lvValue * 2.0);
         GALBETIATemp.bigDouble1.kakeru(0.45);
         GALBETIATemp.bigDouble2.kakeru(0.55);
         GALBETIATemp.bigDouble3.set(GALBETIATemp.bigDouble1).plu(GALBETIATemp.bigDouble2);
-        float costDiscount = 1f - (float)this.kakeraParaMana.getPara(22) * 0.01f;
+        float costDiscount = 1f - this.kakeraParaMana.getPara(22) * 0.01f;
         // cost = floor((CoinP1 * costRate * blend + CoinP2) * discount), where the discount comes
         // from kakera parameter 22.
-        dataMyPrame.coinNextCost.set((double)param.CoinP1);
+        dataMyPrame.coinNextCost.set(param.CoinP1);
         dataMyPrame.coinNextCost.kakeru(costRate);
         dataMyPrame.coinNextCost.kakeru(GALBETIATemp.bigDouble3);
-        dataMyPrame.coinNextCost.plu((double)param.CoinP2);
-        dataMyPrame.coinNextCost.kakeru((double)costDiscount);
+        dataMyPrame.coinNextCost.plu(param.CoinP2);
+        dataMyPrame.coinNextCost.kakeru(costDiscount);
         dataMyPrame.coinNextCost.floor();
         if (coinOnly)
         {
             return;
         }
         dataMyPrame.coinDataOnly = false;
-        float lvStep = (float)(lv + 1);
+        float lvStep = lv + 1;
         // speedStep grows ever more slowly toward 20 and first reaches 20 near level 79800. For
         // example, level 100 gives 100 / 15 + 0.05, which floors to 6.
         float speedStep = Mathf.Floor(lvStep / (10f + lvStep * 0.05f) + 0.05f);
@@ -534,19 +534,19 @@ public class ParameHeroMyMana: MonoBehaviour
 
         SkillParame skillParame = this.parameMana.getSkillParame(5, 0, false);
         SkillParame skillParame2 = this.parameMana.getSkillParame(4, 0, false);
-        float hpSkillRate = 1f + (float)skillParame.i1 * 0.01f;
-        float atkSkillRate = 1f + (float)skillParame.i2 * 0.01f;
-        float addTimeSkillRate = 1f - (float)skillParame2.i1 * 0.01f;
-        float atkBonusRate = (float)this.kakeraParaMana.getPara2(46) * 0.01f;
-        float hpKakeraRate = 1f + (float)this.kakeraParaMana.getPara(1) * 0.01f + (float)this.kakeraParaMana.getPara(29) * 0.01f + (float)this.kakeraParaMana.getPara(31) * 0.01f;
-        float atkKakeraRate = 1f + (float)this.kakeraParaMana.getPara(2) * 0.01f + (float)this.kakeraParaMana.getPara(30) * 0.01f + (float)this.kakeraParaMana.getPara(32) * 0.01f + atkBonusRate;
-        float atkTuboRate = 1f + (float)this.kakeraParaMana.getPara48_49_50_tubo(48) * 0.01f;
-        float hpTuboRate = 1f + (float)this.kakeraParaMana.getPara48_49_50_tubo(49) * 0.01f;
-        float atkFlat = (float)this.kakeraParaMana.getPara(46);
-        float hp1000Rate = 1f + (float)this.kakeraParaMana.getPara(34) * 0.01f;
-        float atk1000Rate = 1f + (float)this.kakeraParaMana.getPara(35) * 0.01f;
-        float hp10000Rate = 1f + (float)this.kakeraParaMana.getPara(37) * 0.01f;
-        float atk10000Rate = 1f + (float)this.kakeraParaMana.getPara(38) * 0.01f;
+        float hpSkillRate = 1f + skillParame.i1 * 0.01f;
+        float atkSkillRate = 1f + skillParame.i2 * 0.01f;
+        float addTimeSkillRate = 1f - skillParame2.i1 * 0.01f;
+        float atkBonusRate = this.kakeraParaMana.getPara2(46) * 0.01f;
+        float hpKakeraRate = 1f + this.kakeraParaMana.getPara(1) * 0.01f + this.kakeraParaMana.getPara(29) * 0.01f + this.kakeraParaMana.getPara(31) * 0.01f;
+        float atkKakeraRate = 1f + this.kakeraParaMana.getPara(2) * 0.01f + this.kakeraParaMana.getPara(30) * 0.01f + this.kakeraParaMana.getPara(32) * 0.01f + atkBonusRate;
+        float atkTuboRate = 1f + this.kakeraParaMana.getPara48_49_50_tubo(48) * 0.01f;
+        float hpTuboRate = 1f + this.kakeraParaMana.getPara48_49_50_tubo(49) * 0.01f;
+        float atkFlat = this.kakeraParaMana.getPara(46);
+        float hp1000Rate = 1f + this.kakeraParaMana.getPara(34) * 0.01f;
+        float atk1000Rate = 1f + this.kakeraParaMana.getPara(35) * 0.01f;
+        float hp10000Rate = 1f + this.kakeraParaMana.getPara(37) * 0.01f;
+        float atk10000Rate = 1f + this.kakeraParaMana.getPara(38) * 0.01f;
         // The 1000-level and 10000-level kakera bonuses count only once the level passed in
         // reaches those thresholds.
         if (lvValue < 1000.0)
@@ -557,8 +557,8 @@ public class ParameHeroMyMana: MonoBehaviour
         {
             hp10000Rate = (atk10000Rate = 1f);
         }
-        float speedFlat = (float)this.kakeraParaMana.getPara(3);
-        float addTimeRate = 1f - (float)this.kakeraParaMana.getPara(4) * 0.01f;
+        float speedFlat = this.kakeraParaMana.getPara(3);
+        float addTimeRate = 1f - this.kakeraParaMana.getPara(4) * 0.01f;
         float hpExtraRate = 1f;
         float atkExtraRate = 1f;
         float hpTotalRate = hpSkillRate * hpKakeraRate * hpTuboRate * hp1000Rate * hp10000Rate;
@@ -570,7 +570,7 @@ public class ParameHeroMyMana: MonoBehaviour
             soldierParam.kHP2 = hpTotalRate;
             soldierParam.kHP3 = hpExtraRate;
         }
-        dataMyPrame.hp.kakeru((double)(hpTotalRate * hpExtraRate));
+        dataMyPrame.hp.kakeru(hpTotalRate * hpExtraRate);
         float atkTotalRate = atkSkillRate * atkKakeraRate * atkTuboRate * atk1000Rate * atk10000Rate;
         if (soldierParam != null)
         {
@@ -580,8 +580,8 @@ public class ParameHeroMyMana: MonoBehaviour
             soldierParam.kATK4 = atkExtraRate;
         }
         // Flat kakera attack is added before the rates, so the rates scale it too.
-        dataMyPrame.atk.plu((double)atkFlat);
-        dataMyPrame.atk.kakeru((double)(atkTotalRate * atkExtraRate));
+        dataMyPrame.atk.plu(atkFlat);
+        dataMyPrame.atk.kakeru(atkTotalRate * atkExtraRate);
         dataMyPrame.speed = speedValue + speedFlat;
         dataMyPrame.addTime = addTimeValue * addTimeSkillRate * addTimeRate;
         // The final floor of 0.5 applies after the skill 4 and kakera 4 reductions.
@@ -598,8 +598,8 @@ public class ParameHeroMyMana: MonoBehaviour
     private double g(double lv1, double n, double p = 1.0, double pp = 0.0)
     {
         // The int cast truncates toward zero, so for lv1 between 0 and 1 prevSteps is 0, not -1.
-        double prevSteps = (double)((int)((lv1 - 1.0) * (1.0 / n)));
-        double steps = (double)((int)(lv1 * (1.0 / n)));
+        double prevSteps = (int)((lv1 - 1.0) * (1.0 / n));
+        double steps = (int)(lv1 * (1.0 / n));
         return steps * (lv1 - (steps + 1.0) * 0.5 * n) * p + prevSteps * pp;
     }
 }
