@@ -33,20 +33,20 @@ public class ListShopContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int num = contentList.Length;
+        int contentTimes = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[num];
-        this.buttonIcon = new Image[num];
-        this.imageIcon = new Image[num];
-        this.imageIconRT = new RectTransform[num];
-        this.textName = new Text[num];
-        this.textSetumei = new Text[num];
-        this.textCost = new Text[num];
-        this.textKounyu2Cost = new Text[num];
-        this.textLvUpTitle = new Text[num];
-        this.textKounyu2Title = new Text[num];
-        this.buttonKounyu2Obj = new GameObject[num];
-        for (int i = 0; i < num; i++)
+        this.buttonLVUP = new Button[contentTimes];
+        this.buttonIcon = new Image[contentTimes];
+        this.imageIcon = new Image[contentTimes];
+        this.imageIconRT = new RectTransform[contentTimes];
+        this.textName = new Text[contentTimes];
+        this.textSetumei = new Text[contentTimes];
+        this.textCost = new Text[contentTimes];
+        this.textKounyu2Cost = new Text[contentTimes];
+        this.textLvUpTitle = new Text[contentTimes];
+        this.textKounyu2Title = new Text[contentTimes];
+        this.buttonKounyu2Obj = new GameObject[contentTimes];
+        for (int i = 0; i < contentTimes; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             ShopListContent shopListContent = uiscrollContent.shopListContent;
@@ -324,8 +324,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int num = this.contentList.Length;
-        for (int i = 0; i < num; i++)
+        int contentTimes = this.contentList.Length;
+        for (int i = 0; i < contentTimes; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             ShopParame data = this.shopParameMane.getData(contentIDFromListID);
@@ -343,8 +343,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int num = this.contentList.Length;
-        for (int i = 0; i < num; i++)
+        int contentTimes = this.contentList.Length;
+        for (int i = 0; i < contentTimes; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             if (contentIDFromListID <= 1)
@@ -365,8 +365,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int num = this.contentList.Length;
-        for (int i = 0; i < num; i++)
+        int contentTimes = this.contentList.Length;
+        for (int i = 0; i < contentTimes; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             if (contentIDFromListID <= 2)
@@ -392,7 +392,7 @@ public class ListShopContentMane : ExtendsListContentMane
             if (this.mainParaMana.isCrUP(t.daiyaCost))
             {
                 this.buttonLVUP[listID].interactable = true;
-                this.textCost[listID].text = t.daiyaCost.ToString() + string.Empty;
+                this.textCost[listID].text = t.daiyaCost.ToString();
             }
             else
             {
@@ -415,7 +415,7 @@ public class ListShopContentMane : ExtendsListContentMane
             if (this.mainParaMana.isCrUP(t.daiyaCost))
             {
                 this.buttonLVUP[listID].interactable = true;
-                this.textCost[listID].text = t.daiyaCost.ToString() + string.Empty;
+                this.textCost[listID].text = t.daiyaCost.ToString();
             }
             else
             {
