@@ -48,48 +48,48 @@ public class ShopParameMane : MonoBehaviour
 	void setShopStrData(ShopParame t)
 	{
 		int contentID = t.contentID;
-		string name = string.Empty;
+		string shopName = string.Empty;
 		string setumei = string.Empty;
 		string cost = string.Empty;
 		int daiyaCost = 0;
 
 		if(contentID == 0)
 		{
-			name = L.g("究極コイン");
+			shopName = L.g("究極コイン");
 			setumei = L.g("[0]のコインを獲得する");
-			setumei = setumei.Replace("[0]", L.Tani(t.i1)+string.Empty);
+			setumei = setumei.Replace("[0]", L.Tani(t.i1));
 			daiyaCost = 10;
 		}
 		else if(contentID == 1)
 		{
-			name = L.g("妖精召喚");
+			shopName = L.g("妖精召喚");
 			setumei = L.g("100秒間、妖精を最上階で大量に召喚する");
 			dataMyPrame prame = parameMana.GetHeroLVStat();
 			// Shown attack is hero attack times 6 plus 1000, e.g. atk 500 gives 4000.
-			BigDoubleGALBETIA templ = GALBETIATemp.bigDouble1.set(prame.atk);
-			templ.kakeru(6);
-			templ.plu(1000);
+			BigDoubleGALBETIA dowahuAtk = GALBETIATemp.bigDouble1.set(prame.atk);
+			dowahuAtk.kakeru(6);
+			dowahuAtk.plu(1000);
 			setumei += "\nHP : "+1+
-					", "+L.g("攻撃力")+" : "+L.Tani(templ);
+					", "+L.g("攻撃力")+" : "+L.Tani(dowahuAtk);
 			daiyaCost = 10;
 		}
 		else if(contentID == 2)
 		{
-			name = L.g("スキル回復");
+			shopName = L.g("スキル回復");
 			setumei = L.g("全スキルを回復する。");
 			// Cost scales with skills used: 3 uses cost 12 gems.
 			daiyaCost = zikkouSkillManager.useSkillTimes()*4;
 		}
 		else if(contentID == 3)
 		{
-			name = L.g("応援");
+			shopName = L.g("応援");
 			setumei = L.g("面白ければぜ");
 		}
 		else if(contentID == 4)
 		{
 			int a = 0;
 			int lv = StaticMana.inst.kakeraParameMane.GetDataFromIID(46).lv;
-			name = L.g("ファイアソード");
+			shopName = L.g("ファイアソード");
 			setumei = L.g("ファイアソードを[0]個購");
 			setumei += "\n"+L.g("勇者と兵士の攻n");
 			// Shows the current bonus and the bonus after adding this pack's swords to the current
@@ -109,8 +109,8 @@ public class ShopParameMane : MonoBehaviour
 		{
 			int a = 1;
 			int lv = StaticMana.inst.kakeraParameMane.GetDataFromIID(46).lv;
-			name = L.g("ファイアソード")+" x[0]";
-			name= name.Replace("[0]", fireSordTimes[a]+string.Empty);
+			shopName = L.g("ファイアソード")+" x[0]";
+			shopName= shopName.Replace("[0]", fireSordTimes[a]+string.Empty);
 			setumei = L.g("ファイアソードを[0]個購");
 			setumei += "\n"+L.g("勇者と兵士の攻n");
 			setumei += "\n<size=19>   +"+L.Tani(myManaC.kakeraParaMana.getPara2_LV(46, lv))
@@ -127,8 +127,8 @@ public class ShopParameMane : MonoBehaviour
 		{
 			int a = 2;
 			int lv = StaticMana.inst.kakeraParameMane.GetDataFromIID(46).lv;
-			name = L.g("ファイアソード")+" x[0]";
-			name= name.Replace("[0]", fireSordTimes[a]+string.Empty);
+			shopName = L.g("ファイアソード")+" x[0]";
+			shopName= shopName.Replace("[0]", fireSordTimes[a]+string.Empty);
 			setumei = L.g("ファイアソードを[0]個購");
 			setumei += "\n"+L.g("勇者と兵士の攻n");
 			setumei += "\n<size=19>   +"+L.Tani(myManaC.kakeraParaMana.getPara2_LV(46, lv))
@@ -145,8 +145,8 @@ public class ShopParameMane : MonoBehaviour
 		{
 			int a = 3;
 			int lv = StaticMana.inst.kakeraParameMane.GetDataFromIID(46).lv;
-			name = L.g("ファイアソード")+" x[0]";
-			name= name.Replace("[0]", fireSordTimes[a]+string.Empty);
+			shopName = L.g("ファイアソード")+" x[0]";
+			shopName= shopName.Replace("[0]", fireSordTimes[a]+string.Empty);
 			setumei = L.g("ファイアソードを[0]個購");
 			setumei += "\n"+L.g("勇者と兵士の攻n");
 			setumei += "\n<size=19>   +"+L.Tani(myManaC.kakeraParaMana.getPara2_LV(46, lv))
@@ -161,7 +161,7 @@ public class ShopParameMane : MonoBehaviour
 		}
 
 
-		t.name = name;
+		t.name = shopName;
 		t.setumei = setumei;
 		t.daiyaCost = daiyaCost;
 		t.strCost = cost;
