@@ -365,24 +365,23 @@ public class GoldItemGetWindow : MonoBehaviour
         return false;
     }
 
-    public void buttonOn(int num)
+    public void buttonOn(int selectID)
     {
         if (BoxLV == 1)
         {
-            if (num == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID, 1);
-            else if (num == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID, 1);
-            else if (num == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID, 1);
+            if (selectID == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID, 1);
+            else if (selectID == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID, 1);
+            else if (selectID == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID, 1);
             item1 = item2 = item3 = null;
             //次に金アイテムが出る階を求める
-            int a = windowUIMana.mainParaMana.mainC.enemyFloorMana.getEnemyDropGoldItemNextFloor(DataVFennozo81Wrapper.notUserGetGoldItemBestFloor);
-            DataVFennozo81Wrapper.notUserGetGoldItemBestFloor = a;
+            DataVFennozo81Wrapper.notUserGetGoldItemBestFloor = windowUIMana.mainParaMana.mainC.enemyFloorMana.getEnemyDropGoldItemNextFloor(DataVFennozo81Wrapper.notUserGetGoldItemBestFloor);
             DataVFennozo81.inst.SAVE();
         }
         else if (BoxLV == 2)
         {
-            if (num == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID, itemTimes[0]);
-            else if (num == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID, itemTimes[1]);
-            else if (num == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID, itemTimes[2]);
+            if (selectID == 0) windowUIMana.mainParaMana.getGoldItem(item1.itemID, itemTimes[0]);
+            else if (selectID == 1) windowUIMana.mainParaMana.getGoldItem(item2.itemID, itemTimes[1]);
+            else if (selectID == 2) windowUIMana.mainParaMana.getGoldItem(item3.itemID, itemTimes[2]);
             item1 = item2 = item3 = null;
             // Level 2 clears the saved offer so the next chest rolls new items.
             DataVFennozoIranai.Inst.tempBoxGoldLV2Hozon = new int[0];
