@@ -311,12 +311,12 @@ public class intGALBETIA2
 	}
 	
 	public void trace(){
-		string str2=Math.Floor(num)+"";
+		string fullNumStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullNumStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+"| R:"+str2);
+		trace(num+" zero:"+zeroKETA+"| R:"+fullNumStr);
 	}
 	
 	public string gettrace(){
@@ -325,18 +325,18 @@ public class intGALBETIA2
 	}
 	
 	public void traceR(){
-		string str2=Math.Floor(num)+"";
+		string fullNumStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullNumStr+="0";
 		}
-		trace(str2);
+		trace(fullNumStr);
 	}
 	
 	public string gettraceR(){
-		string str2=Math.Floor(num)+"";
+		string fullNumStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			fullNumStr+="0";
 		}
-		return str2;
+		return fullNumStr;
 	}
 }
