@@ -141,8 +141,8 @@ public class ItemFuncExtends
         }
     }
 
-    public int getItemID(int num) {
-        return DataVFennozo73.inst.itemID[num];
+    public int getItemID(int listContentID) {
+        return DataVFennozo73.inst.itemID[listContentID];
     }
 
     public int getItemLV(int itemID)
@@ -159,14 +159,14 @@ public class ItemFuncExtends
         // If a -1 slot comes first, the ID is recorded there at level 1. If there is neither, only
         // an error is logged.
         int[] m19 = DataVFennozo73.inst.itemID;
-        int temp = 0;
+        int updateMode = 0;
         for (int a = 0; a < m19.Length; a++)
         {
             if (m19[a] == itemID)
             {
                 DataVFennozo73.inst.itemLV[itemID]++;
                 DataVFennozo73.inst.DelaySAVE();
-                temp = 1;
+                updateMode = 1;
                 break;
             }
             else if (m19[a] == -1)
@@ -174,11 +174,11 @@ public class ItemFuncExtends
                 DataVFennozo73.inst.itemID[a] = itemID;
                 DataVFennozo73.inst.itemLV[itemID] = 1;
                 DataVFennozo73.inst.DelaySAVE();
-                temp = 2;
+                updateMode = 2;
                 break;
             }
         }
-        if (temp == 0)
+        if (updateMode == 0)
         {
             Debug.LogError("アイテムが更新されていない");
         }
@@ -202,19 +202,19 @@ public class ItemFuncExtends
     {
         // Zero levels are left out. For example, levels [0,4,0,2] give "1:4,3:2".
         int[] itemLVT = DataVFennozo73.inst.itemLV;
-        string temp = string.Empty;
+        string itemStr = string.Empty;
         for (int a = 0; a < itemLVT.Length; a++)
         {
             if (itemLVT[a] != 0)
             {
-                if (temp != string.Empty)
+                if (itemStr != string.Empty)
                 {
-                    temp += ",";
+                    itemStr += ",";
                 }
-                temp += a + ":" + itemLVT[a];
+                itemStr += a + ":" + itemLVT[a];
             }
         }
-        return temp;
+        return itemStr;
     }
 
     public int getItemLvSum()
@@ -223,8 +223,8 @@ public class ItemFuncExtends
         int[] itemLVT = DataVFennozo73.inst.itemLV;
         for (int a = 0; a < itemLVT.Length; a++)
         {
-            int itemTemp = itemLVT[a];
-            if (itemTemp > 0)
+            int itemLv = itemLVT[a];
+            if (itemLv > 0)
             {
                 LVSum += itemLVT[a];
             }
@@ -253,13 +253,13 @@ public class ItemFuncExtends
     public int sum(int[] t,int p = 0)
     {
         // Starts at index p. -1 entries are skipped so empty slots do not lower the total.
-        int temp = 0;
+        int total = 0;
         for (int a = p; a < t.Length; a++) {
             if (t[a] != -1) {
-                temp += t[a];
+                total += t[a];
             }
         }
-        return temp;
+        return total;
     }
 
     /// <summary>
