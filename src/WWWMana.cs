@@ -118,10 +118,10 @@ public class WWWMana : MonoBehaviour
     private byte[] LoadBin(string path)
     {
         FileStream s = new FileStream(path, FileMode.Open);
-        BinaryReader b = new BinaryReader(s);
-        byte[] bs = b.ReadBytes((int)b.BaseStream.Length);
+        BinaryReader reader = new BinaryReader(s);
+        byte[] bs = reader.ReadBytes((int)reader.BaseStream.Length);
 
-        b.Close();
+        reader.Close();
 
         return bs;
     }
@@ -148,23 +148,23 @@ public class WWWMana : MonoBehaviour
                 if (pg.IndexOf('&') != -1)
                 {
 
-                    string[] str2 = pg.Split('&');
+                    string[] pairs = pg.Split('&');
 
                     if (bomIssue == 0)
                     {
-                        for (int i = 0; i < str2.Length; i++)
+                        for (int i = 0; i < pairs.Length; i++)
                         {
                             // A segment without '=' (an empty one from a trailing or doubled '&',
                             // or text after a '&' inside a value) reads as an empty value.
-                            string[] s2 = str2[i].Split('=');
+                            string[] s2 = pairs[i].Split('=');
                             tempDict[s2[0]] = GetEqualStr123(s2);
                         }
                     }
                     else if (bomIssue == 1)
                     {
-                        for (int i = 0; i < str2.Length; i++)
+                        for (int i = 0; i < pairs.Length; i++)
                         {
-                            string[] s2 = str2[i].Split('=');
+                            string[] s2 = pairs[i].Split('=');
                             tempDict[s2[0]] = GetEqualStr123(s2);
 
                             // Mode 1 adds the BOM variant only for the first key, where a BOM can
@@ -178,9 +178,9 @@ public class WWWMana : MonoBehaviour
                     }
                     else
                     {
-                        for (int i = 0; i < str2.Length; i++)
+                        for (int i = 0; i < pairs.Length; i++)
                         {
-                            string[] s2 = str2[i].Split('=');
+                            string[] s2 = pairs[i].Split('=');
                             tempDict[s2[0]] = GetEqualStr123(s2);
 
                             //抗BOM化
