@@ -119,18 +119,18 @@ public class CommonPopWindow : MonoBehaviour
 
     public void SetWH(float w=540f, float h=500f)
     {
-        Vector2 max = windowTF.sizeDelta;
-        max.x = w;
-        max.y = h;
-        windowTF.sizeDelta = max;
+        Vector2 size = windowTF.sizeDelta;
+        size.x = w;
+        size.y = h;
+        windowTF.sizeDelta = size;
     }
 
     public void SetXY(float x=0f, float y=-50f)
     {
-        Vector2 max = windowTF.localPosition;
-        max.x = x;
-        max.y = y;
-        windowTF.localPosition = max;
+        Vector2 pos = windowTF.localPosition;
+        pos.x = x;
+        pos.y = y;
+        windowTF.localPosition = pos;
     }
 
     public void SetIco(float w=28f, float h=28f, Sprite sp=null)
@@ -143,10 +143,10 @@ public class CommonPopWindow : MonoBehaviour
         {
             icoImage.sprite = sp;
         }
-        Vector2 max = icoImage.rectTransform.sizeDelta;
-        max.x = w;
-        max.y = h;
-        icoImage.rectTransform.sizeDelta = max;
+        Vector2 size = icoImage.rectTransform.sizeDelta;
+        size.x = w;
+        size.y = h;
+        icoImage.rectTransform.sizeDelta = size;
     }
 
     public void ForceClose()
