@@ -26,10 +26,10 @@ public class DamegeText : PoolObjMana<DamegeText>
 		// Only 12 digit renderers exist, so SetCount with more than 12 digits would index past the
 		// array.
 		num19 = new SpriteRenderer[12];
-		for ( int i = 0; i < 12; i++ ) {
-			var obj = Instantiate( PNum1_19, transform );
-            obj.sortingOrder = 20 + i;
-			num19[i] = obj;
+		for ( int i = 0; i < num19.Length; i++ ) {
+			var digitRenderer = Instantiate( PNum1_19, transform );
+            digitRenderer.sortingOrder = 20 + i;
+			num19[i] = digitRenderer;
 		}
 	}
 
@@ -109,7 +109,7 @@ public class DamegeText : PoolObjMana<DamegeText>
 		}
 	}
 
-	public void SetCount(int[] intA, Sprite[] num, Color c, Vector2 pos, float[] zureX, float scale, int fontNum = 0, float baisoku = 1)
+	public void SetCount(int[] intA, Sprite[] numSprites, Color c, Vector2 pos, float[] zureX, float scale, int fontNum = 0, float baisoku = 1)
     {
 		//  トランスフォームリセットしにゃいと数字俊美してエラーする
 		transform.localScale = GALBETIATemp.v3_111;
@@ -137,19 +137,19 @@ public class DamegeText : PoolObjMana<DamegeText>
         }
         newpos.x += len * 12;
 
-        int a = 0;
+        int prevDigit = 0;
         for (int i = 0; i < len; i++)
         {
             var ob = num19[i];
-            int num2 = intA[i];
+            int digit = intA[i];
             // Digit values are kept within 0 to 39 so they stay inside the sprite and spacing
             // arrays.
-            if (num2 > 39)
+            if (digit > 39)
             {
-                num2 = 39;
+                digit = 39;
             }
             // The spacing is looked up by the previous digit's value, with 0 for the first digit.
-            newpos.x -= zureX[a];
+            newpos.x -= zureX[prevDigit];
             TransformExtension.setLocalScale( ob.transform, scale);
 
             if (len > 2)
@@ -163,16 +163,16 @@ public class DamegeText : PoolObjMana<DamegeText>
 
 
             //  なぜかここの位置が重要
-            if (num2 < 0)
+            if (digit < 0)
             {
-                num2 = 0;
+                digit = 0;
             }
 
-            ob.sprite = num[num2];
+            ob.sprite = numSprites[digit];
 
 			ob.color = c;
 
-            a = num2;
+            prevDigit = digit;
         }
 
 		Vector3 tempScale = transform.localScale;
