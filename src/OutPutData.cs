@@ -93,16 +93,16 @@ public class OutPutData : MonoBehaviour
         Debug.Log(str);
     }
 
-	public static double gei(int num) {
-		return DataVFennozo81.inst.gei[num];
+	public static double gei(int setnum) {
+		return DataVFennozo81.inst.gei[setnum];
 	}
 
 
-	public static int bfo25(int num) {
-		return DataVFennozo81.inst.bfo25[num];
+	public static int bfo25(int setnum) {
+		return DataVFennozo81.inst.bfo25[setnum];
 	}
-	public static double pto15(int num) {
-		return DataVFennozo81.inst.pto15[num];
+	public static double pto15(int setnum) {
+		return DataVFennozo81.inst.pto15[setnum];
 	}
 
 
@@ -113,13 +113,13 @@ public class OutPutData : MonoBehaviour
 	/// </summary>
 	public static double sum(int[] t, int p = 0) {
 		// Totals in double, so a sum beyond int range does not wrap.
-		double temp = 0;
+		double total = 0;
 		for (int a = p; a < t.Length; a++) {
 			if (t[a] != -1) {
-				temp += t[a];
+				total += t[a];
 			}
 		}
-		return temp;
+		return total;
 	}
 
 	public static string strArrayCh(int[] t)
