@@ -57,7 +57,7 @@ public static class StringMakeData
 		double[] id_data = new double[base_data.Length] ;
 
 		for ( int i = 0 ; i < id_data.Length ; i ++ ) {
-			id_data[i] = (double) double.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
+			id_data[i] = double.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
 		}
 
 		return id_data ;
@@ -73,18 +73,16 @@ public static class StringMakeData
 		int[] id_data = new int[base_data.Length] ;
 
 		for ( int i = 0 ; i < id_data.Length ; i ++ ) {
-			id_data[i] = (int) int.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
+			id_data[i] = int.Parse( base_data[i], CultureInfo.InvariantCulture )  ;
 		}
 
 		return id_data ;
 	}
 	static public string getStr( string source, string id ) {
-		string str =  getH( source, id ) ;
-		return str ;
+		return getH( source, id ) ;
 	}
     static public int getInt ( string source, string id ) {
-		string str =  getH( source, id ) ;
-		return int.Parse(str)  ;
+		return int.Parse(getH( source, id ))  ;
 	}
 
 
