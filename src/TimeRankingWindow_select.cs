@@ -41,13 +41,13 @@ public class TimeRankingWindow_select : ExtWindow
 	{
 		titleText.text = L.g ("時間制限バトル");
 
-		string setumeiText = string.Empty;
-		setumeiText += L.g ("時間制限内で最上階を競う") + "\n";
-		setumeiText += L.g ("順位に応じて、報酬を") + "\n";
-		setumeiText += L.g ("報酬獲得時間") + " " + GALBETIATime.getTimeZoneOffSet () + "\n";
-		setumeiText += L.g ("更新時間") + " " + GALBETIATime.getTimeZoneOffSet () + "\n";
-		setumeiText += L.g ("報酬は未実装です") + L.g ("アップデートで追加します");
-		this.setumeiText.text = setumeiText;
+		string setumeiStr = string.Empty;
+		setumeiStr += L.g ("時間制限内で最上階を競う") + "\n";
+		setumeiStr += L.g ("順位に応じて、報酬を") + "\n";
+		setumeiStr += L.g ("報酬獲得時間") + " " + GALBETIATime.getTimeZoneOffSet () + "\n";
+		setumeiStr += L.g ("更新時間") + " " + GALBETIATime.getTimeZoneOffSet () + "\n";
+		setumeiStr += L.g ("報酬は未実装です") + L.g ("アップデートで追加します");
+		this.setumeiText.text = setumeiStr;
 		
 		sankaSetumei1Text.text = L.g ("参加するバトルを選んでください");
 		sankaSetumei2Text.text = L.g ("更新時間まで、違うバトルに参加することができません。");
