@@ -71,11 +71,11 @@ public class ADFManager : MonoBehaviour {
     // movieReward再生状態変化通知受け取り
     public void MovieRewardCallback(ArrayList vars)
     {
-        int num = (int)vars[0];
+        int status = (int)vars[0];
         string scene = (string)vars[1];
         string adn = (string)vars[2];
 
-        switch ((AdfurikunMovieRewardUtility.ADF_MovieStatus)num)
+        switch ((AdfurikunMovieRewardUtility.ADF_MovieStatus)status)
         {
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.NotPrepared:
                 addLog(string.Empty + scene + ":準備が未完了" + "(" + adn + ")");
