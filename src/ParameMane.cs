@@ -180,8 +180,7 @@ public class ParameMane : MonoBehaviour {
 		{
 			SkillParame tP = getSkillParame(0);
 			if(tP.lv == 1) {
-				BigDoubleGALBETIA tCo = tP.coinNextCost;
-				if(mainParaMana.coinIsUP(tCo)) {
+				if(mainParaMana.coinIsUP(tP.coinNextCost)) {
 					return true;
 				}
 			}
@@ -197,8 +196,7 @@ public class ParameMane : MonoBehaviour {
 			}
 			SkillParame tP = getSkillParame(i);
 			if(tP.lv == 0) {
-				BigDoubleGALBETIA tCo = tP.coinNextCost;
-				if( mainParaMana.coinIsUP(tCo) ) {
+				if( mainParaMana.coinIsUP(tP.coinNextCost) ) {
 					if(skillZyouken(tP)) {
 						if(tP.setumei.Length > 0) {
 							return true;
@@ -219,8 +217,7 @@ public class ParameMane : MonoBehaviour {
 		}
 		for(int i=tSta; i<mySyuTimesMax; i++) {
 			if(lvMyParame[i].lv == 0) {
-				BigDoubleGALBETIA tCo = lvMyParame[i].coinNextCost;
-				if(mainParaMana.coinIsUP(tCo)) {
+				if(mainParaMana.coinIsUP(lvMyParame[i].coinNextCost)) {
 					return true;
 				}
 				break;
@@ -476,118 +473,118 @@ public class ParameMane : MonoBehaviour {
 		int backColor=0;
 		
 		int id = t.contentID;
-		string name = string.Empty,
+		string skillName = string.Empty,
 			setumei = string.Empty,
 			prmae = string.Empty,
 			zyouken = string.Empty;
 		if(id == 0) {
 			backColor = 0;
-			name = L.g("勇者");
+			skillName = L.g("勇者");
 		}else if(id == 1) {
 			backColor = 0;
-			name = L.g("召喚");
+			skillName = L.g("召喚");
 			setumei = L.g("同時に") + "\n";
 			prmae = L.g("勇者の数") + " : [0]";
 		}else if(id == 2) {
 			backColor = 0;
-			name = L.g("モンスター封印");
+			skillName = L.g("モンスター封印");
 			setumei = L.g("封印した");
 			prmae = L.g("階数") + " : [0]";
 			zyouken = L.g("条件") + " : " + L.g("最上階が[0]以上");
 			// A skill stays hidden as "? ? ? ?" until the skill before it in the chain reaches
 			// level 1. The same rule applies in the branches below.
 			if(getSkillParame(1).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 12) {
 			backColor = 0;
-			name = L.g("モンスター自動封印");
+			skillName = L.g("モンスター自動封印");
 			setumei = L.g("最上階レベルに");
 			prmae = L.g("自動") +" : [0] - [1]";
 			zyouken = L.g("条件") + " : " + L.g("最上階が[0]以上");
 			
 			if(getSkillParame(2).lv <= 4) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 3) {
 			backColor = 0;
-			name = L.g("勇者バーサーカー");
+			skillName = L.g("勇者バーサーカー");
 			setumei = L.g("能力が大幅に");
 			prmae = L.g("出現確率") + " : [0]%";
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 			if(getSkillParame(2).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 4) {
 			backColor = 0;
-			name = L.g("育成速度");
+			skillName = L.g("育成速度");
 			setumei = L.g("兵士の出現速度が増加") + "\n";
 			prmae = L.g("出現速度") + " : [0]%";
 		}else if(id == 5) {
 			backColor = 0;
-			name = L.g("パワーアップ");
+			skillName = L.g("パワーアップ");
 			setumei = L.g("勇者と兵士のHPと攻撃力が増加") + "\n";
 			prmae = "HP : [0]%, " + L.g("攻撃力") + " : [1]%";
 			if(getSkillParame(4).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 10) {
 			backColor = 0;
-			name = L.g("名声");
+			skillName = L.g("名声");
 			setumei = L.g("全兵士の攻撃力に") + "\n";
 			prmae = L.g("増加率") + " : [0]%";
 			if(getSkillParame(5).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 6) {
 			backColor = 2;
-			name = L.g("スキル ドーピング");
+			skillName = L.g("スキル ドーピング");
 			setumei = L.g("一定時間、兵士の出現速度と");
 			prmae = L.g("出現速度") + " : [0]%" + ", " + L.g("移動速度") + " : [1]%";
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 		}else if(id == 7) {
 			backColor = 2;
-			name = L.g("スキル 金の雨");
+			skillName = L.g("スキル 金の雨");
 			setumei = L.g("一定時間、敵の落とす獲得コイン");
 			prmae = L.g("増加率") + " : [0]%";
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 			if(getSkillParame(6).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 8) {
 			backColor = 2;
-			name = L.g("スキル ワープ");
+			skillName = L.g("スキル ワープ");
 			setumei = L.g("一定時間、兵士を最上階に");
 			prmae = L.g("ワープ確率") + " : [0]%";
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 			if(getSkillParame(7).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 9) {
 			backColor = 2;
-			name = L.g("スキル 究極召喚");
+			skillName = L.g("スキル 究極召喚");
 			setumei = L.g("一定時間、兵士を最上階に");
 			setumei = L.g("一定時間、同時に召喚できる数が");
 			prmae = L.g("増加同時召喚数") + " : [0]" + ", " + L.g("1秒毎の召喚数") + " : [1]";
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 			if(getSkillParame(8).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}else if(id == 11) {
 			backColor = 2;
-			name = L.g("別世界");
+			skillName = L.g("別世界");
 			setumei = L.g("装備アイテムを引き継ぎ");
 			zyouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
 			if(getSkillParame(9).lv == 0) {
-				name = "? ? ? ?";
+				skillName = "? ? ? ?";
 				zyouken = prmae = setumei = string.Empty;
 			}
 		}
@@ -601,7 +598,7 @@ public class ParameMane : MonoBehaviour {
 			prmae = prmae.Replace("[1]", ""+t.i2);
 		}
 		t.backColor = backColor;
-		t.name = name;
+		t.name = skillName;
 		t.setumei = setumei;
 		t.prmae = prmae;
 		
