@@ -124,7 +124,7 @@ public class WindowUIMana : MonoBehaviour
 
         // For example, 2000 item types give 9 + 3 = 12. The review prompt can then come on the
         // 12th close in this run or on every 23rd close. The count is not saved.
-        int good = 9 + (int)((float)(ItemFuncExtends.inst.getItemIDTypeSum()) * 0.0015f);
+        int good = 9 + (int)(ItemFuncExtends.inst.getItemIDTypeSum() * 0.0015f);
         if (konoKidouDenoTakarabakoGetCloseTimes == good || konoKidouDenoTakarabakoGetCloseTimes % 23 == 0) {
             if (konoKidouDenoTakarabakoGetCloseTimes > 5) {
                 if (takarabakoWindow.isReviewOpen_ItemGetWindowClose && DataVFennozo81Wrapper.resetTimes >= 3) {
@@ -456,8 +456,8 @@ public class WindowUIMana : MonoBehaviour
 
     }
     //インターネット接続がない時に警告する
-    public void notNetWarning_syousai(notNetWarning_syousai_func b) {
-        tbFunc = b;
+    public void notNetWarning_syousai(notNetWarning_syousai_func func) {
+        tbFunc = func;
 
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             if (Application.platform == RuntimePlatform.Android) {
