@@ -96,14 +96,14 @@ public class ServerPlayer181 : MonoBehaviour
 
 
         //送信禁止
-        bool b1 = DataVFennozoIranai.Inst.ServerPlaDataPlaUPDUnixTime <= 0;
+        bool noLastUpdTime = DataVFennozoIranai.Inst.ServerPlaDataPlaUPDUnixTime <= 0;
 
         //通信間隔120秒以上経った
-        bool b2 = DataVFennozoIranai.Inst.ServerPlaDataPlaUPDUnixTime + 120.0 < GALBETIATime.getNowTime();
+        bool intervalOver = DataVFennozoIranai.Inst.ServerPlaDataPlaUPDUnixTime + 120.0 < GALBETIATime.getNowTime();
 
         // Sends only when there is no stored last-upload time or more than 120 seconds have passed
         // since it; otherwise it waits for the next 11 s tick.
-        if (!b1 && !b2)
+        if (!noLastUpdTime && !intervalOver)
         {
             //送らない
             return;
@@ -416,15 +416,15 @@ public class ServerPlayer181 : MonoBehaviour
 
 
     //******************************************
-    private double pto15(int num)
+    private double pto15(int index)
     {
-        return DataVFennozo81.inst.pto15[num];
+        return DataVFennozo81.inst.pto15[index];
     }
 
     //******************************************
-    private double gei(int num)
+    private double gei(int index)
     {
-        return DataVFennozo81.inst.gei[num];
+        return DataVFennozo81.inst.gei[index];
     }
 
     //******************************************
