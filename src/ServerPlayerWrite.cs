@@ -102,28 +102,28 @@ public class ServerPlayerWrite : MonoBehaviour
 		}
 	}
 
-	private double pto15(int num){
-		return DataVFennozo81.inst.pto15 [num];
+	private double pto15(int index){
+		return DataVFennozo81.inst.pto15 [index];
 	}
-	private double gei(int num){
-		return DataVFennozo81.inst.gei [num];
+	private double gei(int index){
+		return DataVFennozo81.inst.gei [index];
 	}
 	
 	int times(int[] t){
-		int times = 0;
+		int count = 0;
 		for (int i = 0; i < t.Length; i++)
 			if (t [i] >= 1)
-				times++;
-		return times;
+				count++;
+		return count;
 	}
 	
 	int sum(int[] t,int p=0){
-		int sum = 0;
+		int total = 0;
 		// Entries of -1 are skipped: {3,-1,2} sums to 5.
 		for (int i = p; i < t.Length; i++)
 			if(t[i]!=-1)
-				sum += t [i];
-		return sum;
+				total += t [i];
+		return total;
 	}
 	
 	private string strArrayCh2(int[] t){
