@@ -237,8 +237,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                string tmpLoad = ES2.Load<string>(key);
-                return tmpLoad;
+                return ES2.Load<string>(key);
             }
         }
         catch
@@ -254,8 +253,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                int tmpLoad = ES2.Load<int>(key);
-                return tmpLoad;
+                return ES2.Load<int>(key);
             }
         }
         catch
@@ -271,8 +269,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                float tmpLoad = ES2.Load<float>(key);
-                return tmpLoad;
+                return ES2.Load<float>(key);
             }
         }
         catch
@@ -295,8 +292,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                double tmpLoad = ES2.Load<double>(key);
-                return tmpLoad;
+                return ES2.Load<double>(key);
             }
         }
         catch
@@ -320,8 +316,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                bool tmpLoad = ES2.Load<bool>(key);
-                return tmpLoad;
+                return ES2.Load<bool>(key);
             }
         }
         catch
@@ -340,8 +335,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                List<int> tmpLoad = ES2.LoadList<int>(key);
-                return tmpLoad;
+                return ES2.LoadList<int>(key);
             }
         }
         catch
@@ -361,8 +355,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                Dictionary<int, int> tmpLoad = ES2.LoadDictionary<int, int>(key);
-                return tmpLoad;
+                return ES2.LoadDictionary<int, int>(key);
             }
         }
         catch
@@ -378,8 +371,7 @@ public class ES2Load : MonoBehaviour
         {
             if (ES2.Exists(key) && loadOn)
             {
-                Dictionary<T1, T2> tmpLoad = ES2.LoadDictionary<T1, T2>(key);
-                return tmpLoad;
+                return ES2.LoadDictionary<T1, T2>(key);
             }
         }
         catch
@@ -393,57 +385,57 @@ public class ES2Load : MonoBehaviour
 
 
     /*以下セーブのコード*/
-    public static void Save(Dictionary<int, int> num, string key)
+    public static void Save(Dictionary<int, int> data, string key)
     {
         // If a save throws, the key is deleted and the save is tried once more. A second failure
         // is not caught.
         try
         {
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
     }
 
-    public static void Save<T>(T num, string key)
+    public static void Save<T>(T data, string key)
     {
         try
         {
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
     }
 
-    public static void Save<T>(T[] num, string key)
+    public static void Save<T>(T[] data, string key)
     {
         try
         {
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
     }
 
-    public static void Save(List<int> num, string key)
+    public static void Save(List<int> data, string key)
     {
         try
         {
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(num, key);
+            ES2.Save(data, key);
         }
     }
 
