@@ -67,8 +67,7 @@ public class GameCamera : MonoBehaviour
 
 	public void saveAllSaveFunc()
 	{
-		float myy = TF.position.y;
-		DataVFennozo81Wrapper.inst.setPto15notSave(13, myy);
+		DataVFennozo81Wrapper.inst.setPto15notSave(13, TF.position.y);
 	}
 
 	float backSoraTime = 4;
@@ -205,8 +204,7 @@ public class GameCamera : MonoBehaviour
 
 		// At best floor 10 the camera can rise no higher than 1280.
 		float bestPos = DataVFennozo81Wrapper.bestFloor * 128;
-		Vector3 pW = TF.position;
-		if (pW.y < cameraYMin)
+		if (TF.position.y < cameraYMin)
 		{
 			Vector3 now = TF.position;
 			now.y = cameraYMin;
@@ -251,19 +249,19 @@ public class GameCamera : MonoBehaviour
 
 			if (henkou > 0)
 			{
-				float a = henkou / 2500;
-				if (a > 1)
+				float alpha = henkou / 2500;
+				if (alpha > 1)
 				{
-					a = 1;
+					alpha = 1;
 				}
 				// The tint reaches its cap of 0.1 at 10000 above yuugataY1.
-				float b = henkou / 100000;
-				if (b > 0.1)
+				float tint = henkou / 100000;
+				if (tint > 0.1)
 				{
-					b = 0.1f;
+					tint = 0.1f;
 				}
 				Color col = backSora2SR.color;
-				col.r = 1 - b; col.g = 1 - b; col.b = 1 - b * 0.5f; col.a = a;
+				col.r = 1 - tint; col.g = 1 - tint; col.b = 1 - tint * 0.5f; col.a = alpha;
 				backSora2SR.color = col;
 				if (backSora2SR.gameObject.activeInHierarchy == false)
 					backSora2SR.gameObject.SetActive(true);
