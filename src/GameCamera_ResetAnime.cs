@@ -106,7 +106,7 @@ public class GameCamera_ResetAnime : MonoBehaviour
         // Example: best floor 350 gives bon 3.5; below floor 100 bon is under 1 and no lamp
         // appears.
         float bestF = mahouRanpu_bestFloor = DataVFennozo81Wrapper.bestFloor;
-        float bon = ((float)bestF) * 0.01f;
+        float bon = bestF * 0.01f;
         if (bon < 1f) return;
         float hi = mainUIC.mainParaMana.kakeraParaMana.getPara(44) * 0.01f;
         // The random range runs from 1 + bon*0.1 to bon*0.9, scaled by the lamp parameter percent;
