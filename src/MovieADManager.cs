@@ -25,8 +25,7 @@ public class MovieADManager : MonoBehaviour
             int maxi = moveiAdTimeStanp.Count;
             for (int i = 0; i < maxi; i++)
             {
-                int nn = moveiAdTimeStanp[i];
-                if (nn < limitTime)
+                if (moveiAdTimeStanp[i] < limitTime)
                 {
                     moveiAdTimeStanp.RemoveRange(i, maxi - i);
                     break;
@@ -125,8 +124,7 @@ public class MovieADManager : MonoBehaviour
                 // succeeds, a stamp is saved and checking stops.
                 dougaGetWindowCheckTimeMax += dougaGetWindowCheckTimeMax;
 
-                bool oks = adsMana.dougaHousyu(false);
-                if (oks == true)
+                if (adsMana.dougaHousyu(false) == true)
                 {
                     if (moveiAdTimeStanp != null)
                     {
