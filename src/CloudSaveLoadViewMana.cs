@@ -54,37 +54,37 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 		}
 	}
 
-	public void startState(int num)
+	public void startState(int state)
 	{
 		this.titleCommonBlackBackWall.ON(true);
 		// Any other value turns the overlay on but leaves textType and the label unchanged.
-		if (num == 0)
+		if (state == 0)
 		{
 			this.textType = 1;
 			this.titleCommonBlackBackWall.text.text = L.g("バックアップ中");
 		}
-		else if (num == 1)
+		else if (state == 1)
 		{
 			this.textType = 2;
 			this.titleCommonBlackBackWall.text.text = L.g("復元中");
 		}
 	}
 
-	public void loginState(int num, string error = "")
+	public void loginState(int state, string error = "")
 	{
-		if (num == -1)
+		if (state == -1)
 		{
 			Debug.Log("loginState:num=-1:" + error);
 		}
-		else if (num == 0)
+		else if (state == 0)
 		{
 			Debug.Log("loginState:ログイン開始");
 		}
-		else if (num == 3)
+		else if (state == 3)
 		{
 			Debug.Log("loginState:ログイン成功");
 		}
-		else if (num == 4)
+		else if (state == 4)
 		{
 			Debug.Log("loginState:ログイン失敗");
 			this.titlePopWindow.init(true, 400f, false);
@@ -97,16 +97,16 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 	/// 3 is success, 4 failure, 44 failure with the connect message. -1 and 0 change nothing on
 	/// screen.
 	/// </summary>
-	public void saveState(int num)
+	public void saveState(int state)
 	{
-		if (num == -1)
+		if (state == -1)
 		{
 		}
-		else if (num == 0)
+		else if (state == 0)
 		{
 			Debug.Log("saveState:Save処理開始");
 		}
-		else if (num == 3)
+		else if (state == 3)
 		{
 			Debug.Log("saveState:Save成功");
 			this.titlePopWindow.init(true, 400f, false);
@@ -118,7 +118,7 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 			times[0] = GALBETIATime.getNowTime();
 			ES2Load.Save(times, "cslt");
 		}
-		else if (num == 4)
+		else if (state == 4)
 		{
 			Debug.Log("saveState:Save失敗");
 			this.titlePopWindow.init(true, 400f, false);
@@ -132,7 +132,7 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 				this.titlePopWindow.setumei(L.g("バックアップが失敗しました。"));
 			}
 		}
-		else if (num == 44)
+		else if (state == 44)
 		{
 			Debug.Log("saveState:Save失敗");
 			this.titlePopWindow.init(true, 400f, false);
@@ -145,16 +145,16 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 	/// 3 restored, 33 declined, 4 failed, 44 failed offline, 6 no data, 9 broken, 20 update
 	/// required. Other values do nothing.
 	/// </summary>
-	public void loadState(int num)
+	public void loadState(int state)
 	{
-		if (num == -1)
+		if (state == -1)
 		{
 		}
-		else if (num == 0)
+		else if (state == 0)
 		{
 			Debug.Log("loadState:Load処理開始");
 		}
-		else if (num == 3)
+		else if (state == 3)
 		{
 			Debug.Log("loadState:Load成功");
 			this.backWallEnd();
@@ -163,12 +163,12 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 			times[1] = GALBETIATime.getNowTime();
 			ES2Load.Save(times, "cslt");
 		}
-		else if (num == 33)
+		else if (state == 33)
 		{
 			Debug.Log("loadState:Load成功後に復元中止");
 			this.backWallEnd();
 		}
-		else if (num == 4)
+		else if (state == 4)
 		{
 			Debug.Log("loadState:Load失敗");
 			this.titlePopWindow.init(true, 400f, false);
@@ -182,14 +182,14 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 				this.titlePopWindow.setumei(L.g("復元に失敗"));
 			}
 		}
-		else if (num == 44)
+		else if (state == 44)
 		{
 			Debug.Log("loadState:Load失敗");
 			this.titlePopWindow.init(true, 400f, false);
 			this.titlePopWindow.button(L.g("閉じる"), new UnityAction(this.backWallEnd), true);
 			this.titlePopWindow.setumei(L.g("復元に失敗") + "\n" + L.g("インターネットに接続して"));
 		}
-		else if (num == 6)
+		else if (state == 6)
 		{
 			Debug.Log("loadState:データなし");
 			this.titlePopWindow.init(true, 400f, false);
@@ -203,14 +203,14 @@ public class CloudSaveLoadViewMana : MonoBehaviour
 				this.titlePopWindow.setumei(L.g("バックアップデータがありません。"));
 			}
 		}
-		else if (num == 9)
+		else if (state == 9)
 		{
 			Debug.Log("loadState:データが壊れている");
 			this.titlePopWindow.init(true, 400f, false);
 			this.titlePopWindow.button(L.g("閉じる"), new UnityAction(this.backWallEnd), true);
 			this.titlePopWindow.setumei(L.g("データが壊れています。") + "\n" + L.g("もう一度バックアップしてください。"));
 		}
-		else if (num == 20)
+		else if (state == 20)
 		{
 			this.titlePopWindow.init(true, 400f, false);
 			this.titlePopWindow.button(L.g("閉じる"), new UnityAction(this.backWallEnd), true);
