@@ -45,10 +45,10 @@ public class SoldierDetailWindow : MonoBehaviour
         textLSSkile.text = L.gTMP("兵士スキル");
         textTATK.text = L.g("攻撃力");
         textTSPEED.text = L.g("移動速度");
-        string temp=string.Empty;
-        temp += L.g("■") + L.gTMP("兵士スキルは現在[0]です。").Replace("[0]", "<color=#66DDFF>"+L.g("未実装")+"</color>") + "\n";
-        temp += "　"+ L.gTMP("(ランキング報酬で取得予定)");
-        textSolSkillSetumei.text = temp;
+        string setumeiStr=string.Empty;
+        setumeiStr += L.g("■") + L.gTMP("兵士スキルは現在[0]です。").Replace("[0]", "<color=#66DDFF>"+L.g("未実装")+"</color>") + "\n";
+        setumeiStr += "　"+ L.gTMP("(ランキング報酬で取得予定)");
+        textSolSkillSetumei.text = setumeiStr;
 
         dataMyPrame lvStat = MainGame.inst.parameMane.GetMyLVStat(soldierID);
         SoldierParam2 param2 = lvStat.soldierParam2;
@@ -102,19 +102,19 @@ public class SoldierDetailWindow : MonoBehaviour
 
         //ボタンのスキル
         soldierSkillButtonP.gameObject.SetActive(false);
-        int num=soldierSkillMana.GetSkillMaxTimes(soldierID);
+        int skillMaxTimes=soldierSkillMana.GetSkillMaxTimes(soldierID);
         List<int> _list = soldierSkillMana.GetList(soldierID);
         // Every slot is hidden first, so slots left over from a soldier with more skills stay
         // hidden.
         for (int i = 0; i < soldierSkillButtonLIst.Count; i++) { soldierSkillButtonLIst[i].gameObject.SetActive(false); }
         // Slots are only ever added. Slot i sits 80 units per index right of the template, so slot
         // 2 is at template x + 160.
-        for (int i = soldierSkillButtonLIst.Count; i < num; i++)
+        for (int i = soldierSkillButtonLIst.Count; i < skillMaxTimes; i++)
         {
             soldierSkillButtonLIst.Add(Instantiate(soldierSkillButtonP, soldierSkillButtonP.transform.parent));
             soldierSkillButtonLIst[i].transform.setLocalX(soldierSkillButtonP.transform.localPosition.x + (i * 80));
         }
-        for(int i = 0; i < num; i++)
+        for(int i = 0; i < skillMaxTimes; i++)
         {
             soldierSkillButtonLIst[i].gameObject.SetActive(true);
             soldierSkillButtonLIst[i].lv.text = string.Empty;
