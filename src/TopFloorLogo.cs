@@ -101,7 +101,7 @@ public class TopFloorLogo : MonoBehaviour
 				
 				tyuuiStr += L.gTMP ("TopFloorMessage7") + "\n";
 
-				tyuuiStr += L.gTMP("TopFloorMessage8") + string.Empty;
+				tyuuiStr += L.gTMP("TopFloorMessage8");
 				
 				  
 				CommonPopWindow win=OverloadWindowMana.inst.ComMesageButton1 (title,
