@@ -22,8 +22,7 @@ public class GALBETIASnsMana : MonoBehaviour
 
 	string GetImagePath()
 	{
-		string imagePath = Application.persistentDataPath + "/" + fileName;
-		return imagePath;
+		return Application.persistentDataPath + "/" + fileName;
 	}
 
 	string GetMessage()
