@@ -44,7 +44,7 @@ public abstract class PoolObjMana<T> : MonoBehaviour
             }
         }
         //当前没有可用的物体
-        PoolObjMana<T> newObj = (PoolObjMana<T>)Instantiate(c, parentTF);
+        PoolObjMana<T> newObj = Instantiate(c, parentTF);
         poolList.Add(newObj);
         // Init runs once per instance, never again on reuse.
         newObj.Init();
@@ -73,7 +73,7 @@ public abstract class PoolObjMana<T> : MonoBehaviour
             }
         }
         //当前没有可用的物体
-        PoolObjMana<T> newObj = (PoolObjMana<T>)Instantiate(c, parentTF);
+        PoolObjMana<T> newObj = Instantiate(c, parentTF);
         poolList.Add(newObj);
         newObj.Init();
         newObj.isPoolOK = false;
