@@ -44,8 +44,7 @@ public class SystemData
                 // int.
                 float count = st.Call<int>("getAvailableBlocks");
                 float size = st.Call<int>("getBlockSize");
-                float result = (count * size) / (1024 * 1024);
-                return result;
+                return (count * size) / (1024 * 1024);
             }
         }
         catch
