@@ -42,21 +42,21 @@ public class DebugFPS : MonoBehaviour
                 t = 0;
             }
 
-            float temp = GALBETIAArray.MinArray(a);
+            float minFps = GALBETIAArray.MinArray(a);
 
 
-            float temp2 =  temp - fps1;
+            float diff =  minFps - fps1;
 
-            if (temp2 < 0)
+            if (diff < 0)
             {
-                temp2 = -temp2;
+                diff = -diff;
             }
 
             // Redraws the text only when the lowest value moves by more than 0.1, avoiding a
             // string rebuild each sample.
-            if (temp2 > 0.1)
+            if (diff > 0.1)
             {
-                fps1 = temp;
+                fps1 = minFps;
 
                 text.text = "FPS : " + fps1.ToString("0.0") + "\n兵士の数 : " + heisiTimes;
             }
