@@ -10,8 +10,7 @@ public class GALBETIARandom
 	/// The result lies in [a, a+b), so b is a span, not an upper bound.
 	/// </summary>
 	static public float ThreadRandom( float a, float b ) {
-		double d = cRandom.NextDouble () ;
-		float r = (float) d;
+		float r = (float) cRandom.NextDouble () ;
 
 		return a + r*b ;
 	}
