@@ -30,8 +30,7 @@ public class GoogleAdsMana_GALBETIA : MonoBehaviour
         interstitial = new InterstitialAd(adUnitIdw);
         interstitial.OnAdClosed += HandleOnAdClosed;
 
-        AdRequest Requestw = new AdRequest.Builder().Build();
-        interstitial.LoadAd(Requestw);
+        interstitial.LoadAd(new AdRequest.Builder().Build());
     }
 
     public void onInterShow()
