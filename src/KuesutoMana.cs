@@ -194,9 +194,9 @@ public class KuesutoMana : MonoBehaviour
 	}
 
 	// 便利関数
-	private void setKeO12(int set, double num)
+	private void setKeO12(int set, double value)
 	{
-		DataVFennozo7.inst.keO12[set] = num;
+		DataVFennozo7.inst.keO12[set] = value;
 	}
 
 	private void saveKeO12()
@@ -384,21 +384,20 @@ public class KuesutoMana : MonoBehaviour
 	private void OpenEndKuesutoWindow(int[] kuestuHousyu)
 	{
 		// Expects getHousyuTimes output: [0] crystals, [1] red boxes.
-		int num = kuestuHousyu[0];
-		int num2 = kuestuHousyu[1];
+		int getCrystal = kuestuHousyu[0];
+		int getRedBox = kuestuHousyu[1];
 		string mozi = L.g("クエストが終了し") + "\n";
-		if (num != 0 || num2 != 0)
+		if (getCrystal != 0 || getRedBox != 0)
 		{
 			mozi = mozi + L.gTMP("以下を獲得しました") + "\n";
 		}
-		if (num != 0)
+		if (getCrystal != 0)
 		{
-			string text = mozi;
-			mozi = text + " <sprite=\"GALBETIAEmoji\" index=4> x " + num + "\n";
+			mozi = mozi + " <sprite=\"GALBETIAEmoji\" index=4> x " + getCrystal + "\n";
 		}
-		if (num2 != 0)
+		if (getRedBox != 0)
 		{
-			mozi = mozi + " <sprite=\"GALBETIAEmoji\" index=6> x " + num2 + string.Empty;
+			mozi = mozi + " <sprite=\"GALBETIAEmoji\" index=6> x " + getRedBox;
 		}
 		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(L.g("クエスト"), mozi, L.gTMP("はい"), null);
 		commonPopWindow.SetWH(560, 420);
@@ -409,30 +408,30 @@ public class KuesutoMana : MonoBehaviour
 	//フロアを確認して 獲得素材を 表示する
 	private void checkFloor()
 	{
-		int num = 50;
-		int num2 = 0;
-		int num3 = DataVFennozo81Wrapper.bestFloor;
+		int kazu = 50;
+		int needRedraw = 0;
+		int hanteiFloor = DataVFennozo81Wrapper.bestFloor;
 		// The quest best floor only grows, so dropping back does not undo reached goals.
-		if (num3 > kuesutoBestFloor)
+		if (hanteiFloor > kuesutoBestFloor)
 		{
 			//最高に達していたら記録される
-			kuesutoBestFloor = num3;
+			kuesutoBestFloor = hanteiFloor;
 		}
-		if (kuesutoBestFloor > num3)
+		if (kuesutoBestFloor > hanteiFloor)
 		{
 			//クエスト限定最高まで行った場合は特別にそっちをとる
-			num3 = kuesutoBestFloor;
+			hanteiFloor = kuesutoBestFloor;
 		}
 		// Resumes from the last reached goal. The initial -1 is clamped to 0, and if goal 0 is not
 		// reached the index stays -1. Stopping at the first unreached goal relies on kuriaLine
 		// being ascending.
-		for (int i = getFloorListID; i < num; i++)
+		for (int i = getFloorListID; i < kazu; i++)
 		{
 			if (i < 0)
 			{
 				i = 0;
 			}
-			if (num3 >= kuriaLine[i])
+			if (hanteiFloor >= kuriaLine[i])
 			{
 				getFloorListID = i;
 			}
@@ -446,10 +445,10 @@ public class KuesutoMana : MonoBehaviour
 		// with nothing reached.
 		if (tempGetFloorListID != getFloorListID)
 		{
-			num2 = 1;
+			needRedraw = 1;
 			tempGetFloorListID = getFloorListID;
 		}
-		if (num2 == 1)
+		if (needRedraw == 1)
 		{
 			int[] hosyuTimes = getHousyuTimes();
 			kuestWindowC.SetBlock(getFloorListID, kuriaLine, housyuCrystal, housyuRedBoxTimes, housyuRedBoxFloor, hosyuTimes);
@@ -459,28 +458,28 @@ public class KuesutoMana : MonoBehaviour
 	//獲得したクリスタルと赤宝箱の数を求める
 	private int[] getHousyuTimes()
 	{
-		int num = 50;
-		int num2 = DataVFennozo81Wrapper.bestFloor;
-		if (kuesutoBestFloor > num2)
+		int kazu = 50;
+		int hanteiFloor = DataVFennozo81Wrapper.bestFloor;
+		if (kuesutoBestFloor > hanteiFloor)
 		{
 			//クエスト限定最高まで行った場合は特別にそっちをとる
-			num2 = kuesutoBestFloor;
+			hanteiFloor = kuesutoBestFloor;
 		}
-		int[] array = new int[4];
+		int[] hosyuTimes = new int[4];
 		// Totals the rewards of every goal up to the first one not reached.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < kazu; i++)
 		{
-			if (num2 >= kuriaLine[i])
+			if (hanteiFloor >= kuriaLine[i])
 			{
-				array[0] += housyuCrystal[i];
-				array[1] += housyuRedBoxTimes[i];
+				hosyuTimes[0] += housyuCrystal[i];
+				hosyuTimes[1] += housyuRedBoxTimes[i];
 			}
 			else
 			{
 				break;
 			}
 		}
-		return array;
+		return hosyuTimes;
 	}
 
 	//クエストを終了させる
@@ -603,36 +602,36 @@ public class KuesutoMana : MonoBehaviour
 		if (isRekisenKuesutoON)
 		{
 			//最初が大事
-			kuriaLine[0] = 100 + randm10(randaaa) + randm10((float)randInK * 0.2f, (float)randInK * 0.8f);
-			kuriaLine[1] = kuriaLine[0] + 20 + randm10((float)randInK * 0.25f, (float)randInK * 0.8f);
-			kuriaLine[2] = kuriaLine[1] + 20 + randaaa2 + randm10(randaaa) + randm10((float)randInK * 0.45f, (float)randInK * 0.9f + 1f);
-			kuriaLine[3] = kuriaLine[2] + 30 + randm10(randaaa + 5) + randm10((float)randInK * 0.5f, (float)randInK * 0.95f + 1f);
+			kuriaLine[0] = 100 + randm10(randaaa) + randm10(randInK * 0.2f, randInK * 0.8f);
+			kuriaLine[1] = kuriaLine[0] + 20 + randm10(randInK * 0.25f, randInK * 0.8f);
+			kuriaLine[2] = kuriaLine[1] + 20 + randaaa2 + randm10(randaaa) + randm10(randInK * 0.45f, randInK * 0.9f + 1f);
+			kuriaLine[3] = kuriaLine[2] + 30 + randm10(randaaa + 5) + randm10(randInK * 0.5f, randInK * 0.95f + 1f);
 			kuriaLine[4] = kuriaLine[3] + 20 + randaaa3 + randm10(randaaa3 + randaaa2 + 7) + randm10(randInK * 0.6f, randInK + 6);
 			for (int i = 5; i < kazu; i++)
 			{
 				float randRe0 = UnityEngine.Random.value;
-				int rande4 = 70 + randm10(randaaa3 + randaaa2) + randm10((float)randInK * 0.3f, (float)randInK * 0.6f);
+				int rande4 = 70 + randm10(randaaa3 + randaaa2) + randm10(randInK * 0.3f, randInK * 0.6f);
 				if (randRe0 < 0.2f)
 				{
-					rande4 = 50 + randm10(randaaa3 + randaaa2 + 4) + randm10((float)randInK * 0.35f, (float)randInK * 0.75f);
+					rande4 = 50 + randm10(randaaa3 + randaaa2 + 4) + randm10(randInK * 0.35f, randInK * 0.75f);
 				}
 				else
 				{
 					if (randRe0 < 0.4f)
 					{
-						rande4 = 50 + randm10(randaaa3 + randaaa2 + 6) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+						rande4 = 50 + randm10(randaaa3 + randaaa2 + 6) + randm10(randInK * 0.35f, randInK * 0.8f);
 					}
 					else
 					{
 						if (randRe0 < 0.5f)
 						{
-							rande4 = 30 + randm10(randaaa3 + randaaa2 + 6) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+							rande4 = 30 + randm10(randaaa3 + randaaa2 + 6) + randm10(randInK * 0.35f, randInK * 0.8f);
 						}
 						else
 						{
 							if (randRe0 < 0.7f)
 							{
-								rande4 = 20 + randm10(randaaa3 + randaaa2 + 7) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+								rande4 = 20 + randm10(randaaa3 + randaaa2 + 7) + randm10(randInK * 0.35f, randInK * 0.8f);
 							}
 						}
 					}
@@ -658,31 +657,31 @@ public class KuesutoMana : MonoBehaviour
 			if (kuestMaxTime10minKaifu == 0)
 			{
 				//最初が大事
-				kuriaLine[0] = 20 + randm10(randaaa) + randm10((float)randInK * 0.25f, (float)randInK * 0.8f);
-				kuriaLine[1] = kuriaLine[0] + 20 + randm10((float)randInK * 0.25f, (float)randInK * 0.8f);
-				kuriaLine[2] = kuriaLine[1] + 10 + randaaa2 + randm10(randaaa) + randm10((float)randInK * 0.45f, (float)randInK * 0.9f + 1f);
-				kuriaLine[3] = kuriaLine[2] + 20 + randm10(randaaa + 5) + randm10((float)randInK * 0.5f, (float)randInK * 0.9f + 1f);
-				kuriaLine[4] = kuriaLine[3] + 30 + randm10(randaaa3 + randaaa2 + 6) + randm10((float)randInK * 0.55f, randInK + 2);
+				kuriaLine[0] = 20 + randm10(randaaa) + randm10(randInK * 0.25f, randInK * 0.8f);
+				kuriaLine[1] = kuriaLine[0] + 20 + randm10(randInK * 0.25f, randInK * 0.8f);
+				kuriaLine[2] = kuriaLine[1] + 10 + randaaa2 + randm10(randaaa) + randm10(randInK * 0.45f, randInK * 0.9f + 1f);
+				kuriaLine[3] = kuriaLine[2] + 20 + randm10(randaaa + 5) + randm10(randInK * 0.5f, randInK * 0.9f + 1f);
+				kuriaLine[4] = kuriaLine[3] + 30 + randm10(randaaa3 + randaaa2 + 6) + randm10(randInK * 0.55f, randInK + 2);
 				kuriaLine[5] = kuriaLine[4] + 40 + randaaa3 + randm10(randaaa3 + randaaa2 + 7) + randm10(randInK * 0.6f, randInK + 6);
 				for (int i = 6; i < kazu; i++)
 				{
 					float randRe = UnityEngine.Random.value;
-					int rande = 80 + randm10(randaaa3 + randaaa2) + randm10((float)randInK * 0.35f, (float)randInK * 0.7f);
+					int rande = 80 + randm10(randaaa3 + randaaa2) + randm10(randInK * 0.35f, randInK * 0.7f);
 					if (randRe < 0.2f)
 					{
-						rande = 70 + randm10(randaaa3 + randaaa2 + 4) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+						rande = 70 + randm10(randaaa3 + randaaa2 + 4) + randm10(randInK * 0.35f, randInK * 0.8f);
 					}
 					else
 					{
 						if (randRe < 0.5f)
 						{
-							rande = 60 + randm10(randaaa3 + randaaa2 + 6) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+							rande = 60 + randm10(randaaa3 + randaaa2 + 6) + randm10(randInK * 0.35f, randInK * 0.8f);
 						}
 						else
 						{
 							if (randRe < 0.65f)
 							{
-								rande = 50 + randm10(randaaa3 + randaaa2 + 8) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+								rande = 50 + randm10(randaaa3 + randaaa2 + 8) + randm10(randInK * 0.35f, randInK * 0.8f);
 							}
 						}
 					}
@@ -711,30 +710,30 @@ public class KuesutoMana : MonoBehaviour
 			else
 			{
 				//最初が大事
-				kuriaLine[0] = 30 + randm10(randaaa) + randm10((float)randInK * 0.2f, (float)randInK * 0.8f);
-				kuriaLine[1] = kuriaLine[0] + 20 + randm10((float)randInK * 0.25f, (float)randInK * 0.8f);
-				kuriaLine[2] = kuriaLine[1] + 10 + randaaa2 + randm10(randaaa) + randm10((float)randInK * 0.45f, (float)randInK * 0.9f + 1f);
-				kuriaLine[3] = kuriaLine[2] + 40 + randm10(randaaa + 5) + randm10((float)randInK * 0.5f, (float)randInK * 0.95f + 1f);
+				kuriaLine[0] = 30 + randm10(randaaa) + randm10(randInK * 0.2f, randInK * 0.8f);
+				kuriaLine[1] = kuriaLine[0] + 20 + randm10(randInK * 0.25f, randInK * 0.8f);
+				kuriaLine[2] = kuriaLine[1] + 10 + randaaa2 + randm10(randaaa) + randm10(randInK * 0.45f, randInK * 0.9f + 1f);
+				kuriaLine[3] = kuriaLine[2] + 40 + randm10(randaaa + 5) + randm10(randInK * 0.5f, randInK * 0.95f + 1f);
 				kuriaLine[4] = kuriaLine[3] + 40 + randaaa3 + randm10(randaaa3 + randaaa2 + 7) + randm10(randInK * 0.6f, randInK + 6);
 				for (int i = 5; i < kazu; i++)
 				{
 					float randRe = UnityEngine.Random.value;
-					int rande = 90 + randm10(randaaa3 + randaaa2) + randm10((float)randInK * 0.3f, (float)randInK * 0.6f);
+					int rande = 90 + randm10(randaaa3 + randaaa2) + randm10(randInK * 0.3f, randInK * 0.6f);
 					if (randRe < 0.2f)
 					{
-						rande = 80 + randm10(randaaa3 + randaaa2 + 4) + randm10((float)randInK * 0.35f, (float)randInK * 0.75f);
+						rande = 80 + randm10(randaaa3 + randaaa2 + 4) + randm10(randInK * 0.35f, randInK * 0.75f);
 					}
 					else
 					{
 						if (randRe < 0.5f)
 						{
-							rande = 70 + randm10(randaaa3 + randaaa2 + 6) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+							rande = 70 + randm10(randaaa3 + randaaa2 + 6) + randm10(randInK * 0.35f, randInK * 0.8f);
 						}
 						else
 						{
 							if (randRe < 0.65f)
 							{
-								rande = 60 + randm10(randaaa3 + randaaa2 + 7) + randm10((float)randInK * 0.35f, (float)randInK * 0.8f);
+								rande = 60 + randm10(randaaa3 + randaaa2 + 7) + randm10(randInK * 0.35f, randInK * 0.8f);
 							}
 						}
 					}
@@ -778,37 +777,37 @@ public class KuesutoMana : MonoBehaviour
 			{
 				// For goal floor 500, the float draw is 0..1.6, giving 1 or 2 before the caps
 				// below.
-				housyuCrystal[i] = 1 + (int)UnityEngine.Random.Range(0, (float)kuestLV * 0.0032f);
+				housyuCrystal[i] = 1 + (int)UnityEngine.Random.Range(0, kuestLV * 0.0032f);
 			}
 			else
 			{
 				if (rand0 < 0.82)
 				{
-					housyuRedBoxTimes[i] = 1 + (int)UnityEngine.Random.Range(0, (float)kuestLV * 0.0065f);
+					housyuRedBoxTimes[i] = 1 + (int)UnityEngine.Random.Range(0, kuestLV * 0.0065f);
 				}
 				else
 				{
 					//二段宝箱
-					housyuRedBoxTimes[i] = 1 + (int)UnityEngine.Random.Range(0, (float)kuestLV * 0.005f);
-					housyuCrystal[i] = 1 + (int)UnityEngine.Random.Range(0, (float)kuestLV * 0.0024f);
+					housyuRedBoxTimes[i] = 1 + (int)UnityEngine.Random.Range(0, kuestLV * 0.005f);
+					housyuCrystal[i] = 1 + (int)UnityEngine.Random.Range(0, kuestLV * 0.0024f);
 				}
 			}
 
 			if (housyuRedBoxTimes[i] != 0)
 			{
 				//赤宝箱のフロア
-				int bott = 150 + UnityEngine.Random.Range(kuestLV, (int)((float)kuestLV * 1.35f + 150));//* 1.35とか変えるのは危険
+				int bott = 150 + UnityEngine.Random.Range(kuestLV, (int)(kuestLV * 1.35f + 150));//* 1.35とか変えるのは危険
 				if (bott >= 800)
 				{
-					bott = (int)((float)bott * 0.75f + 200);
+					bott = (int)(bott * 0.75f + 200);
 				}
 				if (bott >= 1200)
 				{
-					bott = (int)((float)bott * 0.75f + 300);
+					bott = (int)(bott * 0.75f + 300);
 				}
 				if (bott >= 1600)
 				{
-					bott = (int)((float)bott * 0.75f + 400);
+					bott = (int)(bott * 0.75f + 400);
 				}
 				if (bott >= 2000)
 				{
@@ -1015,25 +1014,25 @@ public class KuesutoMana : MonoBehaviour
 	{
 		// The int max is exclusive, so +1 includes max. max 20 gives 0, 10 or 20, and max 15 gives
 		// 0 or 10. A negative draw keeps a negative remainder and is returned as 0.
-		int num = UnityEngine.Random.Range(0, max + 1);
-		num -= num % 10;
-		if (num < 0)
+		int ran = UnityEngine.Random.Range(0, max + 1);
+		ran -= ran % 10;
+		if (ran < 0)
 		{
 			return 0;
 		}
-		return num;
+		return ran;
 	}
 
 	//ランダムで10区切りにして出す
 	private int randm10(int min, int max)
 	{
-		int num = UnityEngine.Random.Range(min, max + 1);
-		num -= num % 10;
-		if (num < 0)
+		int ran = UnityEngine.Random.Range(min, max + 1);
+		ran -= ran % 10;
+		if (ran < 0)
 		{
 			return 0;
 		}
-		return num;
+		return ran;
 	}
 
 	//ランダムで10区切りにして出す
@@ -1042,13 +1041,13 @@ public class KuesutoMana : MonoBehaviour
 		// Bounds are truncated. (3.75, 12) becomes 3..12, giving 0 or 10.
 		int min = (int)minf;
 		int max = (int)maxf;
-		int num = UnityEngine.Random.Range(min, max + 1);
-		num -= num % 10;
-		if (num < 0)
+		int ran = UnityEngine.Random.Range(min, max + 1);
+		ran -= ran % 10;
+		if (ran < 0)
 		{
 			return 0;
 		}
-		return num;
+		return ran;
 	}
 
 
