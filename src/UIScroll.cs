@@ -60,18 +60,18 @@ public class UIScroll : MonoBehaviour
     // contentUpdMax shows it.
     this.content.gameObject.SetActive(false);
     this.content.transform.localScale = GALBETIATemp.v3_111;
-    Vector3 v3_111_1 = GALBETIATemp.v31;
-    v3_111_1.z = 0f;
-    v3_111_1.x = 0f;
+    Vector3 slotPos = GALBETIATemp.v31;
+    slotPos.z = 0f;
+    slotPos.x = 0f;
     for (int index = 0; index < this.makeListTimes; ++index)
     {
-      UIScrollContent original = UnityEngine.Object.Instantiate<UIScrollContent>(this.content, this.contentView.transform);
-      v3_111_1.y = (float) (-(double) index * (double) this.contentSpaceH);
-      original.transform.localPosition = v3_111_1;
-      this.contentList[index] = original;
+      UIScrollContent slot = UnityEngine.Object.Instantiate<UIScrollContent>(this.content, this.contentView.transform);
+      slotPos.y = (float) (-(double) index * (double) this.contentSpaceH);
+      slot.transform.localPosition = slotPos;
+      this.contentList[index] = slot;
     }
     // The template is destroyed only after all clones have been made from it.
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.content.gameObject);
+    UnityEngine.Object.Destroy(this.content.gameObject);
     Vector3 localPosition = this.contentViewRT.localPosition;
     localPosition.y = -100f;
     this.contentViewRT.localPosition = localPosition;
@@ -86,16 +86,15 @@ public class UIScroll : MonoBehaviour
   {
     this.scrollNum = 0;
     Vector3 localPosition = this.contentViewRT.localPosition;
-    float num1 = this.tempCSRTLPosY = -100f;
-    localPosition.y = num1;
+    localPosition.y = this.tempCSRTLPosY = -100f;
     this.contentViewRT.localPosition = localPosition;
-    Vector3 v3_111_1 = GALBETIATemp.v31;
-    v3_111_1.z = 0f;
-    v3_111_1.x = 0f;
+    Vector3 slotPos = GALBETIATemp.v31;
+    slotPos.z = 0f;
+    slotPos.x = 0f;
     for (int index = 0; index < this.makeListTimes; ++index)
     {
-      v3_111_1.y = (float) (-(double) index * (double) this.contentSpaceH);
-      this.contentList[index].transform.localPosition = v3_111_1;
+      slotPos.y = (float) (-(double) index * (double) this.contentSpaceH);
+      this.contentList[index].transform.localPosition = slotPos;
     }
     this.setItemTimes(this.itemTimes);
   }
@@ -139,7 +138,7 @@ public class UIScroll : MonoBehaviour
 
   private void Update()
   {
-    bool flag = false;
+    bool isDrag = false;
     float t1 = 0.0f;
     float t2 = 0.0f;
     // Touch input is only read when the game allows touch this frame. Inertia below still runs
@@ -152,10 +151,9 @@ public class UIScroll : MonoBehaviour
         if (touch == null)
           break;
         int fingerId = touch.FingerID;
-        int num1 = fingerId;
         int[] tTouchOn = this.tTouchOn;
         // Only finger IDs 0–3 are tracked; other fingers are ignored.
-        if (num1 < tTouchOn.Length)
+        if (fingerId < tTouchOn.Length)
         {
           Vector2 vec2 = touch.Vec2;
           switch (touch.Info)
@@ -163,7 +161,7 @@ public class UIScroll : MonoBehaviour
             case TouchPhase.Began:
               // A touch is only captured when the pointer is over this scroll's canvas and inside
               // the list's bounds as judged by MainGame. Otherwise its finger state is cleared.
-              if (UIScroll.mouseOver && this.mainGameC.bottomUIKyoukai_List((Vector3) vec2))
+              if (UIScroll.mouseOver && this.mainGameC.bottomUIKyoukai_List(vec2))
               {
                 tTouchOn[fingerId] = 1;
                 this.tMouseFirstPos[fingerId] = this.tMousePos[fingerId] = vec2;
@@ -184,30 +182,30 @@ public class UIScroll : MonoBehaviour
                   // A finger only starts dragging (state 2) once it has moved more than 6 units
                   // vertically from where it touched down. Smaller movement stays a tap on the
                   // row.
-                  double x = (double) -(vec2.y - this.tMouseFirstPos[fingerId].y);
-                  double num3 = x < 0.0 ? -x : x;
-                  if (num3 > 6.0)
+                  double moveFromFirst = -(vec2.y - this.tMouseFirstPos[fingerId].y);
+                  double absMoveFromFirst = moveFromFirst < 0.0 ? -moveFromFirst : moveFromFirst;
+                  if (absMoveFromFirst > 6.0)
                     tTouchOn[fingerId] = 2;
                 }
                 if (tTouchOn[fingerId] >= 2)
                 {
-                  float num4 = -(vec2.y - this.tMousePos[fingerId].y);
+                  float moveY = -(vec2.y - this.tMousePos[fingerId].y);
                   // Across all fingers, the largest upward and largest downward per-frame deltas
                   // are kept, each capped at one slot height, and then summed. Fingers moving the
                   // same way therefore do not add up.
-                  if (num4 > t1)
+                  if (moveY > t1)
                   {
-                    t1 = num4;
+                    t1 = moveY;
                     if (t1 > this.contentH)
                       t1 = this.contentH;
                   }
-                  if (num4 < t2)
+                  if (moveY < t2)
                   {
-                    t2 = num4;
+                    t2 = moveY;
                     if (t2 < -this.contentH)
                       t2 = -this.contentH;
                   }
-                  flag = true;
+                  isDrag = true;
                 }
                 this.tMousePos[fingerId] = vec2;
                 continue;
@@ -219,14 +217,14 @@ public class UIScroll : MonoBehaviour
           continue;
       }
     }
-    float num8 = t1 + t2;
-    if (flag)
+    float moveSumY = t1 + t2;
+    if (isDrag)
     {
       Vector3 position = this.contentViewRT.position;
-      position.y -= num8;
+      position.y -= moveSumY;
       this.contentViewRT.position = position;
       // The last drag delta is kept so the list keeps coasting after the finger lifts.
-      this.globalDY = num8;
+      this.globalDY = moveSumY;
     }
     else
     {
@@ -241,26 +239,26 @@ public class UIScroll : MonoBehaviour
     Vector3 localPosition = this.contentViewRT.localPosition;
     // Nothing below runs unless the content actually moved since last frame. Comparing against the
     // last clamped position also keeps an exact clamp from repeating the work.
-    if ((double) this.tempCSRTLPosY == (double) localPosition.y)
+    if (this.tempCSRTLPosY == localPosition.y)
       return;
-    int num9 = 0;
+    int scrollDir = 0;
     // Upper scroll limit: the row at index seigenTimes, the last active row, ends up inside the
     // mask. With contentH 100 (space 120), mask 400 and seigenTimes 10, the limit is 1200-400+120
     // = 920.
     if ((double) localPosition.y > (double) this.contentSpaceH * (double) this.seigenTimes - (double) this.maskH + (double) this.contentH + 20.0)
     {
-      localPosition.y = this.contentSpaceH * (float) this.seigenTimes - this.maskH + this.contentH + 20f;
+      localPosition.y = this.contentSpaceH * this.seigenTimes - this.maskH + this.contentH + 20f;
       this.contentViewRT.localPosition = localPosition;
     }
     // Lower scroll limit. This matches the -100 start offset set in Awake and reset.
-    if ((double) localPosition.y < -100.0)
+    if (localPosition.y < -100.0)
     {
       localPosition.y = -100f;
       this.contentViewRT.localPosition = localPosition;
     }
-    if ((double) this.tempCSRTLPosY < (double) localPosition.y)
+    if (this.tempCSRTLPosY < localPosition.y)
     {
-      num9 = 1;
+      scrollDir = 1;
       // A single frame may move the list by at most 0.99 of one slot. The recycle pass below moves
       // each slot at most once per frame, so a larger jump would leave gaps.
       if ((double) this.tempCSRTLPosY + (double) this.contentSpaceH * 0.990000009536743 < (double) localPosition.y)
@@ -269,9 +267,9 @@ public class UIScroll : MonoBehaviour
         this.contentViewRT.localPosition = localPosition;
       }
     }
-    else if ((double) this.tempCSRTLPosY > (double) localPosition.y)
+    else if (this.tempCSRTLPosY > localPosition.y)
     {
-      num9 = -1;
+      scrollDir = -1;
       if ((double) this.tempCSRTLPosY - (double) this.contentSpaceH * 0.990000009536743 > (double) localPosition.y)
       {
         localPosition.y = this.tempCSRTLPosY - this.contentSpaceH * 0.99f;
@@ -279,30 +277,30 @@ public class UIScroll : MonoBehaviour
       }
     }
     this.tempCSRTLPosY = localPosition.y;
-    if (num9 == 0)
+    if (scrollDir == 0)
       return;
     // Recycle pass. When scrolling up, a slot more than contentH+40 above the viewport origin
     // wraps to the bottom of the ring. When scrolling down, a slot below the ring's lower bound
     // wraps to the top. The slot is then refilled with the matching index.
     for (int i = 0; i < this.makeListTimes; ++i)
     {
-      Vector3 localPosition1 = this.contentList[i].transform.localPosition;
-      Vector3 v3 = localPosition1 + localPosition;
-      if (num9 == 1 && (double) v3.y > (double) this.contentH + 40.0)
+      Vector3 slotLocalPos = this.contentList[i].transform.localPosition;
+      Vector3 maskPos = slotLocalPos + localPosition;
+      if (scrollDir == 1 && maskPos.y > this.contentH + 40.0)
       {
-        Vector3 v3_1 = localPosition1;
+        Vector3 wrapPos = slotLocalPos;
         // The slot is moved a whole ring length (slots × pitch) down. scrollNum is the index this
         // slot now shows.
-        v3_1.y -= this.contentSpaceH * (float) this.makeListTimes;
-        this.contentList[i].transform.localPosition = v3_1;
+        wrapPos.y -= this.contentSpaceH * this.makeListTimes;
+        this.contentList[i].transform.localPosition = wrapPos;
         this.contentUpdMax(this.contentList[i].gameObject, i);
         ++this.scrollNum;
       }
-      else if (num9 == -1 && (double) v3.y < -(double) this.contentSpaceH * ((double) this.makeListTimes - 1.10000002384186))
+      else if (scrollDir == -1 && (double) maskPos.y < -(double) this.contentSpaceH * ((double) this.makeListTimes - 1.10000002384186))
       {
-        Vector3 v3_2 = localPosition1;
-        v3_2.y += this.contentSpaceH * (float) this.makeListTimes;
-        this.contentList[i].transform.localPosition = v3_2;
+        Vector3 wrapPos = slotLocalPos;
+        wrapPos.y += this.contentSpaceH * this.makeListTimes;
+        this.contentList[i].transform.localPosition = wrapPos;
         // scrollNum is decremented before the update, and the slot shows scrollNum -
         // makeListTimes, the row just above the current top slot.
         --this.scrollNum;
@@ -345,13 +343,13 @@ public class UIScroll : MonoBehaviour
 
   private void contentReUpdMax(GameObject content, int i)
   {
-    int num = this.realContentListID[i];
-    if (num <= this.seigenTimes && num >= 0)
+    int realID = this.realContentListID[i];
+    if (realID <= this.seigenTimes && realID >= 0)
     {
       if (!content.activeInHierarchy)
         content.gameObject.SetActive(true);
-      this.contentListID[i] = num;
-      this.listContentMane.itemUpdate(content, i, num);
+      this.contentListID[i] = realID;
+      this.listContentMane.itemUpdate(content, i, realID);
     }
     else
       content.gameObject.SetActive(false);
@@ -550,7 +548,7 @@ public class DougaAdKakuninWindow : ExtWindow
       this.textList[6].text = L.gTMP("動画を見る");
     }
     // kakera parameter 55 at 1 or above switches the window to the alternate reward display.
-    if ((double) MainGame.inst.mainParaMana.kakeraParaMana.getPara(55) >= 1.0)
+    if (MainGame.inst.mainParaMana.kakeraParaMana.getPara(55) >= 1.0)
     {
       this.tuuzouObj.SetActive(false);
       this.aoiSuisyouObj.SetActive(true);
@@ -570,9 +568,9 @@ public class DougaAdKakuninWindow : ExtWindow
   {
     this.WinActiveFalse();
     // GEI slot 8 counts closings of this window and is saved on every close.
-    int num = (int) DataVFennozo81Wrapper.inst.getGEI(8);
-    ++num;
-    DataVFennozo81Wrapper.inst.setGEI_Save(8, num);
+    int closeTimes = (int) DataVFennozo81Wrapper.inst.getGEI(8);
+    ++closeTimes;
+    DataVFennozo81Wrapper.inst.setGEI_Save(8, closeTimes);
   }
 
   public void BUTTON_Close()
@@ -584,9 +582,9 @@ public class DougaAdKakuninWindow : ExtWindow
   {
     // GEI slot 7 counts times the video was chosen. The window is hidden directly instead of
     // through Close, so choosing the video does not also bump the close count.
-    int num = (int) DataVFennozo81Wrapper.inst.getGEI(7);
-    ++num;
-    DataVFennozo81Wrapper.inst.setGEI_Save(7, num);
+    int showTimes = (int) DataVFennozo81Wrapper.inst.getGEI(7);
+    ++showTimes;
+    DataVFennozo81Wrapper.inst.setGEI_Save(7, showTimes);
     this.gameObject.SetActive(false);
     AdsMana.inst.dougaStart();
   }
