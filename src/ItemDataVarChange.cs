@@ -211,14 +211,14 @@ public class ItemDataVarChange
 
         for (int i = 0; i < itemData.Length; i++)
         {
-            ItemData_DO a = itemData[i];
+            ItemData_DO itemDataDO = itemData[i];
             // A max of 0 means no cap. itemData must have at most 150 entries, or i+150 runs past
             // index 299.
-            if (a.max != 0)
+            if (itemDataDO.max != 0)
             {
-                if (itemIDLV[i + itemCheck] > a.max)
+                if (itemIDLV[i + itemCheck] > itemDataDO.max)
                 {
-                    itemIDLV[i + itemCheck] = a.max;
+                    itemIDLV[i + itemCheck] = itemDataDO.max;
                 }
             }
         }
@@ -234,12 +234,12 @@ public class ItemDataVarChange
 
         for (int i = 0; i < itemData.Length; i++)
         {
-            ItemData_DO a = itemData[i];
-            if (a.max != 0)
+            ItemData_DO itemDataDO = itemData[i];
+            if (itemDataDO.max != 0)
             {
                 // Because B is merged after the first cap, levels may end up to 2 above max. With
                 // max 10, a level of 12 from B is kept.
-                int max20 = a.max + 2;
+                int max20 = itemDataDO.max + 2;
                 if (itemIDLV[i + itemCheck] > max20)
                 {
                     itemIDLV[i + itemCheck] = max20;
@@ -392,11 +392,11 @@ public class ItemDataVarChange
         int getHason = 0;
         for (int i = 0; i < itemCheck; i++)
         {
-            int getItemIDA = getItemID[i];
-            if (getItemIDA != -1)
+            int itemID = getItemID[i];
+            if (itemID != -1)
             {
                 // Item IDs must be 0..149 to stay inside the 300-entry array.
-                int modeLVA = itemIDLV[getItemIDA + itemCheck];
+                int modeLVA = itemIDLV[itemID + itemCheck];
                 if (modeLVA == 0)
                 {
                     getHason = getHason + 1;
@@ -446,18 +446,15 @@ public class ItemDataVarChange
     public int[] getItemLV_ALL_A2()
     {
         // This reads from storage, not from the in-memory arrays merged in galbetiaAwake.
-        var trrr = ES2VarFennozoTest.LoadIntArray(itemMax, "itemIDLVB");
-        return trrr;
+        return ES2VarFennozoTest.LoadIntArray(itemMax, "itemIDLVB");
     }
     public int[] getItemLV_ALL_A3()
     {
-        var trrr = ES2VarFennozoTest.LoadIntArray(itemMax, "P47");
-        return trrr;
+        return ES2VarFennozoTest.LoadIntArray(itemMax, "P47");
     }
     public int[] getItemLV_ALL_A4()
     {
-        var trrr = ES2VarFennozoTest.LoadIntArray(itemMax, "mCA");
-        return trrr;
+        return ES2VarFennozoTest.LoadIntArray(itemMax, "mCA");
     }
 
 }
