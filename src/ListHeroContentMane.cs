@@ -43,25 +43,25 @@ public class ListHeroContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int num = contentList.Length;
+        int kazu = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[num];
-        this.buttonLVUP10 = new Button[num];
-        this.buttonLVUP100 = new Button[num];
-        this.contentBack = new Image[num];
-        this.imageIcon = new Image[num];
-        this.bikkuriIcon = new Image[num];
-        this.textLVUP10 = new Text[num];
-        this.textLVUP100 = new Text[num];
-        this.textName = new Text[num];
-        this.textLV = new Text[num];
-        this.textSetumei = new Text[num];
-        this.textPrame = new Text[num];
-        this.textZyouken = new Text[num];
-        this.textCost = new Text[num];
-        this.textLvUpTitle = new Text[num];
-        this.textPPrame = new Text[num];
-        for (int i = 0; i < num; i++)
+        this.buttonLVUP = new Button[kazu];
+        this.buttonLVUP10 = new Button[kazu];
+        this.buttonLVUP100 = new Button[kazu];
+        this.contentBack = new Image[kazu];
+        this.imageIcon = new Image[kazu];
+        this.bikkuriIcon = new Image[kazu];
+        this.textLVUP10 = new Text[kazu];
+        this.textLVUP100 = new Text[kazu];
+        this.textName = new Text[kazu];
+        this.textLV = new Text[kazu];
+        this.textSetumei = new Text[kazu];
+        this.textPrame = new Text[kazu];
+        this.textZyouken = new Text[kazu];
+        this.textCost = new Text[kazu];
+        this.textLvUpTitle = new Text[kazu];
+        this.textPPrame = new Text[kazu];
+        for (int i = 0; i < kazu; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             HeroListContent heroListContent = uiscrollContent.heroListContent;
@@ -187,12 +187,12 @@ public class ListHeroContentMane : ExtendsListContentMane
         }
         if (yesLvUp)
         {
-            Transform transform = this.contentList[listID].transform;
-            Vector3 localScale = transform.localScale;
+            Transform rowTransform = this.contentList[listID].transform;
+            Vector3 localScale = rowTransform.localScale;
             // Scales the row up to 1.035 and eases it back to 1 over 0.12 s as level-up feedback.
             localScale.y = (localScale.x = 1.035f);
-            transform.localScale = localScale;
-            transform.DOScale(1f, 0.12f).SetEase(Ease.InExpo);
+            rowTransform.localScale = localScale;
+            rowTransform.DOScale(1f, 0.12f).SetEase(Ease.InExpo);
             AudioMana.buy();
             // Every row is redrawn: a level can reveal the next skill or meet another's condition.
             this.lvUpButtonUpd();
@@ -220,9 +220,9 @@ public class ListHeroContentMane : ExtendsListContentMane
         return this.parameMane.skillZyouken(t) && !this.isMax(t);
     }
 
-    public override void itemUpdate(GameObject content, int listID, int num)
+    public override void itemUpdate(GameObject content, int listID, int contentID)
     {
-        int id = hyoujiZyun[num];
+        int id = hyoujiZyun[contentID];
         this.imageIcon[listID].sprite = this.skillTounokakeraGraMane.skill[id];
         this.setTextButtonUpdate(listID, id);
     }
@@ -254,8 +254,8 @@ public class ListHeroContentMane : ExtendsListContentMane
         {
             return;
         }
-        int num = this.contentList.Length;
-        for (int i = 0; i < num; i++)
+        int kazu = this.contentList.Length;
+        for (int i = 0; i < kazu; i++)
         {
             this.setTextButtonUpdate(i, hyoujiZyun[this.uiScrollC.getContentIDFromListID(i)]);
         }
@@ -306,8 +306,8 @@ public class ListHeroContentMane : ExtendsListContentMane
             this.textZyouken[listID].text = "<color=#933b37>" + t.zyouken + "</color>";
         }
 
-        bool flag = this.mainParaMana.coinIsUP(t.coinNextCost);
-        bool lvUpOK = this.isLvUpOK(t) && flag;
+        bool coinOK = this.mainParaMana.coinIsUP(t.coinNextCost);
+        bool lvUpOK = this.isLvUpOK(t) && coinOK;
         this.buttonLVUP[listID].interactable = lvUpOK;
         this.buttonLVUP10[listID].interactable = lvUpOK;
         this.buttonLVUP100[listID].interactable = lvUpOK;
@@ -337,7 +337,7 @@ public class ListHeroContentMane : ExtendsListContentMane
         }
         // When the player can't afford the next level, its cost is drawn in a warning colour. The
         // cost is that of one level whatever the multiplier.
-        if (flag)
+        if (coinOK)
         {
             this.textCost[listID].text = L.Tani(t.coinNextCost);
         }
