@@ -32,30 +32,30 @@ public class ListSoldierContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int num = contentList.Length;
+        int kazu = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[num];
-        this.buttonLVUP10 = new Button[num];
-        this.buttonLVUP100 = new Button[num];
-        this.contentListGauge = new Image[num];
-        this.imageIcon = new Image[num];
-        this.bikkuriIcon = new Image[num];
-        this.textLVUP10 = new Text[num];
-        this.textLVUP100 = new Text[num];
-        this.textName = new Text[num];
-        this.textLV = new Text[num];
-        this.textHP = new Text[num];
-        this.textATK = new Text[num];
-        this.textSPEED = new Text[num];
-        this.textAddTime = new Text[num];
-        this.textCost = new Text[num];
-        this.textLvUpTitle = new Text[num];
-        this.textPHP = new Text[num];
-        this.textPATK = new Text[num];
-        this.textPSPEED = new Text[num];
-        this.textPAddTime = new Text[num];
-        this.onOff = new SoldierListContent_OnOff[num];
-        for (int i = 0; i < num; i++)
+        this.buttonLVUP = new Button[kazu];
+        this.buttonLVUP10 = new Button[kazu];
+        this.buttonLVUP100 = new Button[kazu];
+        this.contentListGauge = new Image[kazu];
+        this.imageIcon = new Image[kazu];
+        this.bikkuriIcon = new Image[kazu];
+        this.textLVUP10 = new Text[kazu];
+        this.textLVUP100 = new Text[kazu];
+        this.textName = new Text[kazu];
+        this.textLV = new Text[kazu];
+        this.textHP = new Text[kazu];
+        this.textATK = new Text[kazu];
+        this.textSPEED = new Text[kazu];
+        this.textAddTime = new Text[kazu];
+        this.textCost = new Text[kazu];
+        this.textLvUpTitle = new Text[kazu];
+        this.textPHP = new Text[kazu];
+        this.textPATK = new Text[kazu];
+        this.textPSPEED = new Text[kazu];
+        this.textPAddTime = new Text[kazu];
+        this.onOff = new SoldierListContent_OnOff[kazu];
+        for (int i = 0; i < kazu; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             SoldierListContent soldierListContent = uiscrollContent.soldierListContent;
@@ -136,14 +136,14 @@ public class ListSoldierContentMane : ExtendsListContentMane
 
     public void BUTTON_Syousai(int t)
     {
-        int num = this.uiScrollC.getContentIDFromListID(t);
+        int soldierID = this.uiScrollC.getContentIDFromListID(t);
         // A soldier still at level 0 has no details to show.
-        if (this.parameMane.GetCurrentMyLV(num) == 0)
+        if (this.parameMane.GetCurrentMyLV(soldierID) == 0)
         {
             return;
         }
         AudioMana.ok();
-        this.soldierDetailWindow.Open(num);
+        this.soldierDetailWindow.Open(soldierID);
     }
 
     public void seigen()
@@ -168,16 +168,16 @@ public class ListSoldierContentMane : ExtendsListContentMane
 
     private void lvup(int listID, int lvTimes)
     {
-        int num = this.uiScrollC.getContentIDFromListID(listID);
+        int soldierID = this.uiScrollC.getContentIDFromListID(listID);
         // LvUps_My buys level after level until the count is reached or the coins run out.
-        if (this.parameMane.LvUps_My(num, lvTimes))
+        if (this.parameMane.LvUps_My(soldierID, lvTimes))
         {
-            Transform transform = this.contentList[listID].transform;
-            Vector3 localScale = transform.localScale;
+            Transform rowTransform = this.contentList[listID].transform;
+            Vector3 localScale = rowTransform.localScale;
             // Scales the row up to 1.035 and eases it back to 1 over 0.12 s as level-up feedback.
             localScale.y = (localScale.x = 1.035f);
-            transform.localScale = localScale;
-            transform.DOScale(1f, 0.12f).SetEase(Ease.InExpo);
+            rowTransform.localScale = localScale;
+            rowTransform.DOScale(1f, 0.12f).SetEase(Ease.InExpo);
             AudioMana.buy();
             // A first level unlocks the soldier and brings in the next soldier's row. seigen also
             // redraws every row with the new coin balance.
@@ -189,11 +189,11 @@ public class ListSoldierContentMane : ExtendsListContentMane
         }
     }
 
-    public override void itemUpdate(GameObject content, int listID, int num)
+    public override void itemUpdate(GameObject content, int listID, int soldierID)
     {
-        this.imageIcon[listID].sprite = this.heroGraMane.getSoldier(num, 0);
-        this.textName[listID].text = this.parameMane.GetMyLVStat(num).soldierParam2.name;
-        this.setTextButtonUpdate(listID, num);
+        this.imageIcon[listID].sprite = this.heroGraMane.getSoldier(soldierID, 0);
+        this.textName[listID].text = this.parameMane.GetMyLVStat(soldierID).soldierParam2.name;
+        this.setTextButtonUpdate(listID, soldierID);
     }
 
     /// <summary>
@@ -225,17 +225,17 @@ public class ListSoldierContentMane : ExtendsListContentMane
         {
             return;
         }
-        int num = this.contentList.Length;
-        for (int i = 0; i < num; i++)
+        int kazu = this.contentList.Length;
+        for (int i = 0; i < kazu; i++)
         {
             this.setTextButtonUpdate(i, this.uiScrollC.getContentIDFromListID(i));
         }
     }
 
-    private void setTextButtonUpdate(int listID, int num)
+    private void setTextButtonUpdate(int listID, int soldierID)
     {
-        dataMyPrame t = this.parameMane.GetMyLVStat(num);
-        dataMyPrame tP1 = this.parameMane.GetMyLVStatPlusLV1(num);
+        dataMyPrame t = this.parameMane.GetMyLVStat(soldierID);
+        dataMyPrame tP1 = this.parameMane.GetMyLVStatPlusLV1(soldierID);
         this.textLV[listID].text = t.lv.ToString();
         this.textHP[listID].text = L.Tani(t.hp);
         this.textATK[listID].text = L.Tani(t.atk);
@@ -249,10 +249,10 @@ public class ListSoldierContentMane : ExtendsListContentMane
         this.textPAddTime[listID].text = "→ " + tP1.addTime.ToString("N2");
 
         BigDoubleGALBETIA cost = t.coinNextCost;
-        bool flag = this.mainParaMana.coinIsUP(cost);
+        bool coinOK = this.mainParaMana.coinIsUP(cost);
         // When the player can't afford the next level, its cost is drawn in a warning colour and
         // the buttons are disabled. The cost is that of one level whatever the multiplier.
-        if (flag)
+        if (coinOK)
         {
             this.textCost[listID].text = L.Tani(cost);
         }
@@ -260,9 +260,9 @@ public class ListSoldierContentMane : ExtendsListContentMane
         {
             this.textCost[listID].text = "<color=#933b37>" + L.Tani(cost) + "</color>";
         }
-        this.buttonLVUP[listID].interactable = flag;
-        this.buttonLVUP10[listID].interactable = flag;
-        this.buttonLVUP100[listID].interactable = flag;
+        this.buttonLVUP[listID].interactable = coinOK;
+        this.buttonLVUP10[listID].interactable = coinOK;
+        this.buttonLVUP100[listID].interactable = coinOK;
         // The gauge fills as the coins approach the cost of the next level.
         float wariai = (float)BigDoubleGALBETIA.GetWariai(DataVFennozo7.inst.coinExp, cost);
         this.contentListGauge[listID].fillAmount = (wariai > 1f) ? 1f : wariai;
@@ -281,7 +281,7 @@ public class ListSoldierContentMane : ExtendsListContentMane
             this.onOff[listID].off();
             this.onOff[listID].activeFlase();
             this.textLvUpTitle[listID].text = L.g("解禁");
-            this.bikkuriIcon[listID].enabled = flag;
+            this.bikkuriIcon[listID].enabled = coinOK;
         }
         else
         {
