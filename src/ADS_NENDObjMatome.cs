@@ -224,7 +224,7 @@ public class ADS_NENDObjMatome : MonoBehaviour
 			if (textXXTime2 > 0.06f)
 			{
 				float zensyu = nameText.preferredWidth;
-				float maxW = 246f;
+				float maxW = textMaxW;
 				if (zensyu > maxW)
 				{
 					// The overflow is capped at 50 and slows the sweep by up to 15 %; an overflow
