@@ -127,22 +127,22 @@ public class ItemGaibuPowerUPMana_Tool {
 		int Plus(PlusPat p){
 			// Every pattern starts at 1, so a roll past all of its cut-offs still gives a gain of
 			// 1.
-			int num=1;
+			int plusLV=1;
 			if (p == PlusPat.p1) {
-				num = 1;
+				plusLV = 1;
 			} else {
 				// One draw is shared by all the cut-offs, so the bands of one pattern never
 				// overlap.
 				float value = Random.value;
 				if (p == PlusPat.p2通常) {
 					if (value < 0.5f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p2低) {
 					if (value < 0.25f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
@@ -150,93 +150,93 @@ public class ItemGaibuPowerUPMana_Tool {
 					// 0.25 * 0.5f is a double, so value is widened for this compare; the cut-off
 					// is 0.125, half of p2低.
 					if (value < 0.25 * 0.5f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p2高) {
 					if (value < 0.75f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p3通常) {
 					if (value < 0.333f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.666f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p3低) {
 					if (value < 0.166f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.333f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p3低低) {
 					if (value < 0.1f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.2f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p3高) {
 					if (value < 0.4f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.8f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 
 				if (p == PlusPat.p4通常) {
 					if (value < 0.25f) {
-						num = 4;
+						plusLV = 4;
 					} else if (value < 0.5f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.75f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p4低) {
 					if (value < 0.125f) {
-						num = 4;
+						plusLV = 4;
 					} else if (value < 0.25f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.375f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				if (p == PlusPat.p4低低) {
 					if (value < 0.08f) {
-						num = 4;
+						plusLV = 4;
 					} else if (value < 0.16f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.32f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 
 				// The bands are 0.30, 0.28, 0.28 and 0.14 wide for gains 4, 3, 2 and 1.
 				if (p == PlusPat.p4高) {
 					if (value < 0.3f) {
-						num = 4;
+						plusLV = 4;
 					} else if (value < 0.58f) {
-						num = 3;
+						plusLV = 3;
 					} else if (value < 0.86f) {
-						num = 2;
+						plusLV = 2;
 					}
 				}
 			}
 
 
-			return num;
+			return plusLV;
 		}
 	}
 
