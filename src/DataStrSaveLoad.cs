@@ -184,15 +184,13 @@ public class DataStrSaveLoad :MonoBehaviour {
 
     public String getStr(String source, String id)
     {
-        String s = getH(source, id);
 
-            return s;
+            return getH(source, id);
     }
 
     public int getInt(String source, String id)
     {
-        String s = getH(source, id);
-            return int.Parse(s);
+            return int.Parse(getH(source, id));
     }
 
     private String getH(String source_str, String find)
