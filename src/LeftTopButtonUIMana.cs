@@ -42,11 +42,11 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 		button.ico.DOKill();
 		button.bikkuri.DOKill();
 		button.bikkuri.transform.DOKill();
-		// Despite its name, this color is transparent black, so each element fades in from
+		// This color is transparent black, so each element fades in from
 		// invisible.
-		Color white = new Color(0f, 0f, 0f, 0f);
-		button.ico.color = white;
-		button.back.color = white;
+		Color clearBlack = new Color(0f, 0f, 0f, 0f);
+		button.ico.color = clearBlack;
+		button.back.color = clearBlack;
 		button.bikkuri.transform.setScale(0f);
 		button.back.DOFade(1f, 0.45f).OnComplete(delegate {
 			button.back.DOColor(new Color(1f, 1f, 1f), 0.2f);
@@ -63,10 +63,10 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 		button.back.DOKill();
 		button.ico.DOKill();
 		button.bikkuri.DOKill();
-		Color white = new Color(0f, 0f, 0f, 0f);
-		button.ico.color = white;
-		button.back.color = white;
-		button.bikkuri.color = white;
+		Color clearBlack = new Color(0f, 0f, 0f, 0f);
+		button.ico.color = clearBlack;
+		button.back.color = clearBlack;
+		button.bikkuri.color = clearBlack;
 		button.back.DOFade(1f, 0.18f).OnComplete(delegate {
 			button.back.DOColor(new Color(1f, 1f, 1f), 0.38f);
 			button.ico.setColorA(1f);
@@ -103,8 +103,7 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 		int enemyDropGoldItemNextFloor = mainC.enemyFloorMana.getEnemyDropGoldItemNextFloor(DataVFennozo81Wrapper.notUserGetGoldItemBestFloor);
 		// The gold button shows only when the best total floor reaches the next drop floor and
 		// that floor has not already been claimed.
-		bool num = DataVFennozo81Wrapper.getGoldItemBestSumFloor >= enemyDropGoldItemNextFloor && DataVFennozo81Wrapper.notUserGetGoldItemBestFloor != enemyDropGoldItemNextFloor;
-		if(num) {
+		if(DataVFennozo81Wrapper.getGoldItemBestSumFloor >= enemyDropGoldItemNextFloor && DataVFennozo81Wrapper.notUserGetGoldItemBestFloor != enemyDropGoldItemNextFloor) {
 			OnAnime(buttonObj_BoxGoldLV1);
 		} else {
 			buttonObj_BoxGoldLV1.gameObject.SetActive(false);
@@ -122,11 +121,11 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 	}
 
 	public void BoxGoldLV2_ONOFFCheck() {
-		bool num = false;
+		bool hasStack = false;
 		if(DataVFennozo73.inst.boxGoldLV2Stack.Count >= 1) {
-			num = true;
+			hasStack = true;
 		}
-		if(num) {
+		if(hasStack) {
 			OnAnime(buttonObj_BoxGoldLV2);
 		} else {
 			buttonObj_BoxGoldLV2.gameObject.SetActive(false);
@@ -143,19 +142,19 @@ public class LeftTopButtonUIMana : MonoBehaviour {
 		AudioMana.ok();
 		// Each stack entry packs a seed in its low three digits and a floor in the rest, e.g.
 		// 350123 gives seed 123 and floor 350.
-		int num = DataVFennozo73.inst.boxGoldLV2Stack[0];
-		int num2 = num % 1000;
+		int boxFloor = DataVFennozo73.inst.boxGoldLV2Stack[0];
+		int seed = boxFloor % 1000;
 		Random.State state = Random.state;
-		Random.InitState(num2);
-		num /= 1000;
-		num -= 100;
+		Random.InitState(seed);
+		boxFloor /= 1000;
+		boxFloor -= 100;
 		// With a fixed seed the same entry always rolls the same floor, from 100 up to the stored
 		// floor; the product of two rolls favors low floors.
-		num = (int)(((float)num * Random.value) * Random.value) + 100;
-		if(num < 99) {
-			num = 99;
+		boxFloor = (int)((boxFloor * Random.value) * Random.value) + 100;
+		if(boxFloor < 99) {
+			boxFloor = 99;
 		}
-		mainC.windowUIMana.onGoldTakarabakoWindow(num,2);
+		mainC.windowUIMana.onGoldTakarabakoWindow(boxFloor,2);
 		buttonObj_BoxGoldLV2.gameObject.SetActive(false);
 		// The global random state is restored, so seeding here does not change other random draws.
 		Random.state = state;
