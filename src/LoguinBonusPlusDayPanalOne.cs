@@ -37,17 +37,17 @@ public class LoguinBonusPlusDayPanalOne : MonoBehaviour {
 
 		// Bonus growth is capped at 5: page adds up to 5 at day 14, page/5 and page/10 add up to 5
 		// each at day 9. For example, page 12 gives +5, +2 and +1.
-		int num = page;
-		if(num > 5) {
-			num = 5;
+		int pageBonus = page;
+		if(pageBonus > 5) {
+			pageBonus = 5;
 		}
-		int num2 = page / 5;
-		if(num2 > 5) {
-			num2 = 5;
+		int pageBonus5 = page / 5;
+		if(pageBonus5 > 5) {
+			pageBonus5 = 5;
 		}
-		int num3 = page / 10;
-		if(num3 > 5) {
-			num3 = 5;
+		int pageBonus10 = page / 10;
+		if(pageBonus10 > 5) {
+			pageBonus10 = 5;
 		}
 
 		// Any buleItemLV outside 1 to 3 leaves the earlier amounts in place.
@@ -63,14 +63,14 @@ public class LoguinBonusPlusDayPanalOne : MonoBehaviour {
 			} else if(day == 8) {
 				getCry = 12;
 			} else if(day == 9) {
-				getCry = 12 + num2;
-				getRed = 2 + num3;
+				getCry = 12 + pageBonus5;
+				getRed = 2 + pageBonus10;
 			} else if(day == 12) {
 				getCry = 15;
 			} else if(day == 13) {
 				getCry = 20;
 			} else if(day == 14) {
-				getCry = 20 + num;
+				getCry = 20 + pageBonus;
 				GetGold = 1;
 			}
 		}
@@ -86,14 +86,14 @@ public class LoguinBonusPlusDayPanalOne : MonoBehaviour {
 			} else if(day == 8) {
 				getCry = 14;
 			} else if(day == 9) {
-				getCry = 14 + num2;
-				getRed = 3 + num3;
+				getCry = 14 + pageBonus5;
+				getRed = 3 + pageBonus10;
 			} else if(day == 12) {
 				getCry = 18;
 			} else if(day == 13) {
 				getCry = 20;
 			} else if(day == 14) {
-				getCry = 20 + num;
+				getCry = 20 + pageBonus;
 				GetGold = 2;
 			}
 		}
@@ -109,14 +109,14 @@ public class LoguinBonusPlusDayPanalOne : MonoBehaviour {
 			} else if(day == 8) {
 				getCry = 15;
 			} else if(day == 9) {
-				getCry = 15 + num2;
-				getRed = 5 + num3;
+				getCry = 15 + pageBonus5;
+				getRed = 5 + pageBonus10;
 			} else if(day == 12) {
 				getCry = 20;
 			} else if(day == 13) {
 				getCry = 20;
 			} else if(day == 14) {
-				getCry = 20 + num;
+				getCry = 20 + pageBonus;
 				GetGold = 3;
 			}
 		}
