@@ -132,7 +132,7 @@ public class GALBETIALog
         // BOM
         if ( TBOMStr.Length == 0 ) {
             byte[] BOM = new byte[3];
-			BOM[0] = (byte)0xef; BOM[1] = (byte)0xbb; BOM[2] = (byte)0xbf;
+			BOM[0] = 0xef; BOM[1] = 0xbb; BOM[2] = 0xbf;
             TBOMStr = System.Text.Encoding.UTF8.GetString(BOM);
         }
         return TBOMStr ;
