@@ -21,15 +21,15 @@ public static class OtherExtension
         }
         list[id] += plus;
     }
-    public static void AddOrPlus(this Dictionary<int, int> list, int key, int plus)
+    public static void AddOrPlus(this Dictionary<int, int> dict, int key, int plus)
     {
-        if (!list.ContainsKey(key))
+        if (!dict.ContainsKey(key))
         {
-            list.Add(key, plus);
+            dict.Add(key, plus);
         }
         else
         {
-            list[key] += plus;
+            dict[key] += plus;
         }
     }
 
