@@ -23,17 +23,16 @@ public class HeroGraMane : MonoBehaviour
 
 	private void Start()
 	{
-		int count = parameManeC.dataMy.param.Count;
-		this.soldier = new Sprite[count][];
+		this.soldier = new Sprite[parameManeC.dataMy.param.Count][];
 		for (int i = 0; i < DataVFennozo7.inst.lvMy.Length; i++)
 		{
-			Sprite[] array = new Sprite[11];
-			this.soldier[i] = array;
+			Sprite[] frames = new Sprite[11];
+			this.soldier[i] = frames;
 			// Soldier i takes flat slots i*11 to i*11+10, so soldier 2, frame 3 reads
 			// soldierInspectorDirect[25].
 			for (int j = 0; j < 11; j++)
 			{
-				array[j] = this.soldierInspectorDirect[i * 11 + j];
+				frames[j] = this.soldierInspectorDirect[i * 11 + j];
 			}
 		}
 	}
@@ -45,8 +44,8 @@ public class HeroGraMane : MonoBehaviour
 	}
 
 
-	public Sprite getSoldier(int myid, int num)
+	public Sprite getSoldier(int myid, int frame)
 	{
-		return this.soldier[myid][num];
+		return this.soldier[myid][frame];
 	}
 }
