@@ -8,16 +8,16 @@ public class Option_CreditMana : MonoBehaviour
 	public void Open()
 	{
 		setumei.text = L.gTMP("クレジットALL");
-		string text = string.Empty;
-		text += Size(140, L.gTMP("作者"));
+		string creditText = string.Empty;
+		creditText += Size(140, L.gTMP("作者"));
 		// Even the blank lines are sized, so the spacing scales with the heading.
-		text += Size(30, "\n\n");
-		text = text + "<color=#FFF>" + Size(120, L.gTMP("クレジット作者")) + "</color>";
-		text += "\n\n";
-		text += Size(132, L.gTMP("素材"));
-		text += Size(30, "\n\n");
-		text = text + "<color=#FFF>" + L.gTMP("クレジット素材") + "</color>";
-		setumei.text = text;
+		creditText += Size(30, "\n\n");
+		creditText = creditText + "<color=#FFF>" + Size(120, L.gTMP("クレジット作者")) + "</color>";
+		creditText += "\n\n";
+		creditText += Size(132, L.gTMP("素材"));
+		creditText += Size(30, "\n\n");
+		creditText = creditText + "<color=#FFF>" + L.gTMP("クレジット素材") + "</color>";
+		setumei.text = creditText;
 	}
 
 	/// <summary>
