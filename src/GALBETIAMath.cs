@@ -57,8 +57,7 @@ public class GALBETIAMath
     static public float GetBezier(float p1, float c1, float p2, float t) //二次
     {
         float d = 1 - t;
-        float v = t * t * p2 + 2 * t * d * c1 + d * d * p1;
-        return v;
+        return t * t * p2 + 2 * t * d * c1 + d * d * p1;
     }
 
     //二次
