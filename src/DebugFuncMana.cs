@@ -7,7 +7,7 @@ public class DebugFuncMana : MonoBehaviour
 {  
     public bool isHeroMugenSyutugen;
 
-    // հ----------------------------------- stock Debugボタン　目立つように
+    // ----------------------------------- stock Debugボタン　目立つように
     public void BUTTON_debug_okaneup()
     {
         
@@ -82,7 +82,7 @@ public class DebugFuncMana : MonoBehaviour
     }
 
 
-    // ըք --------------------------------- stock
+    // --------------------------------- stock
 
 
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class DebugMana : MonoBehaviour
 {
-    // հ----------------------------------- stock
+    // ----------------------------------- stock
 
     public static DebugMana inst;
 
@@ -35,7 +35,7 @@ public class DebugMana : MonoBehaviour
     [InfoBox("他のセーブデータを使うときは必ずONにする")]
     public bool isDebugDisabledNet;
 
-    // ըք --------------------------------- stock 
+    // --------------------------------- stock 
 
 
     
