@@ -71,7 +71,7 @@ public class My : MonoBehaviour
 
 	private Enemy[] currentFloorEnemyA;
 
-	private int temp = -1;
+	private int shownSpriteIndex = -1;
 
 	private bool jumpON;
 
@@ -354,10 +354,10 @@ public class My : MonoBehaviour
 		{
 			spriteIndex = 9;
 		}
-		if (spriteROn && temp != spriteIndex)
+		if (spriteROn && shownSpriteIndex != spriteIndex)
 		{
 			spriteRenderer.sprite = heroGra[spriteIndex];
-			temp = spriteIndex;
+			shownSpriteIndex = spriteIndex;
 		}
 		animeTime += delate * 3.5f;
 	}
