@@ -16,174 +16,174 @@ public class ES2VarFennozo
 	/// </summary>
 	public static int[] LoadIntArray(int len, string key)
 	{
-		int[] array = new int[len];
+		int[] result = new int[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				int[] array2 = ES2.LoadArray<int>(key);
+				int[] loaded = ES2.LoadArray<int>(key);
 				// len 0 means "take whatever length was stored".
 				if (len == 0)
 				{
-					return array2;
+					return loaded;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = loaded.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = loaded[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		// Reached with len 0 only when the key was missing or loadOn was false.
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static double[] LoadDoubleArray(int len, string key)
 	{
-		double[] array = new double[len];
+		double[] result = new double[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				double[] array2 = ES2.LoadArray<double>(key);
+				double[] loaded = ES2.LoadArray<double>(key);
 				if (len == 0)
 				{
-					return array2;
+					return loaded;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = loaded.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = loaded[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static float[] LoadFloatArray(int len, string key)
 	{
-		float[] array = new float[len];
+		float[] result = new float[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				float[] array2 = ES2.LoadArray<float>(key);
+				float[] loaded = ES2.LoadArray<float>(key);
 				if (len == 0)
 				{
-					return array2;
+					return loaded;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = loaded.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = loaded[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static bool[] LoadBoolArray(int len, string key)
 	{
-		bool[] array = new bool[len];
+		bool[] result = new bool[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				bool[] array2 = ES2.LoadArray<bool>(key);
+				bool[] loaded = ES2.LoadArray<bool>(key);
 				if (len == 0)
 				{
-					return array2;
+					return loaded;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = loaded.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = loaded[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	public static string[] LoadStringArray(int len, string key)
 	{
-		string[] array = new string[len];
+		string[] result = new string[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				string[] array2 = ES2.LoadArray<string>(key);
+				string[] loaded = ES2.LoadArray<string>(key);
 				if (len == 0)
 				{
-					return array2;
+					return loaded;
 				}
-				int num = array2.Length;
-				if (num > len)
+				int copyLen = loaded.Length;
+				if (copyLen > len)
 				{
-					num = len;
+					copyLen = len;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < copyLen; i++)
 				{
-					array[i] = array2[i];
+					result[i] = loaded[i];
 				}
 			}
 		}
 		catch
 		{
-			return array;
+			return result;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return array;
+		return result;
 	}
 
 	/// <summary>
@@ -351,13 +351,13 @@ public class ES2VarFennozo
 	/// </summary>
 	public static double[] LoadDoubleArrayTag(int len, int fileID, string key)
 	{
-		string key2 = headname + fileID + "?tag=" + key;
-		double[] array = LoadDoubleArray(len, key2);
-		if (array == null || array.Length == 0)
+		string tagKey = headname + fileID + "?tag=" + key;
+		double[] loaded = LoadDoubleArray(len, tagKey);
+		if (loaded == null || loaded.Length == 0)
 		{
 			return LoadDoubleArray(len, getBackUpName(fileID) + "?tag=" + key);
 		}
-		return array;
+		return loaded;
 	}
 
 	/// <summary>
@@ -366,50 +366,48 @@ public class ES2VarFennozo
 	/// </summary>
 	public static int[] LoadIntArrayTag(int len, int fileID, string key, string addHeadName = null)
 	{
-		string key2 = headname + fileID + "?tag=" + key;
+		string tagKey = headname + fileID + "?tag=" + key;
 		if (addHeadName != null)
 		{
-			key2 = addHeadName + key2;
+			tagKey = addHeadName + tagKey;
 		}
-		int[] array = LoadIntArray(len, key2);
-		if (array == null || array.Length == 0)
+		int[] loaded = LoadIntArray(len, tagKey);
+		if (loaded == null || loaded.Length == 0)
 		{
 			return LoadIntArray(len, getBackUpName(fileID) + "?tag=" + key);
 		}
-		return array;
+		return loaded;
 	}
 
 	public static string[] LoadStringArrayTag(int len, int fileID, string key)
 	{
-		string key2 = headname + fileID + "?tag=" + key;
-		string[] array = LoadStringArray(len, key2);
-		if (array == null || array.Length == 0)
+		string tagKey = headname + fileID + "?tag=" + key;
+		string[] loaded = LoadStringArray(len, tagKey);
+		if (loaded == null || loaded.Length == 0)
 		{
 			return LoadStringArray(len, getBackUpName(fileID) + "?tag=" + key);
 		}
-		return array;
+		return loaded;
 	}
 
 	public static List<int> LoadListIntTag(int fileID, string key, string addHeadName = null)
 	{
-		string key2 = headname + fileID + "?tag=" + key;
+		string tagKey = headname + fileID + "?tag=" + key;
 		if (addHeadName != null)
 		{
-			key2 = addHeadName + key2;
+			tagKey = addHeadName + tagKey;
 		}
-		List<int> result = LoadListInt(key2);
-		return result;
+		return LoadListInt(tagKey);
 	}
 
 	public static Dictionary<T1, T2> LoadDictTag<T1, T2>(int fileID, string key, string addHeadName = null)
 	{
-		string key2 = headname + fileID + "?tag=" + key;
+		string tagKey = headname + fileID + "?tag=" + key;
 		if (addHeadName != null)
 		{
-			key2 = addHeadName + key2;
+			tagKey = addHeadName + tagKey;
 		}
-		Dictionary<T1, T2> result = LoadDict<T1, T2>(key2);
-		return result;
+		return LoadDict<T1, T2>(tagKey);
 	}
 
 	/// <summary>
@@ -461,17 +459,17 @@ public class ES2VarFennozo
 	{
 		if (fileCheck(headname + fileID))
 		{
-			byte[] array = ES2.LoadRaw(headname + fileID);
-			if (array.LongLength != 0)
+			byte[] fileData = ES2.LoadRaw(headname + fileID);
+			if (fileData.LongLength != 0)
 			{
 				try
 				{
-					ES2.SaveRaw(array, getBackUpName(fileID));
+					ES2.SaveRaw(fileData, getBackUpName(fileID));
 				}
 				catch
 				{
 					Delete(getBackUpName(fileID));
-					ES2.SaveRaw(array, getBackUpName(fileID));
+					ES2.SaveRaw(fileData, getBackUpName(fileID));
 				}
 			}
 		}
@@ -492,19 +490,19 @@ public class ES2VarFennozo
 		{
 			return;
 		}
-		byte[] array = new byte[0];
+		byte[] fileData = new byte[0];
 		try
 		{
-			array = ES2.LoadRaw(getBackUpName(fileID));
+			fileData = ES2.LoadRaw(getBackUpName(fileID));
 		}
 		catch
 		{
-			array = new byte[0];
+			fileData = new byte[0];
 		}
-		if (array.LongLength != 0)
+		if (fileData.LongLength != 0)
 		{
 			Delete(headname + fileID);
-			ES2.SaveRaw(array, headname + fileID);
+			ES2.SaveRaw(fileData, headname + fileID);
 		}
 	}
 
@@ -512,78 +510,78 @@ public class ES2VarFennozo
 	/// On failure the slot is first restored from its backup, and then the save is retried once.
 	/// Any values written since the last backupTag are lost this way.
 	/// </summary>
-	public static void SaveTag(List<int> num, int fileID, string key)
+	public static void SaveTag(List<int> value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(int[] num, int fileID, string key)
+	public static void SaveTag(int[] value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(double[] num, int fileID, string key)
+	public static void SaveTag(double[] value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(int num, int fileID, string key)
+	public static void SaveTag(int value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(double num, int fileID, string key)
+	public static void SaveTag(double value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
@@ -591,107 +589,107 @@ public class ES2VarFennozo
 	/// On failure the key is deleted and the save is retried once. A second failure goes to the
 	/// caller.
 	/// </summary>
-	public static void Save(bool num, string key)
+	public static void Save(bool value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(double num, string key)
+	public static void Save(double value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(double[] num, string key)
+	public static void Save(double[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(int num, string key)
+	public static void Save(int value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(int[] num, string key)
+	public static void Save(int[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(string num, string key)
+	public static void Save(string value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(string[] num, string key)
+	public static void Save(string[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(List<int> num, string key)
+	public static void Save(List<int> value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
