@@ -482,12 +482,12 @@ public class EnemyFloorManager : MonoBehaviour
     /// <summary>Each enemy further in counts 25% more, and every fifth floor (the boss floors) 3 times.</summary>
     double getEnemyBairitu(int floor, int enemyNum)
     {
-        double b = 1 + enemyNum * 0.25;
+        double bairitu = 1 + enemyNum * 0.25;
         if (isBossFloor(floor))
         {
-            b *= 3;
+            bairitu *= 3;
         }
-        return b;
+        return bairitu;
     }
 
     // ============================================================
@@ -673,7 +673,7 @@ public class EnemyFloorManager : MonoBehaviour
     public void ManaCollider3(int[] myFloorTiems)
     {
         float now = UpdateMana.TimeSUM;
-        float d = now - collider3Time;
+        float keikaTime = now - collider3Time;
         collider3Time = now;
 
         for (int f = activeFloorMin; f < activeFloorMax; f++)
@@ -694,7 +694,7 @@ public class EnemyFloorManager : MonoBehaviour
                     e.setEnebleTrue();
                     continue;
                 }
-                e.kaihukuTimeFunc(d);
+                e.kaihukuTimeFunc(keikaTime);
                 if (myOn)
                 {
                     e.setEnebleTrue();
@@ -706,7 +706,7 @@ public class EnemyFloorManager : MonoBehaviour
             }
             if (nullOn)
             {
-                floorNullTime[f] += d;
+                floorNullTime[f] += keikaTime;
                 if (floorNullTime[f] > saiSyutugenTime)
                 {
                     spawnFloor(f, 1);
