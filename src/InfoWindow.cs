@@ -65,28 +65,28 @@ public class InfoWindow : MonoBehaviour
 		heroHP.text = L.Tani(hp);
 		heroATK.text = L.Tani(atk);
 
-		BigDoubleGALBETIA mod1;
-		BigDoubleGALBETIA mod2;
+		BigDoubleGALBETIA formHP;
+		BigDoubleGALBETIA formATK;
 
 		// baersakaからって bersaka　変更
-		mod1 = new BigDoubleGALBETIA(hp);
+		formHP = new BigDoubleGALBETIA(hp);
 		// Berserk form is HP × 3N and ATK × 5N; with N = 1, HP 100 becomes 300.
-		mod1.kakeru(3 * myManaC.item7BaersakaNouryoku);
-		mod2 = new BigDoubleGALBETIA(atk);
-		mod2.kakeru(5 * myManaC.item7BaersakaNouryoku);
-		basakaHP.text = L.Tani(mod1);
-		basakaATK.text = L.Tani(mod2);
+		formHP.kakeru(3 * myManaC.item7BaersakaNouryoku);
+		formATK = new BigDoubleGALBETIA(atk);
+		formATK.kakeru(5 * myManaC.item7BaersakaNouryoku);
+		basakaHP.text = L.Tani(formHP);
+		basakaATK.text = L.Tani(formATK);
 
 		// Mazin form is HP × 18N + HP × 14 and ATK × 10N + ATK × 5; with N = 1, HP 100 becomes
-		// 3200. mod1 and mod2 are reused after their text has already been taken.
-		mod1.set(hp);
-		mod1.kakeru(18 * myManaC.item7BaersakaNouryoku);
-		mod1.plu(hp.getKakeru(14));
-		mod2.set(atk);
-		mod2.kakeru(10 * myManaC.item7BaersakaNouryoku);
-		mod2.plu(atk.getKakeru(5));
-		mazinHP.text = L.Tani(mod1);
-		mazinATK.text = L.Tani(mod2);
+		// 3200. formHP and formATK are reused after their text has already been taken.
+		formHP.set(hp);
+		formHP.kakeru(18 * myManaC.item7BaersakaNouryoku);
+		formHP.plu(hp.getKakeru(14));
+		formATK.set(atk);
+		formATK.kakeru(10 * myManaC.item7BaersakaNouryoku);
+		formATK.plu(atk.getKakeru(5));
+		mazinHP.text = L.Tani(formHP);
+		mazinATK.text = L.Tani(formATK);
 
 		// 2 means both forms are unlocked and 1 means only berserk. Locked forms get a black
 		// image, and their computed values are replaced with "?".
@@ -348,7 +348,7 @@ public class InfoWindow : MonoBehaviour
 
 
 		textOut += L.g("■") + "<b>" + L.g("基本値") + "</b>\n";
-		textOut += "  ( " + hitoGumiAns + string.Empty;
+		textOut += "  ( " + hitoGumiAns;
 
 		if (infi.lv != 0)
 		{
@@ -377,7 +377,7 @@ public class InfoWindow : MonoBehaviour
 		// show "?".
 		if (frt.lv != 0)
 		{
-			textOut += "  ( " + hitoGumiAns + string.Empty;
+			textOut += "  ( " + hitoGumiAns;
 			if (infi.lv != 0)
 			{
 				textOut += " + " + infiAns;
@@ -412,7 +412,7 @@ public class InfoWindow : MonoBehaviour
 		textOut += L.g("■") + "<b>" + L.g("10000LV以上の兵士") + "</b>\n";
 		if (fst.lv != 0)
 		{
-			textOut += "  ( " + hitoGumiAns + string.Empty;
+			textOut += "  ( " + hitoGumiAns;
 			if (infi.lv != 0)
 			{
 				textOut += " + " + infiAns;
