@@ -258,21 +258,21 @@ public class Effect : MonoBehaviour {
     }
 
     public void OnKyuukyokuGetCoin() {
-        int num = 20;
+        int coinTimes = 20;
         Vector3 objBase = gameCamera.transform.position;
-        Vector3 temp4 = objBase;
-        float temp = gameCamera.lt.x;
+        Vector3 startPos = objBase;
+        float ltX = gameCamera.lt.x;
 
-        temp4.y += -gameCamera.lt.y * 0.35f;
+        startPos.y += -gameCamera.lt.y * 0.35f;
 
-        for (var i = 0; i < num; i++) {
+        for (var i = 0; i < coinTimes; i++) {
 
             // x falls between lt.x and -2.5×lt.x; y runs from 0.35×-lt.y above the camera down to
             // 100 below that.
-            objBase.x = Random.Range(temp, -temp * 2.5f);
-            objBase.y = temp4.y+Random.Range(-100, 0);
+            objBase.x = Random.Range(ltX, -ltX * 2.5f);
+            objBase.y = startPos.y+Random.Range(-100, 0);
 
-            var gc = (GetCoin)PoolObjMana<GetCoin>.GetObj((PoolObjMana<GetCoin>)GetCoinP, effectObjLayerTF, 35);
+            var gc = (GetCoin)PoolObjMana<GetCoin>.GetObj(GetCoinP, effectObjLayerTF, 35);
             if (gc != null) {
                 gc.onFuncTimeTobasi(objBase);
             }
@@ -331,18 +331,18 @@ public class Effect : MonoBehaviour {
         }
 
         if (dt != null) {
-            var num = L.TaniA(damege);
+            var taniA = L.TaniA(damege);
             // When sumKETA is 90 or more, the TaniA result also goes through TaniASprit.
             if (90 <= damege.sumKETA) {
-                num = L.TaniASprit(num);
+                taniA = L.TaniASprit(taniA);
             }
             // Kinds 0 and 1 share num1 glyphs and differ only in colour; any other kind uses num2.
             if (syu == 0) {
-                dt.SetCount(num, num1, GALBETIAColor.c1111, v, fontNum01ZureX, 1.0f, 0, 1f);
+                dt.SetCount(taniA, num1, GALBETIAColor.c1111, v, fontNum01ZureX, 1.0f, 0, 1f);
             } else if (syu == 1) {
-                dt.SetCount(num, num1, damageTextColorSyu0, v, fontNum01ZureX, 1.0f, 0, 1f);
+                dt.SetCount(taniA, num1, damageTextColorSyu0, v, fontNum01ZureX, 1.0f, 0, 1f);
             } else {
-                dt.SetCount(num, num2, GALBETIAColor.c1111, v, fontNum2ZureX, 0.9f, 1, 0.55f);
+                dt.SetCount(taniA, num2, GALBETIAColor.c1111, v, fontNum2ZureX, 0.9f, 1, 0.55f);
             }
         }
     }
