@@ -182,11 +182,11 @@ public class BackAnime_Thread : MonoBehaviour
                 if (offKumoTimesOnTimes < offKumoTimes)
                 {
                     // Clouds are shown in order from the first hidden index upward.
-                    int num2 = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
-                    kumo[num2].gameObject.SetActive(true);
-                    Vector3 tempV3 = kumo[num2].position;
+                    int onKumoNum = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
+                    kumo[onKumoNum].gameObject.SetActive(true);
+                    Vector3 tempV3 = kumo[onKumoNum].position;
                     tempV3.y = 0;
-                    kumo[num2].position = tempV3;
+                    kumo[onKumoNum].position = tempV3;
                     offKumoTimesOnTimes++;
                 }
             }
@@ -317,20 +317,20 @@ public class BackAnime_Thread : MonoBehaviour
     /// </summary>
     private int getKumoSPNum()
     {
-        int num = Random.Range(0, kumoSP.Length);
+        int spNum = Random.Range(0, kumoSP.Length);
 
-        if(parentKumoNum == num)
+        if(parentKumoNum == spNum)
         {
             return getKumoSPNum();
         }
-        else if (parentKumoNum2 == num)
+        else if (parentKumoNum2 == spNum)
         {
             return getKumoSPNum();
         }
 
         parentKumoNum2 = parentKumoNum;
-        parentKumoNum = num;
+        parentKumoNum = spNum;
 
-        return num;
+        return spNum;
     }
 }
