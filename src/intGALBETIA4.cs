@@ -229,36 +229,36 @@ public class intGALBETIA4
 	}
 	
 	public void trace(){
-		string str2=Math.Floor(num)+"";
+		string rStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			rStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+"| R:"+str2);
+		trace(num+" zero:"+zeroKETA+"| R:"+rStr);
 	}
 	
 	public string gettrace(){
-		string str2=Math.Floor(num)+"";
+		string rStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			rStr+="0";
 		}
 		
-		return num+" zero:"+zeroKETA+"| R:"+str2;
+		return num+" zero:"+zeroKETA+"| R:"+rStr;
 	}
 	
 	public void traceR(){
-		string str2=Math.Floor(num)+"";
+		string rStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			rStr+="0";
 		}
-		trace(str2);
+		trace(rStr);
 	}
 	
 	public string gettraceR(){
-		string str2=Math.Floor(num)+"";
+		string rStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			str2+="0";
+			rStr+="0";
 		}
-		return str2;
+		return rStr;
 	}
 }
