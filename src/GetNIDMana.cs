@@ -207,15 +207,15 @@ public class GetNIDMana : MonoBehaviour
         if (netLoading) return;
         netLoading = true;
 
-        var nid = DataVFennozo13.inst.nidA;
+        var nidA = DataVFennozo13.inst.nidA;
 
         // Only an NID above 1 is sent for confirmation.
-        if (nid[1] > 1)
+        if (nidA[1] > 1)
         {
             WWWMana.inst.tempDict.Clear();
             //送信データ
             WWWMana.inst.tempDict.Add("s_key", "YOUR_NID_CHECK_KEY");
-            WWWMana.inst.tempDict.Add("s_nid", nid[1] + "");
+            WWWMana.inst.tempDict.Add("s_nid", nidA[1] + "");
             WWWMana.inst.POST(ServerCheckReceive, TTKURL.url_GetNIDCheck, WWWMana.inst.tempDict, 0);
         }
 
@@ -237,7 +237,7 @@ public class GetNIDMana : MonoBehaviour
     }
 
     double GetNIDA(int i) { return DataVFennozo13.inst.nidA[i]; }
-    void SetNIDA(int i, double num) { DataVFennozo13.inst.nidA[i] = num; DataVFennozo13.inst.save_nidA = true; }
+    void SetNIDA(int i, double value) { DataVFennozo13.inst.nidA[i] = value; DataVFennozo13.inst.save_nidA = true; }
     void SaveNID()
     {
         DataVFennozo13.inst.FSave_nidA();
