@@ -35,32 +35,32 @@ public class TimeRankingHousyuMana
 		/// </summary>
 		public string GetRichStr()
 		{
-			string text = string.Empty;
+			string richStr = string.Empty;
             if (crystal >= 1)
 			{
-				text += "<sprite=\"GALBETIAEmoji\" index=4>x" + crystal;
+				richStr += "<sprite=\"GALBETIAEmoji\" index=4>x" + crystal;
 			}
             if (redBox >= 1)
 			{
-				if (text.Length != 0)
+				if (richStr.Length != 0)
 				{
-					text += " - ";
+					richStr += " - ";
 				}
-				text += "<sprite=\"GALBETIAEmoji\" index=6>x" + redBox;
+				richStr += "<sprite=\"GALBETIAEmoji\" index=6>x" + redBox;
 			}
             if (goldBoxLV2 >= 1)
 			{
-				if (text.Length != 0)
+				if (richStr.Length != 0)
 				{
-					text += " - ";
+					richStr += " - ";
 				}
-				text += "<sprite=\"GALBETIAEmoji\" index=8>x" + goldBoxLV2;
+				richStr += "<sprite=\"GALBETIAEmoji\" index=8>x" + goldBoxLV2;
 			}
-            if (text.Length == 0)
+            if (richStr.Length == 0)
 			{
-				text = L.gTMP("なし");
+				richStr = L.gTMP("なし");
 			}
-			return text;
+			return richStr;
 		}
         public override string ToString()
 		{
@@ -181,12 +181,12 @@ public class TimeRankingHousyuMana
 	/// </summary>
 	public string GetZyuniListStr()
 	{
-		string text = string.Empty;
+		string zyuniStr = string.Empty;
 		for (int i = 0; i < this.zyuniNumList.Count; i++)
 		{
-			text = text + this.zyuniNumList[i] + "%\n";
+			zyuniStr = zyuniStr + this.zyuniNumList[i] + "%\n";
 		}
-		return text;
+		return zyuniStr;
 	}
 	public string GetHousyuListStr(int league)
 	{
@@ -198,13 +198,12 @@ public class TimeRankingHousyuMana
 		{
 			league = 2;
 		}
-		string text = string.Empty;
+		string housyuStr = string.Empty;
 		List<TimeRankingHousyuMana.RankingHousyu> housyuList = GetHousyuList(league);
 		for (int i = 0; i < housyuList.Count; i++)
 		{
-			TimeRankingHousyuMana.RankingHousyu rankingHousyu = housyuList[i];
-			text = text + rankingHousyu.GetRichStr() + "\n";
+			housyuStr = housyuStr + housyuList[i].GetRichStr() + "\n";
 		}
-		return text;
+		return housyuStr;
 	}
 }
