@@ -96,8 +96,7 @@ public class TimeRankingResultMana : MonoBehaviour
 
 
 
-            var houM = mana.timeRankingHousyuMana;
-            var getHD = houM.GetHousyu(mana.myLeague, zyuni);
+            var getHD = mana.timeRankingHousyuMana.GetHousyu(mana.myLeague, zyuni);
 
 
             int taisyou = mana.myLeague;
@@ -158,8 +157,7 @@ public class TimeRankingResultMana : MonoBehaviour
                 }
                 if (getHD.redBox >= 1)
                 {
-                    int si = getHD.redBox;
-                    MainGame.inst.mainParaMana.GetBoxRed_SiteiTimes(si, sendZumiFloor);
+                    MainGame.inst.mainParaMana.GetBoxRed_SiteiTimes(getHD.redBox, sendZumiFloor);
                 }
                 if (getHD.goldBoxLV2 >= 1)
                 {
