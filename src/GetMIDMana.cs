@@ -60,13 +60,13 @@ public class GetMIDMana : MonoBehaviour
 
         // Stored -1 means never requested; -2 is written without saving to mark a request as
         // pending.
-        double tMID = DataVFennozo81Wrapper.inst.getPto15(2);
-        this.tMID = tMID;
+        double savedMID = DataVFennozo81Wrapper.inst.getPto15(2);
+        this.tMID = savedMID;
 
-        if (tMID == -1)
+        if (savedMID == -1)
         {
-            tMID = -2;
-            DataVFennozo81Wrapper.inst.setPto15notSave(2, tMID);
+            savedMID = -2;
+            DataVFennozo81Wrapper.inst.setPto15notSave(2, savedMID);
             if (isNet) GetMIDNet(null);
 
         }
@@ -75,7 +75,7 @@ public class GetMIDMana : MonoBehaviour
             if (isNet) GetMIDNet(null);
         }
 
-        return tMID;
+        return savedMID;
     }
 
     /// <summary>
@@ -83,10 +83,10 @@ public class GetMIDMana : MonoBehaviour
     /// </summary>
     public bool IsGet()
     {
-        var tMID = GetMID(false);
+        var mid = GetMID(false);
 
         // A pending -2 counts as not obtained, but 0 counts as obtained.
-        if (tMID > -1) return true;
+        if (mid > -1) return true;
         return false;
     }
 
@@ -110,14 +110,14 @@ public class GetMIDMana : MonoBehaviour
         {
             //取得成功
             string MID1 = dict["MID"];
-            var tMID = double.Parse(MID1);
-            this.tMID = tMID;
-            DataVFennozo81Wrapper.inst.setPto15Save(2, tMID);
+            var newMID = double.Parse(MID1);
+            this.tMID = newMID;
+            DataVFennozo81Wrapper.inst.setPto15Save(2, newMID);
 
             // Callbacks are kept after they run, so a later Receive calls them again.
             foreach (var item in funcList)
             {
-                item.Invoke(tMID);
+                item.Invoke(newMID);
             }
         }
         else
