@@ -106,10 +106,10 @@ public class TitlePopWindow : MonoBehaviour
     /// Shows or hides the close button; when hidden, a null handler is registered for the back key
     /// in place of closing.
     /// </summary>
-    void closeButton(bool t)
+    void closeButton(bool closeOn)
     {
-        closeObj.SetActive(t);
-        if(t)
+        closeObj.SetActive(closeOn);
+        if(closeOn)
         {
             AndroidEscapeFunc.AddEscapeFunc(gameObject, closeButonON);
         }
