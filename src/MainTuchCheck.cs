@@ -22,14 +22,14 @@ public class MainTuchCheck : MonoBehaviour
 
 	private HashSet<GameObject> otherList = new HashSet<GameObject>();
 
-	public void AddNotTouchObj(GameObject obj)
+	public void AddNotTouchObj(GameObject notTouchObj)
 	{
-		otherList.Add(obj);
+		otherList.Add(notTouchObj);
 	}
 
-	public void RemoveNotTouchObj(GameObject obj)
+	public void RemoveNotTouchObj(GameObject notTouchObj)
 	{
-		otherList.Remove(obj);
+		otherList.Remove(notTouchObj);
 	}
 
 	private void Awake()
