@@ -84,7 +84,7 @@ public class GetCoin :PoolObjMana<GetCoin>  {
             // Weight toward ltd is 0.675 at tt 0.5 and reaches 1 at tt≈0.64.
             float i1 = tt * 0.6f + tt * tt * 1.5f;//徐々に加速
             float i1b = 1 - i1;
-            Vector3 temp = GALBETIAVector.Wariai(tempPos2, i1b, ltd, i1);
+            Vector3 flyPos = GALBETIAVector.Wariai(tempPos2, i1b, ltd, i1);
 
 
             float i2 = tt * 2;
@@ -93,15 +93,15 @@ public class GetCoin :PoolObjMana<GetCoin>  {
             if (i2 < 0) {
                 i2 = 0;
             }
-            temp.y -= 200 * i2 * dybai;//エフェクトの放物線
+            flyPos.y -= 200 * i2 * dybai;//エフェクトの放物線
 
-            if (temp.x < lt.x || temp.y > lt.y) {
+            if (flyPos.x < lt.x || flyPos.y > lt.y) {
                 ReturnPool();
                 gameObject.SetActive(false);
                 return;
             }
 
-            transform.position = GALBETIAVector.PlusXY_Z10(temp, p);
+            transform.position = GALBETIAVector.PlusXY_Z10(flyPos, p);
         }
 
     }

@@ -78,7 +78,7 @@ public class GetItem : PoolObjMana<GetItem> {
         else {//移動中
             float i1 = tt * 0.6f + tt * tt * 1.5f;//徐々に加速
             float i1b = 1 - i1;
-            Vector3 temp = GALBETIAVector.Wariai(tempPos2, i1b, ltd, i1);
+            Vector3 flyPos = GALBETIAVector.Wariai(tempPos2, i1b, ltd, i1);
 
 
             float i2 = tt * 2;
@@ -87,16 +87,16 @@ public class GetItem : PoolObjMana<GetItem> {
             if (i2 < 0) {
                 i2 = 0;
             }
-            temp.y -= 200 * i2 * dybai;//エフェクトの放物線
+            flyPos.y -= 200 * i2 * dybai;//エフェクトの放物線
 
             // Removed once it passes lt leftward or upward.
-            if (temp.x < lt.x || temp.y > lt.y) {
+            if (flyPos.x < lt.x || flyPos.y > lt.y) {
                 ReturnPool();
                 gameObject.SetActive(false);
                 return;
             }
 
-            transform.position = GALBETIAVector.PlusXY_Z10(temp, p);
+            transform.position = GALBETIAVector.PlusXY_Z10(flyPos, p);
         }
 
     }
