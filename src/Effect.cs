@@ -348,13 +348,13 @@ public class Effect : MonoBehaviour {
     }
 
     #region 手貼りソース
-    Dictionary<string, Sprite> GetSrpiteDict(List<Sprite> list) {
+    Dictionary<string, Sprite> GetSrpiteDict(List<Sprite> spriteList) {
         // Returns the shared GALBETIATemp.dictStrSp after clearing it, so it stays valid only
         // until its next user clears it. Duplicate sprite names make Add throw ArgumentException.
         Dictionary<string, Sprite> dic = GALBETIATemp.dictStrSp;
         dic.Clear();
 
-        foreach (Sprite s in list) {
+        foreach (Sprite s in spriteList) {
             dic.Add(s.name, s);
         }
         return dic;
