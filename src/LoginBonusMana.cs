@@ -250,11 +250,11 @@ public class LoginBonusMana : MonoBehaviour
 		str += "\n\n";
 		str += "<size=75%>" + L.gTMP("ログインボーナスはアイテム取得報酬強化").Replace("[0]", L.gTMP("予言の書"));
 
-		CommonPopWindow C = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, closeFunc);
+		CommonPopWindow popWindow = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, closeFunc);
 
 
-		C.SetWH(620 + L.LZ(0, 0, 0, 0, 0, 30, -30),420);
-		C.SetTextSize(26);
+		popWindow.SetWH(620 + L.LZ(0, 0, 0, 0, 0, 30, -30),420);
+		popWindow.SetTextSize(26);
 
 		// Recorded only after the gems are added, so the claimed day and count are saved with the
 		// reward.
@@ -280,8 +280,8 @@ public class LoginBonusMana : MonoBehaviour
 		str += "\n\n";
 		str += "<size=75%>" + L.gTMP("ログインボーナスはアイテム取得報酬強化").Replace("[0]", L.gTMP("予言の書"));
 
-		CommonPopWindow C = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, closeFunc);
-		C.SetWH(620 + L.LZ(0, 0, 0, 0, 0, 30, -30), 460);
+		CommonPopWindow popWindow = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, closeFunc);
+		popWindow.SetWH(620 + L.LZ(0, 0, 0, 0, 0, 30, -30), 460);
 	}
 
 	public void NormalRoguinBonusNoNetWinStart()
@@ -292,8 +292,8 @@ public class LoginBonusMana : MonoBehaviour
 		string str = L.g("デイリーボーナスはインターネットに");
 		str += "\n\n" + L.g("ネットに接続している場合、正しい時間では");
 
-		CommonPopWindow C = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, null);
-		C.SetTextAutoMax(24);
-		C.SetWH(560, 500);
+		CommonPopWindow popWindow = OverloadWindowMana.inst.ComMesageButton1(title, str, button1Str, null);
+		popWindow.SetTextAutoMax(24);
+		popWindow.SetWH(560, 500);
 	}
 }
