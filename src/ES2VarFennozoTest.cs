@@ -14,172 +14,172 @@ public class ES2VarFennozoTest
 
 	public static int[] LoadIntArray(int len, string key)
 	{
-		int[] result = new int[len];
+		int[] re = new int[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				int[] stored = ES2.LoadArray<int>(key);
+				int[] tmpLoad = ES2.LoadArray<int>(key);
 				if (len == 0)
 				{
-					return stored;
+					return tmpLoad;
 				}
-				int copyLen = stored.Length;
-				if (copyLen > len)
+				int length = tmpLoad.Length;
+				if (length > len)
 				{
-					copyLen = len;
+					length = len;
 				}
-				for (int i = 0; i < copyLen; i++)
+				for (int i = 0; i < length; i++)
 				{
-					result[i] = stored[i];
+					re[i] = tmpLoad[i];
 				}
 			}
 		}
 		catch
 		{
-			return result;
+			return re;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return result;
+		return re;
 	}
 
 	public static double[] LoadDoubleArray(int len, string key)
 	{
-		double[] result = new double[len];
+		double[] re = new double[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				double[] stored = ES2.LoadArray<double>(key);
+				double[] tmpLoad = ES2.LoadArray<double>(key);
 				if (len == 0)
 				{
-					return stored;
+					return tmpLoad;
 				}
-				int copyLen = stored.Length;
-				if (copyLen > len)
+				int length = tmpLoad.Length;
+				if (length > len)
 				{
-					copyLen = len;
+					length = len;
 				}
-				for (int i = 0; i < copyLen; i++)
+				for (int i = 0; i < length; i++)
 				{
-					result[i] = stored[i];
+					re[i] = tmpLoad[i];
 				}
 			}
 		}
 		catch
 		{
-			return result;
+			return re;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return result;
+		return re;
 	}
 
 	public static float[] LoadFloatArray(int len, string key)
 	{
-		float[] result = new float[len];
+		float[] re = new float[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				float[] stored = ES2.LoadArray<float>(key);
+				float[] tmpLoad = ES2.LoadArray<float>(key);
 				if (len == 0)
 				{
-					return stored;
+					return tmpLoad;
 				}
-				int copyLen = stored.Length;
-				if (copyLen > len)
+				int length = tmpLoad.Length;
+				if (length > len)
 				{
-					copyLen = len;
+					length = len;
 				}
-				for (int i = 0; i < copyLen; i++)
+				for (int i = 0; i < length; i++)
 				{
-					result[i] = stored[i];
+					re[i] = tmpLoad[i];
 				}
 			}
 		}
 		catch
 		{
-			return result;
+			return re;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return result;
+		return re;
 	}
 
 	public static bool[] LoadBoolArray(int len, string key)
 	{
-		bool[] result = new bool[len];
+		bool[] re = new bool[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				bool[] stored = ES2.LoadArray<bool>(key);
+				bool[] tmpLoad = ES2.LoadArray<bool>(key);
 				if (len == 0)
 				{
-					return stored;
+					return tmpLoad;
 				}
-				int copyLen = stored.Length;
-				if (copyLen > len)
+				int length = tmpLoad.Length;
+				if (length > len)
 				{
-					copyLen = len;
+					length = len;
 				}
-				for (int i = 0; i < copyLen; i++)
+				for (int i = 0; i < length; i++)
 				{
-					result[i] = stored[i];
+					re[i] = tmpLoad[i];
 				}
 			}
 		}
 		catch
 		{
-			return result;
+			return re;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return result;
+		return re;
 	}
 
 	public static string[] LoadStringArray(int len, string key)
 	{
-		string[] result = new string[len];
+		string[] re = new string[len];
 		try
 		{
 			if (ES2.Exists(key) && loadOn)
 			{
-				string[] stored = ES2.LoadArray<string>(key);
+				string[] tmpLoad = ES2.LoadArray<string>(key);
 				if (len == 0)
 				{
-					return stored;
+					return tmpLoad;
 				}
-				int copyLen = stored.Length;
-				if (copyLen > len)
+				int length = tmpLoad.Length;
+				if (length > len)
 				{
-					copyLen = len;
+					length = len;
 				}
-				for (int i = 0; i < copyLen; i++)
+				for (int i = 0; i < length; i++)
 				{
-					result[i] = stored[i];
+					re[i] = tmpLoad[i];
 				}
 			}
 		}
 		catch
 		{
-			return result;
+			return re;
 		}
 		if (len == 0)
 		{
 			return null;
 		}
-		return result;
+		return re;
 	}
 
 	public static string LoadString(string init, string key)
