@@ -311,12 +311,12 @@ public class intGALBETIA2
 	}
 	
 	public void trace(){
-		string fullNumStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			fullNumStr+="0";
+			fullStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+"| R:"+fullNumStr);
+		trace(num+" zero:"+zeroKETA+"| R:"+fullStr);
 	}
 	
 	public string gettrace(){
@@ -325,18 +325,18 @@ public class intGALBETIA2
 	}
 	
 	public void traceR(){
-		string fullNumStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			fullNumStr+="0";
+			fullStr+="0";
 		}
-		trace(fullNumStr);
+		trace(fullStr);
 	}
 	
 	public string gettraceR(){
-		string fullNumStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			fullNumStr+="0";
+			fullStr+="0";
 		}
-		return fullNumStr;
+		return fullStr;
 	}
 }

@@ -229,36 +229,36 @@ public class intGALBETIA4
 	}
 	
 	public void trace(){
-		string rStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			rStr+="0";
+			fullStr+="0";
 		}
 		
-		trace(num+" zero:"+zeroKETA+"| R:"+rStr);
+		trace(num+" zero:"+zeroKETA+"| R:"+fullStr);
 	}
 	
 	public string gettrace(){
-		string rStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			rStr+="0";
+			fullStr+="0";
 		}
 		
-		return num+" zero:"+zeroKETA+"| R:"+rStr;
+		return num+" zero:"+zeroKETA+"| R:"+fullStr;
 	}
 	
 	public void traceR(){
-		string rStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			rStr+="0";
+			fullStr+="0";
 		}
-		trace(rStr);
+		trace(fullStr);
 	}
 	
 	public string gettraceR(){
-		string rStr=Math.Floor(num)+"";
+		string fullStr=Math.Floor(num)+"";
 		for(int i=0;i<zeroKETA;i++){
-			rStr+="0";
+			fullStr+="0";
 		}
-		return rStr;
+		return fullStr;
 	}
 }
