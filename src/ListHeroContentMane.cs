@@ -43,25 +43,25 @@ public class ListHeroContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int kazu = contentList.Length;
+        int tmpContentNum = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[kazu];
-        this.buttonLVUP10 = new Button[kazu];
-        this.buttonLVUP100 = new Button[kazu];
-        this.contentBack = new Image[kazu];
-        this.imageIcon = new Image[kazu];
-        this.bikkuriIcon = new Image[kazu];
-        this.textLVUP10 = new Text[kazu];
-        this.textLVUP100 = new Text[kazu];
-        this.textName = new Text[kazu];
-        this.textLV = new Text[kazu];
-        this.textSetumei = new Text[kazu];
-        this.textPrame = new Text[kazu];
-        this.textZyouken = new Text[kazu];
-        this.textCost = new Text[kazu];
-        this.textLvUpTitle = new Text[kazu];
-        this.textPPrame = new Text[kazu];
-        for (int i = 0; i < kazu; i++)
+        this.buttonLVUP = new Button[tmpContentNum];
+        this.buttonLVUP10 = new Button[tmpContentNum];
+        this.buttonLVUP100 = new Button[tmpContentNum];
+        this.contentBack = new Image[tmpContentNum];
+        this.imageIcon = new Image[tmpContentNum];
+        this.bikkuriIcon = new Image[tmpContentNum];
+        this.textLVUP10 = new Text[tmpContentNum];
+        this.textLVUP100 = new Text[tmpContentNum];
+        this.textName = new Text[tmpContentNum];
+        this.textLV = new Text[tmpContentNum];
+        this.textSetumei = new Text[tmpContentNum];
+        this.textPrame = new Text[tmpContentNum];
+        this.textZyouken = new Text[tmpContentNum];
+        this.textCost = new Text[tmpContentNum];
+        this.textLvUpTitle = new Text[tmpContentNum];
+        this.textPPrame = new Text[tmpContentNum];
+        for (int i = 0; i < tmpContentNum; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             HeroListContent heroListContent = uiscrollContent.heroListContent;
@@ -254,8 +254,8 @@ public class ListHeroContentMane : ExtendsListContentMane
         {
             return;
         }
-        int kazu = this.contentList.Length;
-        for (int i = 0; i < kazu; i++)
+        int tmpContentNum = this.contentList.Length;
+        for (int i = 0; i < tmpContentNum; i++)
         {
             this.setTextButtonUpdate(i, hyoujiZyun[this.uiScrollC.getContentIDFromListID(i)]);
         }

@@ -33,20 +33,20 @@ public class ListShopContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int contentTimes = contentList.Length;
+        int tmpContentNum = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[contentTimes];
-        this.buttonIcon = new Image[contentTimes];
-        this.imageIcon = new Image[contentTimes];
-        this.imageIconRT = new RectTransform[contentTimes];
-        this.textName = new Text[contentTimes];
-        this.textSetumei = new Text[contentTimes];
-        this.textCost = new Text[contentTimes];
-        this.textKounyu2Cost = new Text[contentTimes];
-        this.textLvUpTitle = new Text[contentTimes];
-        this.textKounyu2Title = new Text[contentTimes];
-        this.buttonKounyu2Obj = new GameObject[contentTimes];
-        for (int i = 0; i < contentTimes; i++)
+        this.buttonLVUP = new Button[tmpContentNum];
+        this.buttonIcon = new Image[tmpContentNum];
+        this.imageIcon = new Image[tmpContentNum];
+        this.imageIconRT = new RectTransform[tmpContentNum];
+        this.textName = new Text[tmpContentNum];
+        this.textSetumei = new Text[tmpContentNum];
+        this.textCost = new Text[tmpContentNum];
+        this.textKounyu2Cost = new Text[tmpContentNum];
+        this.textLvUpTitle = new Text[tmpContentNum];
+        this.textKounyu2Title = new Text[tmpContentNum];
+        this.buttonKounyu2Obj = new GameObject[tmpContentNum];
+        for (int i = 0; i < tmpContentNum; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             ShopListContent shopListContent = uiscrollContent.shopListContent;
@@ -324,8 +324,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int contentTimes = this.contentList.Length;
-        for (int i = 0; i < contentTimes; i++)
+        int tmpContentNum = this.contentList.Length;
+        for (int i = 0; i < tmpContentNum; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             ShopParame data = this.shopParameMane.getData(contentIDFromListID);
@@ -343,8 +343,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int contentTimes = this.contentList.Length;
-        for (int i = 0; i < contentTimes; i++)
+        int tmpContentNum = this.contentList.Length;
+        for (int i = 0; i < tmpContentNum; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             if (contentIDFromListID <= 1)
@@ -365,8 +365,8 @@ public class ListShopContentMane : ExtendsListContentMane
         {
             return;
         }
-        int contentTimes = this.contentList.Length;
-        for (int i = 0; i < contentTimes; i++)
+        int tmpContentNum = this.contentList.Length;
+        for (int i = 0; i < tmpContentNum; i++)
         {
             int contentIDFromListID = this.uiScrollC.getContentIDFromListID(i);
             if (contentIDFromListID <= 2)

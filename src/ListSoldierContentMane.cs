@@ -32,30 +32,30 @@ public class ListSoldierContentMane : ExtendsListContentMane
     public override void setContentList(UIScrollContent[] contentList)
     {
         this.contentList = contentList;
-        int kazu = contentList.Length;
+        int tmpContentNum = contentList.Length;
         // Every per-row array is sized to the number of list rows and indexed by list index.
-        this.buttonLVUP = new Button[kazu];
-        this.buttonLVUP10 = new Button[kazu];
-        this.buttonLVUP100 = new Button[kazu];
-        this.contentListGauge = new Image[kazu];
-        this.imageIcon = new Image[kazu];
-        this.bikkuriIcon = new Image[kazu];
-        this.textLVUP10 = new Text[kazu];
-        this.textLVUP100 = new Text[kazu];
-        this.textName = new Text[kazu];
-        this.textLV = new Text[kazu];
-        this.textHP = new Text[kazu];
-        this.textATK = new Text[kazu];
-        this.textSPEED = new Text[kazu];
-        this.textAddTime = new Text[kazu];
-        this.textCost = new Text[kazu];
-        this.textLvUpTitle = new Text[kazu];
-        this.textPHP = new Text[kazu];
-        this.textPATK = new Text[kazu];
-        this.textPSPEED = new Text[kazu];
-        this.textPAddTime = new Text[kazu];
-        this.onOff = new SoldierListContent_OnOff[kazu];
-        for (int i = 0; i < kazu; i++)
+        this.buttonLVUP = new Button[tmpContentNum];
+        this.buttonLVUP10 = new Button[tmpContentNum];
+        this.buttonLVUP100 = new Button[tmpContentNum];
+        this.contentListGauge = new Image[tmpContentNum];
+        this.imageIcon = new Image[tmpContentNum];
+        this.bikkuriIcon = new Image[tmpContentNum];
+        this.textLVUP10 = new Text[tmpContentNum];
+        this.textLVUP100 = new Text[tmpContentNum];
+        this.textName = new Text[tmpContentNum];
+        this.textLV = new Text[tmpContentNum];
+        this.textHP = new Text[tmpContentNum];
+        this.textATK = new Text[tmpContentNum];
+        this.textSPEED = new Text[tmpContentNum];
+        this.textAddTime = new Text[tmpContentNum];
+        this.textCost = new Text[tmpContentNum];
+        this.textLvUpTitle = new Text[tmpContentNum];
+        this.textPHP = new Text[tmpContentNum];
+        this.textPATK = new Text[tmpContentNum];
+        this.textPSPEED = new Text[tmpContentNum];
+        this.textPAddTime = new Text[tmpContentNum];
+        this.onOff = new SoldierListContent_OnOff[tmpContentNum];
+        for (int i = 0; i < tmpContentNum; i++)
         {
             UIScrollContent uiscrollContent = contentList[i];
             SoldierListContent soldierListContent = uiscrollContent.soldierListContent;
@@ -225,8 +225,8 @@ public class ListSoldierContentMane : ExtendsListContentMane
         {
             return;
         }
-        int kazu = this.contentList.Length;
-        for (int i = 0; i < kazu; i++)
+        int tmpContentNum = this.contentList.Length;
+        for (int i = 0; i < tmpContentNum; i++)
         {
             this.setTextButtonUpdate(i, this.uiScrollC.getContentIDFromListID(i));
         }
