@@ -416,15 +416,15 @@ public class ServerPlayer181 : MonoBehaviour
 
 
     //******************************************
-    private double pto15(int index)
+    private double pto15(int setnum)
     {
-        return DataVFennozo81.inst.pto15[index];
+        return DataVFennozo81.inst.pto15[setnum];
     }
 
     //******************************************
-    private double gei(int index)
+    private double gei(int setnum)
     {
-        return DataVFennozo81.inst.gei[index];
+        return DataVFennozo81.inst.gei[setnum];
     }
 
     //******************************************

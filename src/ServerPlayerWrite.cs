@@ -102,11 +102,11 @@ public class ServerPlayerWrite : MonoBehaviour
 		}
 	}
 
-	private double pto15(int index){
-		return DataVFennozo81.inst.pto15 [index];
+	private double pto15(int setnum){
+		return DataVFennozo81.inst.pto15 [setnum];
 	}
-	private double gei(int index){
-		return DataVFennozo81.inst.gei [index];
+	private double gei(int setnum){
+		return DataVFennozo81.inst.gei [setnum];
 	}
 	
 	int times(int[] t){
