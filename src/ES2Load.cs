@@ -385,57 +385,57 @@ public class ES2Load : MonoBehaviour
 
 
     /*以下セーブのコード*/
-    public static void Save(Dictionary<int, int> data, string key)
+    public static void Save(Dictionary<int, int> value, string key)
     {
         // If a save throws, the key is deleted and the save is tried once more. A second failure
         // is not caught.
         try
         {
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
     }
 
-    public static void Save<T>(T data, string key)
+    public static void Save<T>(T value, string key)
     {
         try
         {
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
     }
 
-    public static void Save<T>(T[] data, string key)
+    public static void Save<T>(T[] value, string key)
     {
         try
         {
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
     }
 
-    public static void Save(List<int> data, string key)
+    public static void Save(List<int> value, string key)
     {
         try
         {
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
         catch
         {
             ES2.Delete(key);
-            ES2.Save(data, key);
+            ES2.Save(value, key);
         }
     }
 

@@ -372,152 +372,152 @@ public class ES2VarFennozoTest
 	/// On failure the slot is restored from its backup before one retry, so unsaved progress since
 	/// the last backup is lost.
 	/// </summary>
-	public static void SaveTag(int[] num, int fileID, string key)
+	public static void SaveTag(int[] value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(double[] num, int fileID, string key)
+	public static void SaveTag(double[] value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void SaveTag(double num, int fileID, string key)
+	public static void SaveTag(double value, int fileID, string key)
 	{
 		key = headname + fileID + "?tag=" + key;
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
-			Debug.Log("SaveTag失敗:" + key + " " + num);
+			Debug.Log("SaveTag失敗:" + key + " " + value);
 			hukugenTag(fileID);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(bool num, string key)
+	public static void Save(bool value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(double num, string key)
+	public static void Save(double value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(double[] num, string key)
+	public static void Save(double[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(int num, string key)
+	public static void Save(int value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(int[] num, string key)
+	public static void Save(int[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(string num, string key)
+	public static void Save(string value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(string[] num, string key)
+	public static void Save(string[] value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
-	public static void Save(List<int> num, string key)
+	public static void Save(List<int> value, string key)
 	{
 		try
 		{
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 		catch
 		{
 			ES2.Delete(key);
-			ES2.Save(num, key);
+			ES2.Save(value, key);
 		}
 	}
 
