@@ -154,7 +154,7 @@ public class AutoHuinOpWindow : ExtWindow {
 			return;
 		}
 		int bestFloorNow = topInfoUITextMana.GetVisibleTextBestFloor();
-		int huinTime = topInfoUITextMana.GetVisibleTextHuinTimes();
+		int huinTimes = topInfoUITextMana.GetVisibleTextHuinTimes();
 
 
 		bool isIsSet = false;
@@ -163,9 +163,9 @@ public class AutoHuinOpWindow : ExtWindow {
 			
 			bestFloorNum = bestFloorNow;
 		}
-		if(currentHuiin != huinTime) {
+		if(currentHuiin != huinTimes) {
 			isIsSet = true;
-			currentHuiin = huinTime;
+			currentHuiin = huinTimes;
 		}
 
 		if(getHuiinNum != (int)slider.value) {

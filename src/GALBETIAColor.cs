@@ -8,5 +8,5 @@ public class GALBETIAColor {
 	/// <summary>
 	/// Values are the 0..255 components divided by 255.
 	/// </summary>
-	public static readonly Color cFF2D54FF = new Color( 1f, 0.26666668f, 0.39215687f, 1f );
+	public static readonly Color cFF4464FF = new Color( 1f, 0.26666668f, 0.39215687f, 1f );
 }

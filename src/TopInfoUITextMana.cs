@@ -64,7 +64,7 @@ public class TopInfoUITextMana : MonoBehaviour
 		if (times >= syoukan) {
 			if (!heroTimesColorRedOn) {
 				heroTimesColorRedOn = true;
-				HeroTimesText.color = GALBETIAColor.cFF2D54FF;
+				HeroTimesText.color = GALBETIAColor.cFF4464FF;
 			}
 		} else {
 			if (heroTimesColorRedOn) {
